@@ -21,7 +21,7 @@ using System.IO;
 using CydaTro;
 using MatrixScreen.MyControls.AnimationDownCtl;
 using MatrixScreen.MyControls.DeviceList;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
 using System.Security.Principal;

@@ -15,7 +15,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using CydaTro.Animation;
 
 namespace MatrixScreen.From

@@ -20,7 +20,7 @@ using System.Windows.Forms;
 using MatrixScreen.Class;
 using System.Diagnostics.Contracts;
 using Newtonsoft.Json.Linq;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using Newtonsoft.Json;
 
 namespace MatrixScreen.MyControls
