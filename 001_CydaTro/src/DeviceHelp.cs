@@ -339,7 +339,7 @@ namespace CydaTro
                     return null;
                 }
 
-                if (DllWrapper.GetChannelInfo(channelNumber, deviceInfo) == 0)
+                if (DllWrapper.GetChannelInfo(channelNumber, pDeviceInfo) == 0)
                 {
                     _isConn = false;
                     return null;

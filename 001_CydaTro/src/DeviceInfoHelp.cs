@@ -261,7 +261,7 @@ namespace CydaTro
                     }
                 }
                 // The device number passed on is index plus one.
-                JalriRen.DllWrapper.DirPlayOneFrame((uint)(index + 1), pBuff, (uint)pBuff.Length);
+                global::JalriRen.DllWrapper.DirPlayOneFrame((uint)(index + 1), pBuff, (uint)pBuff.Length);
             }
             catch (Exception)
             {

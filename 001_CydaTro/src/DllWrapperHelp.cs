@@ -768,7 +768,7 @@ namespace CydaTro
                 }
                 else if (name == "CPUID")
                 {
-                    hardware = new CPUIDHardware();
+                    hardware = new JalriRen();
                 }
                 else
                 {

@@ -56,5 +56,11 @@ namespace JalriRen
 
         [DllImport(DllName, EntryPoint = "SetTimeTempInfo")]
         public static extern UInt32 SetTimeTempInfo([MarshalAs(UnmanagedType.LPArray)] Byte[] timeTempInfo, [MarshalAs(UnmanagedType.LPArray)] Byte[] returnData);
+
+        [DllImport(DllName, EntryPoint = "GetDevices")]
+        public static extern UInt32 GetDevices([MarshalAs(UnmanagedType.LPArray)] Byte[] returnData);
+
+        [DllImport(DllName, EntryPoint = "DirPlayOneFrame")]
+        public static extern UInt32 DirPlayOneFrame(UInt32 index, [MarshalAs(UnmanagedType.LPArray)] Byte[] pBuff, UInt32 byteSize);
     }
 }
