@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,6 +10,7 @@ using System.Text;
 using System.Threading;
 using CydaTro;
 using MIVEVOHelpLib;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -42,6 +44,8 @@ namespace MatrixScreen.Tests
         {
             HardwareData.Instance.Release();
             _service.Stop();
+            File.Delete(LogPath);
+            File.Delete(_devicesPath);
         }
     }
 
@@ -121,14 +125,30 @@ namespace MatrixScreen.Tests
             Assert.Equal(new byte[] { 0x0A, 0x0B, 0x0C, 0x0D }, uuid);
         }
 
+        private static string SaveAni(int rows, int cols, Color color, string path)
+        {
+            var ani = new AnimationFrame(rows, cols);
+            ani.AddFrame(Enumerable.Range(0, rows).Select(r => Enumerable.Repeat(color, cols).ToArray()).ToArray());
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Assert.True(ani.Save(path));
+            return path;
+        }
+
         [Fact]
-        public void ScreenInfoSetsEachRotationsChannelsThenRestarts()
+        public void ScreenInfoSetsAPresetOrDownloadsAnAniPerRotationThenRestarts()
         {
             string json = "{\"products\":[{\"No\":0,\"RotationAngle\":0},{\"No\":1,\"RotationAngle\":1}],\"mode\":4,\"animationName\":\"\",\"light\":10,\"speed\":3,\"color\":1}";
             Assert.True(HardwareData.Instance.DownloadResources(json, 1000));
             Assert.StartsWith("SetDisplayInfo 1 10:0a030001", WaitLog("SetDisplayInfo 1 "));
             Assert.StartsWith("SetDisplayInfo 2 10:0a030101", WaitLog("SetDisplayInfo 2 "));
             WaitLog("SetDisplayRestart 65535");
+
+            string ani = SaveAni(8, 28, Color.Red, Path.GetTempFileName());
+            json = json.Replace("\"mode\":4", "\"mode\":1").Replace("\"animationName\":\"\"", "\"animationName\":" + JsonConvert.ToString(ani));
+            Assert.True(HardwareData.Instance.DownloadResources(json, 1000));
+            Assert.StartsWith("DownloadResources 1 28 8 672 672:ff0000ff0000", WaitLog("DownloadResources 1 "));
+            WaitLog("DownloadResources 2 ");
+            File.Delete(ani);
         }
 
         [Fact]
@@ -142,9 +162,24 @@ namespace MatrixScreen.Tests
         [Fact]
         public void LedRingModeReachesTheChannels()
         {
-            byte[] mode = DeviceHelp.GetLedMode(2, 9, 5, 0, System.Drawing.Color.Red, System.Drawing.Color.Blue);
+            byte[] mode = DeviceHelp.GetLedMode(2, 9, 5, 0, Color.Red, Color.Blue);
             Assert.True(HardwareData.Instance.SetLedRingMode(3, mode, 1000));
             Assert.StartsWith("SetLedMode 3 11:020905ff00000000ff0000", WaitLog("SetLedMode "));
+        }
+
+        [Fact]
+        public void ProductUpdateSwitchesWhatTheScreenPlays()
+        {
+            string ani = SaveAni(8, 100, Color.Lime, Path.Combine(AnimationFrame.GetLocalPath(8, 100), "servicetest.ani"));
+            try
+            {
+                Assert.True(HardwareData.Instance.ProductUpdate("{\"name\":\"fanPro\",\"AnimationName\":\"servicetest\",\"Mode\":1,\"RotationAngle\":0,\"LedColor\":1}"));
+                WaitLog("DirPlayOneFrame 1 2400 2400:00ff0000ff00");
+            }
+            finally
+            {
+                File.Delete(ani);
+            }
         }
 
         [Fact]
