@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using CydaTro;
@@ -31,10 +30,6 @@ namespace MatrixScreen.Tests
             File.WriteAllText(_devicesPath, "unit 0 28 8\nunit 1 28 8\nscreen 0 100 8 0A0B0C0D\n");
             Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", _devicesPath);
             Environment.SetEnvironmentVariable("MATRIXCOMM_LOG", LogPath);
-            // xunit gives this domain a base folder without the trailing '/' that config.ini's path
-            // (base + "config.ini") needs; Mono reads it from the setup behind SetupInformationNoCopy.
-            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
-            setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
             Assert.True(_service.Start("test"));
             HardwareData.Instance.hostPort = DllWrapperHelp.localPort;
             Assert.True(HardwareData.Instance.Init(0));

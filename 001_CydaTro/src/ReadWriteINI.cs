@@ -26,7 +26,7 @@ namespace CydaTro
             {
                 // Resolves to config.ini in the application's base directory. This class never
                 // uses it itself; callers pass it in as iniFilePath.
-                return AppDomain.CurrentDomain.BaseDirectory + "config.ini";
+                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.ini");
             }
         }
         /// <summary>
