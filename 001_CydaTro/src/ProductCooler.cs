@@ -473,6 +473,8 @@ namespace CydaTro
                     {
                         try
                         {
+                            // Set before queuing: a worker that starts at once must see it true.
+                            isPlay = true;
                             System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(thread_playAni));
                         }
                         catch (Exception ex)
