@@ -105,13 +105,37 @@ namespace CydaTro
         /// 操作失败最后一次异常信息
         /// </summary>
         public Exception LastError { get { return _lastError; } }
-        public byte[] deviceInfo { get { return _deviceInfo; } }
+        /// <summary>
+        /// The client sets it (and pDeviceInfo) from the service's IF_DEVICE_INFO_READ answers.
+        /// </summary>
+        public byte[] deviceInfo { get { return _deviceInfo; } set { _deviceInfo = value; } }
 
         /// <summary>
         /// A reused 100-byte buffer that GetDeviceInfo fills in place and returns, so every caller
         /// holds the same array and sees later refreshes.
         /// </summary>
         private byte[] _pDeviceInfo = new byte[100];
+        public byte[] pDeviceInfo { get { return _pDeviceInfo; } set { _pDeviceInfo = value; } }
+
+        /// <summary>
+        /// 屏幕行数（高）与列数（宽），读自在线设备信息
+        /// </summary>
+        public int GetScreenRow(int no)
+        {
+            return _deviceInfo.GetDeviceHeight(no);
+        }
+        public int GetScreenCol(int no)
+        {
+            return _deviceInfo.GetDeviceWidth(no);
+        }
+        public int GetDeviceWidth(int no)
+        {
+            return _deviceInfo.GetDeviceWidth(no);
+        }
+        public int GetDeviceHeight(int no)
+        {
+            return _deviceInfo.GetDeviceHeight(no);
+        }
 
         public bool GetDeviceState(int index)
         {

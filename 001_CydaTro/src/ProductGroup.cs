@@ -11,8 +11,12 @@ using System.Linq;
 
 namespace CydaTro
 {
-    class ProductGroup
+    public class ProductGroup
     {
+        /// <summary>
+        /// 新建分组的默认名称；Program 从语言文件设置。
+        /// </summary>
+        public static string groupName = "新建分组";
         /// <summary>
         /// Section names are built from the id; for example, id 3 reads section group3.
         /// </summary>
@@ -244,6 +248,14 @@ namespace CydaTro
         }
         public void Save()
         {
+            try
+            {
+                ReadWriteINI.WriteIniData(GetSection(_id), "Name", _name, ProductInfo.DefaultPath);
+                ReadWriteINI.WriteIniData(GetSection(_id), "Sort", _sort.ToString(), ProductInfo.DefaultPath);
+            }
+            catch (Exception ex)
+            {
+            }
         }
         public void SetSort(int sort)
         {
@@ -310,6 +322,7 @@ namespace CydaTro
                     return;
                 }
                 _sort = value;
+                Save();
             }
         }
         /// <summary>

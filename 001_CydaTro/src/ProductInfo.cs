@@ -9,10 +9,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Drawing;
 
 namespace CydaTro
 {
-    class ProductInfo
+    public class ProductInfo
     {
         /// <summary>
         /// ProductGroup keeps its group sections in this same file.
@@ -22,6 +23,10 @@ namespace CydaTro
         /// Sets how many devices InitProduct creates.
         /// </summary>
         public const int productMaxCount = 14;
+        /// <summary>
+        /// 默认设备名称，ShowName 未保存时用它加序号；Program 从语言文件设置。
+        /// </summary>
+        public static string defDeviceName = "设备";
 
 
 
@@ -44,6 +49,9 @@ namespace CydaTro
         int _sort;//排序号
         int _rotationAngle = 0;
         string _animationName = "";
+        int _animationType;
+        int _animationColor;
+        Bitmap _image = new Bitmap(168, 107);
 
         int _fanMode;
         int _temperature0;
@@ -65,9 +73,17 @@ namespace CydaTro
 
         void WriteValue(string key, string value)
         {
+            try
+            {
+                ReadWriteINI.WriteIniData(Section, key, value, DefaultPath);
+            }
+            catch (Exception ex)
+            {
+            }
         }
         void WriteValue(string key, int value)
         {
+            WriteValue(key, value.ToString());
         }
         string ReadValue(string key, string defValue)
         {
@@ -109,8 +125,10 @@ namespace CydaTro
                 _productType = ReadValue("ProductType", _productType);
                 // The default display name is numbered from No + 1 with two digits, so No 0 gets a
                 // name ending in 01.
-                _showName = ReadValue("ShowName", string.Format("设备{0:D2}", No + 1));
+                _showName = ReadValue("ShowName", string.Format("{0}{1:D2}", defDeviceName, No + 1));
                 _animationName = ReadValue("AnimationName", _animationName);
+                _animationType = ReadValue("AnimationType", _animationType);
+                _animationColor = ReadValue("AnimationColor", _animationColor);
                 _mode = ReadValue("Mode", _mode);
                 _light = ReadValue("Light", _light);
                 _speed = ReadValue("Speed", _speed);
@@ -152,6 +170,8 @@ namespace CydaTro
             WriteValue("ProductType", _productType);
             WriteValue("ShowName", ShowName);
             WriteValue("AnimationName", AnimationName);
+            WriteValue("AnimationType", AnimationType);
+            WriteValue("AnimationColor", AnimationColor);
             WriteValue("Mode", Mode);
             WriteValue("Light", Light);
             WriteValue("Speed", Speed);
@@ -166,7 +186,7 @@ namespace CydaTro
 
             WriteValue("FanMode", FanMode);
             WriteValue("Temperature0", Temperature0);
-            WriteValue("Temperature1", Temperature0);
+            WriteValue("Temperature1", Temperature1);
             WriteValue("FanSpeed0", FanSpeed0);
             WriteValue("FanSpeed1", FanSpeed1);
 
@@ -324,7 +344,7 @@ namespace CydaTro
                 {
                     return;
                 }
-                WriteValue("showName", value);
+                WriteValue("ShowName", value);
                 _showName = value;
             }
         }
@@ -337,7 +357,7 @@ namespace CydaTro
             }
             set
             {
-                // A null group is passed to WriteValue as an empty string rather than -1.
+                // A null group is written as -1, matching Save and the default of ReadConfig.
                 if (_group == value)
                 {
                     return;
@@ -345,7 +365,7 @@ namespace CydaTro
                 _group = value;
                 if (_group == null)
                 {
-                    WriteValue("Group", "");
+                    WriteValue("Group", -1);
                 }
                 else
                 {
@@ -513,6 +533,48 @@ namespace CydaTro
                 }
                 _animationName = value;
                 WriteValue("AnimationName", _animationName);
+            }
+        }
+        public int AnimationType
+        {
+            get
+            {
+                return _animationType;
+            }
+            set
+            {
+                if (_animationType == value)
+                {
+                    return;
+                }
+                _animationType = value;
+                WriteValue("AnimationType", _animationType);
+            }
+        }
+        public int AnimationColor
+        {
+            get
+            {
+                return _animationColor;
+            }
+            set
+            {
+                if (_animationColor == value)
+                {
+                    return;
+                }
+                _animationColor = value;
+                WriteValue("AnimationColor", _animationColor);
+            }
+        }
+        /// <summary>
+        /// 设备图片（缺少美术资源，空白占位图）
+        /// </summary>
+        public Bitmap Image
+        {
+            get
+            {
+                return _image;
             }
         }
         public void SetSort(int sort)
