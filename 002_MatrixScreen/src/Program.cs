@@ -19,8 +19,6 @@ using System.Reflection;
 using MatrixScreen.Class;
 using System.IO;
 using CydaTro;
-using MatrixScreen.MyControls.AnimationDownCtl;
-using MatrixScreen.MyControls.DeviceList;
 using XKWHelpLib;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
@@ -490,7 +488,6 @@ namespace MatrixScreen
                 {
                     HardwareData.Instance.hostPort = defaultPort;
                 }
-                HardwareData.Instance.hostPort = DllWrapperHelp.localPort;
                 HardwareData.Instance.hostIP = "127.0.0.1";
                 // Subscribed before Init and before any data request, so every reply from the
                 // service reaches CallBack_Recv.
@@ -707,7 +704,7 @@ namespace MatrixScreen
                         // tick.
                         for (int i = 0; i < 2; i++)
                         {
-                            if (DeviceInfoHelp.GetScreenPixel(data, i, ref iwidth, ref iheight, ref irotates, ref irotable))
+                            if (DeviceInfoHelp.GetScreenPixel(data, i, out iwidth, out iheight, out irotates, out irotable))
                             {
                                 // isVTranform needs a height of exactly 100 with irotates of 8,
                                 // and isHTranform needs a height of exactly 24 with irotates of

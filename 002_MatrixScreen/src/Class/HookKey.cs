@@ -110,4 +110,19 @@ namespace MatrixScreen.Class
         }
 
     }
+    /// <summary>
+    /// 钩子类型
+    /// </summary>
+    public enum WH
+    {
+        WH_KEYBOARD_LL = 13
+    }
+    /// <summary>
+    /// 键盘消息
+    /// </summary>
+    public enum WM
+    {
+        KEYDOWN = 0x0100,
+        KEYDOWN_SYSTEM = 0x0104
+    }
 }

@@ -914,6 +914,16 @@ namespace MatrixScreen.MyControls
         {
             public string name;
             public int vale;
+            /// <summary>
+            /// 旋转角度，值为 angleName 的下标
+            /// </summary>
+            public enum AngleType
+            {
+                _0 = 0,
+                _90 = 1,
+                _180 = 2,
+                _270 = 3
+            }
             static private string[] defangleName = { "旋转0°", "旋转90°", "旋转180°", "旋转270°" };
             private static string[] _angleName = null;
             static private string[] angleName

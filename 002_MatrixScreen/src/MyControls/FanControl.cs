@@ -228,7 +228,7 @@ namespace MatrixScreen.MyControls
         /// 从产品数据读取
         /// </summary>
         /// <param name="product"></param>
-        public void SetInfo(Class.ProductInfo product)
+        public void SetInfo(ProductInfo product)
         {
             try
             {

@@ -228,8 +228,8 @@ namespace MatrixScreen.MyControls
                     textBox1.Visible = false;
                     label1.Visible = true;
                     //更改产品名称
-                    Class.ProductInfo[] infos = Class.ProductInfo.GetAllProduct();
-                    List<Class.ProductInfo> changeList = new List<Class.ProductInfo>();
+                    ProductInfo[] infos = ProductInfo.GetAllProduct();
+                    List<ProductInfo> changeList = new List<ProductInfo>();
                     foreach (var item in infos)
                     {
                         // Only products of animation type 1 that name the old file and whose
