@@ -19,7 +19,7 @@ using System.Reflection;
 using MatrixScreen.Class;
 using System.IO;
 using CydaTro;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
 using System.Security.Principal;

@@ -21,7 +21,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using CydaTro;
 
 namespace MatrixScreen.From

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using CydaTro;
 
 namespace MatrixScreen.From

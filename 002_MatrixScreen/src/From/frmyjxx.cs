@@ -17,7 +17,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using CydaTro;
 
 namespace MatrixScreen.From

@@ -15,8 +15,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using CydaTro.Animation;
+using CydaTro;
 
 namespace MatrixScreen.From
 {

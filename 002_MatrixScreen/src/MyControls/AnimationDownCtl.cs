@@ -14,6 +14,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using CydaTro;
 
 namespace MatrixScreen.MyControls
 {
@@ -257,14 +258,14 @@ namespace MatrixScreen.MyControls
         /// 获取预制的动画
         /// </summary>
         /// <returns></returns>
-        public XKWHelpLib.AnimationFrame GetAnimation()
+        public MIVEVOHelpLib.AnimationFrame GetAnimation()
         {
             // The preset builder and its fallback get brightness 255, while the screen-off frame
             // uses defauleLight (15).
             int lightDefault = 255;
             try
             {
-                XKWHelpLib.AnimationFrame frameSelect = null;
+                MIVEVOHelpLib.AnimationFrame frameSelect = null;
                 var mode = Mode;
                 // Mode 1 means the custom radio button is checked; Mode -1 (nothing picked) skips
                 // both branches and null is returned.
@@ -277,7 +278,7 @@ namespace MatrixScreen.MyControls
                     if (iteminfo == null) return null;
                     if (string.IsNullOrEmpty(iteminfo.path)) return null;
 
-                    frameSelect = XKWHelpLib.AnimationFrame.LoadFile(iteminfo.path);
+                    frameSelect = MIVEVOHelpLib.AnimationFrame.LoadFile(iteminfo.path);
                 }
                 else if (mode > 1)//预设模式使用自定义颜色
                 {
@@ -288,7 +289,7 @@ namespace MatrixScreen.MyControls
                         // Colour 0 switches the screen off: a Row×Col animation with one frame
                         // added, speed defauleSpeed×20 = 80 and brightness 15, built without
                         // calling the preset builder.
-                        frameSelect = new XKWHelpLib.AnimationFrame(Row, Col);
+                        frameSelect = new MIVEVOHelpLib.AnimationFrame(Row, Col);
                         frameSelect.speed = defauleSpeed * 20;
                         frameSelect.light = defauleLight;
 
@@ -304,7 +305,7 @@ namespace MatrixScreen.MyControls
                     // colour.
                     if (frameSelect == null)
                     {
-                        frameSelect = new XKWHelpLib.AnimationFrame(Row, Col);
+                        frameSelect = new MIVEVOHelpLib.AnimationFrame(Row, Col);
                         frameSelect.speed = Speed * 20;
                         frameSelect.light = (byte)lightDefault;
 
@@ -616,7 +617,7 @@ namespace MatrixScreen.MyControls
                 {
                     myRadioButton2.Checked = false;
                     myCombox1.Items.Clear();
-                    foreach (var it in Class.GlobalClass.GetDirectoryFiles(XKWHelpLib.AnimationFrame.GetLocalPath(Row, Col), "*.ani"))
+                    foreach (var it in Class.GlobalClass.GetDirectoryFiles(MIVEVOHelpLib.AnimationFrame.GetLocalPath(Row, Col), "*.ani"))
                     {
                         myCombox1.Items.Add(new ComItemInfo(it.FullName));
                     }
@@ -657,7 +658,7 @@ namespace MatrixScreen.MyControls
                         var itemSel = myCombox1.SelectedItem as ComItemInfo;
 
                         myCombox1.Items.Clear();
-                        foreach (var it in Class.GlobalClass.GetDirectoryFiles(XKWHelpLib.AnimationFrame.GetLocalPath(Row, Col), "*.ani"))
+                        foreach (var it in Class.GlobalClass.GetDirectoryFiles(MIVEVOHelpLib.AnimationFrame.GetLocalPath(Row, Col), "*.ani"))
                         {
                             myCombox1.Items.Add(new ComItemInfo(it.FullName));
                         }

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 
 namespace MatrixScreen.MyControls
 {

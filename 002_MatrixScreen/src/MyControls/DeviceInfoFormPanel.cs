@@ -8,6 +8,7 @@ using MatrixScreen.Class;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using CydaTro;
 
 namespace MatrixScreen.MyControls
 {

@@ -20,8 +20,9 @@ using System.Windows.Forms;
 using MatrixScreen.Class;
 using System.Diagnostics.Contracts;
 using Newtonsoft.Json.Linq;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using Newtonsoft.Json;
+using CydaTro;
 
 namespace MatrixScreen.MyControls
 {

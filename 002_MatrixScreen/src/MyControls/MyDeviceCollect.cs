@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MatrixScreen.Class;
+using CydaTro;
 
 namespace MatrixScreen.MyControls
 {
