@@ -26,6 +26,7 @@ using System.Security.Principal;
 using System.ServiceProcess;
 using System.Diagnostics;
 using CydaTro.Animation;
+using UninstallTool;
 
 namespace MatrixScreen
 {
@@ -595,6 +596,8 @@ namespace MatrixScreen
                 {
                     try
                     {
+                        // The client never opens the device: the online buffer is the service's.
+                        DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200);
                         var data = DeviceHelp.Instance.deviceInfo;
                         bool isRefresh = false;
                         // Only the first tick fills listdevice, with every index from 0 to 13
@@ -691,6 +694,7 @@ namespace MatrixScreen
                 {
                     try
                     {
+                        DeviceHelp.Instance.pDeviceInfo = HardwareData.Instance.GetDeviceInfo2(200);
                         var data = DeviceHelp.Instance.pDeviceInfo;
                         bool isVTranform = false;//竖换横
                         bool isHTranform = false;//横换竖

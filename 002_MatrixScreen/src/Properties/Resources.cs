@@ -47,6 +47,10 @@ namespace MatrixScreen.Properties
         internal static Bitmap 点整编辑器0 { get { return Blank(); } }
         internal static Bitmap 点整编辑器1 { get { return Blank(); } }
         internal static Bitmap 硬件信息图标1 { get { return Blank(); } }
+        internal static Bitmap 调节曲线 { get { return Blank(); } }
+        internal static Bitmap 调节曲线1 { get { return Blank(); } }
+        internal static Bitmap RadioButton0 { get { return Blank(); } }
+        internal static Bitmap RadioButton1 { get { return Blank(); } }
         internal static Bitmap 选择 { get { return Blank(); } }
         internal static Bitmap 重新检测0 { get { return Blank(); } }
         internal static Bitmap 重新检测1 { get { return Blank(); } }
