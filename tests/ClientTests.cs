@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CydaTro;
+using MIVEVOHelpLib;
 using MatrixScreen.Class;
 using MatrixScreen.From;
 using MatrixScreen.MyControls;
@@ -72,6 +79,69 @@ namespace MatrixScreen.Tests
             finally
             {
                 File.Delete(ini);
+            }
+        }
+
+        /// <summary>
+        /// The service's device and command steps of DllWrapperHelp.Init, on the port given.
+        /// </summary>
+        static void StartService()
+        {
+            DeviceHelp.Instance.DeviceOpen();
+            DeviceHelp.Instance.CheckOnlineDevice();
+            DeviceHelp.Instance.GetDeviceInfo(true);
+            UdpUtil.Singleton.Bind((int)AppDomain.CurrentDomain.GetData("port"));
+            UdpUtil.Singleton.Command_Recv += (UdpUtil.ActiveEvent)Delegate.CreateDelegate(typeof(UdpUtil.ActiveEvent),
+                typeof(DllWrapperHelp).GetMethod("Recv_Command_Click", BindingFlags.NonPublic | BindingFlags.Static));
+            UdpUtil.Singleton.BeginReceive();
+        }
+
+        static void StopService()
+        {
+            UdpUtil.Singleton.Close();
+            DeviceHelp.Instance.DeviceClose();
+        }
+
+        [Fact]
+        public void ClientTimersListTheServicesUnitsAndScreens()
+        {
+            string devices = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-devices.txt");
+            File.WriteAllText(devices, "unit 0 28 8\nunit 3 16 16\nscreen 1 100 8 0A0B0C0D\n");
+            Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", devices);
+            int port;
+            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
+            }
+            AppDomain service = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                service.SetData("port", port);
+                service.DoCallBack(StartService);
+                HardwareData.Instance.hostPort = port;
+                Assert.True(HardwareData.Instance.Init(0));
+                Type program = typeof(frmMain).Assembly.GetType("MatrixScreen.Program");
+                program.GetMethod("GetCheckOnlineDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                program.GetMethod("GetDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                var listdevice = (List<Dictionary<string, string>>)program.GetField("listdevice").GetValue(null);
+                for (int end = Environment.TickCount + 3000; Environment.TickCount < end && (listdevice.Count == 0 || DeviceHelp.Instance.pDeviceInfo[10] == 0);)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.Equal("0:28x8 3:16x16", string.Join(" ", listdevice.Select(d => d["no"] + ":" + d["width"] + "x" + d["height"])));
+                Assert.Equal(16, DeviceHelp.Instance.GetScreenRow(3));
+                int type, width, height;
+                byte[] uuid;
+                Assert.True(DeviceHelp.Instance.pDeviceInfo.GetScreenPixel(1, out type, out width, out height, out uuid));
+                Assert.Equal("100x8", width + "x" + height);
+            }
+            finally
+            {
+                HardwareData.Instance.Release();
+                service.DoCallBack(StopService);
+                AppDomain.Unload(service);
+                File.Delete(devices);
             }
         }
 
