@@ -113,7 +113,8 @@ namespace MatrixScreen.Tests
             {
                 port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
             }
-            AppDomain service = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
+            // Not shadow-copied, so CydaTro.dll finds libMatrixComm.so beside it.
+            AppDomain service = AppDomain.CreateDomain("service", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
             try
             {
                 service.SetData("port", port);
@@ -165,17 +166,18 @@ namespace MatrixScreen.Tests
         [Fact]
         public void BackspaceReleasedInTheEditorUndoesTheLastStroke()
         {
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
             using (frmEdit frm = new frmEdit())
             {
                 frm.SetMode(8, 28);
-                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
-                Color before = grid.GetGridColor(0, 0);
-                grid.SetGridColor(0, 0, Color.Red);
                 frm.Show();
+                Application.DoEvents();
+                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
+                grid.SetGridColor(3, 3, Color.Red);
                 Message up = Message.Create(frm.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
-                // A message through the program's message loop passes the installed filters first.
+                // The message loop hands every message to the installed filters first.
                 Assert.False(Application.FilterMessage(ref up));
-                Assert.Equal(before, grid.GetGridColor(0, 0));
+                Assert.Equal(0, grid.GetGridColor(3, 3).A);
             }
         }
     }
