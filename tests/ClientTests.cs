@@ -49,18 +49,19 @@ namespace MatrixScreen.Tests
             {
                 item.Save();
             }
-            ProductGroup group = ProductGroup.AddGroup("G");
             ProductInfo p0 = ProductInfo.Find(0);
+            p0.Temperature0 = 30;
+            p0.Temperature1 = 70;
+            p0.Save();
+            // After Save, so that only the setters write these.
+            ProductGroup group = ProductGroup.AddGroup("G");
             p0.ShowName = "Name0";
             p0.Group = group;
             p0.Group = null;
             ProductInfo.Find(1).Group = group;
-            p0.Temperature0 = 30;
-            p0.Temperature1 = 70;
             p0.AnimationType = 1;
             p0.AnimationColor = 3;
             ProductInfo.Find(2).SetSort(0);
-            p0.Save();
         }
 
         static void ReadSettings()
