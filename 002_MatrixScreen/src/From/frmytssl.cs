@@ -17,6 +17,7 @@ using System.IO;
 using System.Windows.Forms;
 using MIVEVOHelpLib;
 using CydaTro.Animation;
+using CydaTro;
 
 namespace MatrixScreen.From
 {

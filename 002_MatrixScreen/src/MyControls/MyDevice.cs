@@ -22,6 +22,7 @@ using System.Diagnostics.Contracts;
 using Newtonsoft.Json.Linq;
 using MIVEVOHelpLib;
 using Newtonsoft.Json;
+using CydaTro;
 
 namespace MatrixScreen.MyControls
 {

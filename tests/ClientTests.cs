@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CydaTro;
+using MIVEVOHelpLib;
+using MatrixScreen.Class;
+using MatrixScreen.From;
+using MatrixScreen.MyControls;
+using Xunit;
+
+// The service and client tests share this process's singletons (HardwareData, DeviceHelp) and the
+// device stand-in's MATRIXCOMM_DEVICES, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MatrixScreen.Tests
+{
+    public class ClientTests
+    {
+        /// <summary>
+        /// One start of the program in its own AppDomain (own statics, as a new process), e.g. on the
+        /// given product.ini, so the product and group lists are read afresh, as after a restart.
+        /// </summary>
+        static string Run(string name, object value, CrossAppDomainDelegate job)
+        {
+            AppDomain domain = AppDomain.CreateDomain("run", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData(name, value);
+                domain.DoCallBack(job);
+                return (string)domain.GetData("result");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void ChangeSettings()
+        {
+            ProductInfo.DefaultPath = (string)AppDomain.CurrentDomain.GetData("ini");
+            foreach (var item in ProductInfo.GetAllProduct())
+            {
+                item.Save();
+            }
+            ProductInfo p0 = ProductInfo.Find(0);
+            p0.Temperature0 = 30;
+            p0.Temperature1 = 70;
+            p0.Save();
+            // After Save, so that only the setters write these.
+            ProductGroup group = ProductGroup.AddGroup("G");
+            p0.ShowName = "Name0";
+            p0.Group = group;
+            p0.Group = null;
+            ProductInfo.Find(1).Group = group;
+            p0.AnimationType = 1;
+            p0.AnimationColor = 3;
+            ProductInfo.Find(2).SetSort(0);
+        }
+
+        static void ReadSettings()
+        {
+            ProductInfo.DefaultPath = (string)AppDomain.CurrentDomain.GetData("ini");
+            ProductInfo p0 = ProductInfo.Find(0);
+            AppDomain.CurrentDomain.SetData("result", string.Join(",", p0.ShowName, p0.Group == null, ProductInfo.Find(1).Group?.Name,
+                p0.Temperature0, p0.Temperature1, p0.AnimationType, p0.AnimationColor, ProductInfo.GetAllProduct()[0].No));
+        }
+
+        [Fact]
+        public void ProductAndGroupSettingsSurviveARestart()
+        {
+            string ini = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-product.ini");
+            try
+            {
+                Run("ini", ini, ChangeSettings);
+                Assert.Equal("Name0,True,G,30,70,1,3,2", Run("ini", ini, ReadSettings));
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
+
+        /// <summary>
+        /// The service's device and command steps of DllWrapperHelp.Init, on the port given.
+        /// </summary>
+        static void StartService()
+        {
+            DeviceHelp.Instance.DeviceOpen();
+            DeviceHelp.Instance.CheckOnlineDevice();
+            DeviceHelp.Instance.GetDeviceInfo(true);
+            UdpUtil.Singleton.Bind((int)AppDomain.CurrentDomain.GetData("port"));
+            UdpUtil.Singleton.Command_Recv += (UdpUtil.ActiveEvent)Delegate.CreateDelegate(typeof(UdpUtil.ActiveEvent),
+                typeof(DllWrapperHelp).GetMethod("Recv_Command_Click", BindingFlags.NonPublic | BindingFlags.Static));
+            UdpUtil.Singleton.BeginReceive();
+        }
+
+        static void StopService()
+        {
+            UdpUtil.Singleton.Close();
+            DeviceHelp.Instance.DeviceClose();
+        }
+
+        /// <summary>
+        /// The client as Program runs it: linked to the service's port, its 500 ms and 1 s timers
+        /// started, messages pumped until listdevice and the screen buffer are filled.
+        /// </summary>
+        static void RunClient()
+        {
+            HardwareData.Instance.hostPort = (int)AppDomain.CurrentDomain.GetData("port");
+            HardwareData.Instance.Init(0);
+            Type program = typeof(frmMain).Assembly.GetType("MatrixScreen.Program");
+            program.GetMethod("GetCheckOnlineDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            program.GetMethod("GetDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            var listdevice = (List<Dictionary<string, string>>)program.GetField("listdevice").GetValue(null);
+            int type, width = 0, height = 0;
+            byte[] uuid;
+            for (int end = Environment.TickCount + 3000; Environment.TickCount < end && (listdevice.Count == 0 || width == 0);)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                DeviceHelp.Instance.pDeviceInfo.GetScreenPixel(1, out type, out width, out height, out uuid);
+            }
+            HardwareData.Instance.Release();
+            AppDomain.CurrentDomain.SetData("result", string.Join(" ", listdevice.Select(d => d["no"] + ":" + d["width"] + "x" + d["height"]))
+                + ", row of 3: " + DeviceHelp.Instance.GetScreenRow(3) + ", screen 1: " + width + "x" + height);
+        }
+
+        [Fact]
+        public void ClientTimersListTheServicesUnitsAndScreens()
+        {
+            string devices = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-devices.txt");
+            File.WriteAllText(devices, "unit 0 28 8\nunit 3 16 16\nscreen 1 100 8 0A0B0C0D\n");
+            string before = Environment.GetEnvironmentVariable("MATRIXCOMM_DEVICES");
+            Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", devices);
+            int port;
+            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
+            }
+            // Service and client each in their own domain: each has its own DeviceHelp, as two
+            // processes would.
+            AppDomain service = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                service.SetData("port", port);
+                service.DoCallBack(StartService);
+                Assert.Equal("0:28x8 3:16x16, row of 3: 16, screen 1: 100x8", Run("port", port, RunClient));
+            }
+            finally
+            {
+                service.DoCallBack(StopService);
+                AppDomain.Unload(service);
+                Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", before);
+                File.Delete(devices);
+            }
+        }
+
+        [Fact]
+        public void RunWhenStartRoundTripsThroughTheRunKey()
+        {
+            bool before = RunWhenStart.IsRunStart();
+            try
+            {
+                Assert.True(RunWhenStart.RunStart(true));
+                Assert.True(RunWhenStart.IsRunStart());
+                Assert.False(RunWhenStart.RunStart(false));
+                Assert.False(RunWhenStart.IsRunStart());
+            }
+            finally
+            {
+                RunWhenStart.RunStart(before);
+            }
+        }
+
+        [Fact]
+        public void BackspaceReleasedInTheEditorUndoesTheLastStroke()
+        {
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
+            using (frmEdit frm = new frmEdit())
+            {
+                frm.SetMode(8, 28);
+                frm.Show();
+                Application.DoEvents();
+                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
+                grid.SetGridColor(3, 3, Color.Red);
+                Message up = Message.Create(frm.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
+                // The message loop hands every message to the installed filters first.
+                Assert.False(Application.FilterMessage(ref up));
+                Assert.Equal(0, grid.GetGridColor(3, 3).A);
+            }
+        }
+    }
+}
