@@ -873,6 +873,7 @@ namespace MatrixScreen
                                     AnimationRealtime.cpuClock = _clock;
                                     AnimationRealtime.cpuLoad = _load;
                                     AnimationRealtime.cpuTemp = _temperature;
+                                    cpuTemp = _temperature;
                                     break;
                                 }
                             }
