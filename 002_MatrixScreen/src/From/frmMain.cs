@@ -119,9 +119,13 @@ namespace MatrixScreen.From
         /// </summary>
         public void ShowFormEdit(int row, int col)
         {
-            if (frmedit == null || frmedit.IsDisposed) frmedit = new frmEdit();
+            if (frmedit == null || frmedit.IsDisposed)
+            {
+                frmedit = new frmEdit();
+                frmedit.FormClosed += (sender, e) => frmedit = null;
+            }
             frmedit.SetMode(row, col);
-            frmedit.Show();
+            frmedit.Show(this);
             frmedit.Activate();
         }
 
@@ -264,7 +268,7 @@ namespace MatrixScreen.From
                     p.FanSpeed1 = (int)fanControl1.FanSpeed1;
                 }
                 var p0 = products[0];
-                HardwareData.Instance.SetFanCurve(string.Join(",", products.Select(p => p.No)) + "|" + string.Join(",", p0.FanMode, p0.Temperature0, p0.FanSpeed0, p0.Temperature1, p0.FanSpeed1));
+                HardwareData.Instance.SetFanCurve(products.Select(p => p.No).ToArray(), p0.FanMode, p0.Temperature0, p0.FanSpeed0, p0.Temperature1, p0.FanSpeed1);
             }
             catch
             {
