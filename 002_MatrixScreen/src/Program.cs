@@ -19,15 +19,14 @@ using System.Reflection;
 using MatrixScreen.Class;
 using System.IO;
 using CydaTro;
-using MatrixScreen.MyControls.AnimationDownCtl;
-using MatrixScreen.MyControls.DeviceList;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
 using System.Security.Principal;
 using System.ServiceProcess;
 using System.Diagnostics;
 using CydaTro.Animation;
+using UninstallTool;
 
 namespace MatrixScreen
 {
@@ -490,7 +489,6 @@ namespace MatrixScreen
                 {
                     HardwareData.Instance.hostPort = defaultPort;
                 }
-                HardwareData.Instance.hostPort = DllWrapperHelp.localPort;
                 HardwareData.Instance.hostIP = "127.0.0.1";
                 // Subscribed before Init and before any data request, so every reply from the
                 // service reaches CallBack_Recv.
@@ -598,6 +596,8 @@ namespace MatrixScreen
                 {
                     try
                     {
+                        // The client never opens the device: the online buffer is the service's.
+                        DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200);
                         var data = DeviceHelp.Instance.deviceInfo;
                         bool isRefresh = false;
                         // Only the first tick fills listdevice, with every index from 0 to 13
@@ -694,6 +694,7 @@ namespace MatrixScreen
                 {
                     try
                     {
+                        DeviceHelp.Instance.pDeviceInfo = HardwareData.Instance.GetDeviceInfo2(200);
                         var data = DeviceHelp.Instance.pDeviceInfo;
                         bool isVTranform = false;//竖换横
                         bool isHTranform = false;//横换竖
@@ -707,7 +708,7 @@ namespace MatrixScreen
                         // tick.
                         for (int i = 0; i < 2; i++)
                         {
-                            if (DeviceInfoHelp.GetScreenPixel(data, i, ref iwidth, ref iheight, ref irotates, ref irotable))
+                            if (DeviceInfoHelp.GetScreenPixel(data, i, out iwidth, out iheight, out irotates, out irotable))
                             {
                                 // isVTranform needs a height of exactly 100 with irotates of 8,
                                 // and isHTranform needs a height of exactly 24 with irotates of
