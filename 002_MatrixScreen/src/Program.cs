@@ -589,6 +589,9 @@ namespace MatrixScreen
         {
             if (timerLoadUI == null)
             {
+                // The window builds its strip from this first buffer, since the timer's first tick
+                // only takes the snapshot and raises no update.
+                DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200);
                 timerLoadUI = new System.Windows.Forms.Timer();
                 timerLoadUI.Interval = 500;
 
