@@ -1,0 +1,323 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CydaTro;
+using MIVEVOHelpLib;
+using MatrixScreen.From;
+using MatrixScreen.MyControls;
+using Xunit;
+
+// The client and service tests share the device stand-in and its environment.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MatrixScreen.Tests
+{
+    public class MainWindowTests
+    {
+        const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static;
+        static readonly Type Program = typeof(frmMain).Assembly.GetType("MatrixScreen.Program");
+
+        /// <summary>
+        /// Starts the service on two 8×28 units and a 100×8 screen, then runs each job in a fresh
+        /// start of the client (its own AppDomain), so later jobs see the settings after a restart.
+        /// Returns what onService, run last in the service, leaves as "result".
+        /// </summary>
+        static string Run(CrossAppDomainDelegate onService, params CrossAppDomainDelegate[] jobs)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "devices.txt"), "unit 0 28 8\nunit 1 28 8\nscreen 0 100 8 0A0B0C0D\n");
+            Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", Path.Combine(dir, "devices.txt"));
+            Environment.SetEnvironmentVariable("MATRIXCOMM_LOG", Path.Combine(dir, "log.txt"));
+            int port;
+            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
+            }
+            AppDomain service = Domain("service", dir, port);
+            try
+            {
+                service.DoCallBack(StartService);
+                foreach (var job in jobs)
+                {
+                    AppDomain client = Domain("client", dir, port);
+                    try
+                    {
+                        client.DoCallBack(job);
+                    }
+                    finally
+                    {
+                        AppDomain.Unload(client);
+                    }
+                }
+                service.DoCallBack(onService ?? StopService);
+                return (string)service.GetData("result");
+            }
+            finally
+            {
+                service.DoCallBack(StopService);
+                AppDomain.Unload(service);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        static AppDomain Domain(string name, string dir, int port)
+        {
+            AppDomain domain = AppDomain.CreateDomain(name, null, AppDomain.CurrentDomain.SetupInformation);
+            domain.SetData("dir", dir);
+            domain.SetData("port", port);
+            domain.DoCallBack(() => ProductInfo.DefaultPath = Path.Combine((string)AppDomain.CurrentDomain.GetData("dir"), "product.ini"));
+            return domain;
+        }
+
+        /// <summary>
+        /// ClientTests' service, with the steps of DllWrapperHelp.Init that play: sensor reader,
+        /// fan heartbeat, download thread and the screens' players.
+        /// </summary>
+        static void StartService()
+        {
+            typeof(ClientTests).GetMethod("StartService", Hidden).Invoke(null, null);
+            DllWrapperHelp.hardware = new JalriRen();
+            DllWrapperHelp.hardware.Init();
+            DllWrapperHelp.hardware.OpenRefresh(500);
+            DeviceTime.Instance.Start();
+            typeof(DllWrapperHelp).GetMethod("InitUploadTask", Hidden).Invoke(null, null);
+            typeof(DllWrapperHelp).GetMethod("UsbNotification_CallBack", Hidden).Invoke(null, null);
+        }
+
+        static void StopService()
+        {
+            DeviceTime.Instance.Stop();
+            typeof(ClientTests).GetMethod("StopService", Hidden).Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Program.Main's steps after the service answers, up to the shown window.
+        /// </summary>
+        static frmMain StartClient()
+        {
+            HardwareData.Instance.hostPort = (int)AppDomain.CurrentDomain.GetData("port");
+            HardwareData.Instance.callBack += (UdpUtil.ActiveEvent)Delegate.CreateDelegate(typeof(UdpUtil.ActiveEvent), Program.GetMethod("CallBack_Recv", Hidden));
+            Assert.True(HardwareData.Instance.Init(0));
+            HardwareData.Instance.GetHardwareData(0);
+            foreach (string step in new[] { "GetRunData", "GetCheckOnlineDevice", "GetDevices", "CreatEmptyIcon" })
+            {
+                Program.GetMethod(step, Hidden).Invoke(null, null);
+            }
+            frmMain frm = new frmMain();
+            Program.GetField("frm", Hidden).SetValue(null, frm);
+            frm.Show();
+            return frm;
+        }
+
+        static void Until(Func<bool> done)
+        {
+            for (int end = Environment.TickCount + 8000; !done() && Environment.TickCount < end;)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        static void Click(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+        }
+
+        static MyDevice[] Tiles(frmMain frm)
+        {
+            return Find<DeviceControl>(frm, "deviceControl1").Controls.OfType<MyDevice>().Where(m => m.Visible).ToArray();
+        }
+
+        static void SelectFirstUnit(frmMain frm)
+        {
+            Until(() => Tiles(frm).Length == 2);
+            Click(Tiles(frm)[0]);
+        }
+
+        /// <summary>
+        /// Waits for a line starting so in the device stand-in's log.
+        /// </summary>
+        static void UntilLogged(string line)
+        {
+            string log = Path.Combine((string)AppDomain.CurrentDomain.GetData("dir"), "log.txt");
+            Until(() => File.ReadAllLines(log).Any(l => l.StartsWith(line)));
+        }
+
+        static void GroupTheTwoUnits()
+        {
+            frmMain frm = StartClient();
+            Until(() => Tiles(frm).Length == 2);
+            foreach (MyDevice tile in Tiles(frm))
+            {
+                tile.SelectState = true;
+            }
+            Click(Find<MyButton>(frm, "btnGroup"));
+            Until(() => Tiles(frm).Length == 1 && Tiles(frm)[0].Products.Length == 2);
+        }
+
+        static void UngroupThem()
+        {
+            frmMain frm = StartClient();
+            Until(() => Tiles(frm).Length == 1 && Tiles(frm)[0].Products.Length == 2);
+            Click(Tiles(frm)[0]);
+            Click(Find<MyButton>(frm, "btnUngroup"));
+            Until(() => Tiles(frm).Length == 2);
+        }
+
+        static void TwoTilesAgain()
+        {
+            frmMain frm = StartClient();
+            Until(() => Tiles(frm).Length == 2 && Tiles(frm).All(t => t.Products.Length == 1));
+        }
+
+        [Fact]
+        public void TwoUnitsGroupAndUngroupAcrossRestarts()
+        {
+            Run(null, GroupTheTwoUnits, UngroupThem, TwoTilesAgain);
+        }
+
+        static void FanCurve()
+        {
+            frmMain frm = StartClient();
+            SelectFirstUnit(frm);
+            FanControl fan = Find<FanControl>(frm, "fanControl1");
+            Assert.True(fan.Enabled);
+            // Game mode: a flat curve at its slider's 100 %.
+            fan.FanMode = 1;
+            UntilLogged("SetFanSpeed 1 100 ");
+        }
+
+        [Fact]
+        public void FanCurveReachesTheSelectedUnit()
+        {
+            Run(null, FanCurve);
+        }
+
+        static void Light()
+        {
+            frmMain frm = StartClient();
+            SelectFirstUnit(frm);
+            Find<ARGBLight>(frm, "argbLight1").ledMode = 3;
+            UntilLogged("SetLedMode 1 11:03");
+        }
+
+        [Fact]
+        public void LightReachesTheSelectedUnit()
+        {
+            Run(null, Light);
+        }
+
+        static void ScreenProgram()
+        {
+            frmMain frm = StartClient();
+            SelectFirstUnit(frm);
+            AnimationDownCtl ctl = Find<AnimationDownCtl>(frm, "animationDownCtl1");
+            Find<MyRadioButton>(ctl, "myRadioButton2").Checked = true;
+            ctl.Mode = 20;
+            ctl.LedColor = 1;
+            // light 15, speed 7, angle 0, colour 1, mode 20 (CPU temperature)
+            UntilLogged("SetDisplayInfo 1 10:0f07000114");
+        }
+
+        [Fact]
+        public void ScreenProgramReachesTheSelectedUnit()
+        {
+            Run(null, ScreenProgram);
+        }
+
+        static void CoolerMode()
+        {
+            frmMain frm = StartClient();
+            MyButton button = Find<MyButton>(frm, "btnCooler");
+            Until(() => button.Visible);
+            Click(button);
+            AnimationDownCtl ctl = Find<AnimationDownCtl>(frm, "animationDownCtl2");
+            Assert.True(ctl.Visible);
+            Assert.Equal(100, ctl.Col);
+            Find<MyRadioButton>(ctl, "myRadioButton2").Checked = true;
+            ctl.Mode = 23;
+            ctl.LedColor = 2;
+            Assert.Equal("23", ReadWriteINI.ReadIniData("config", "Mode", "", new ProductCooler(100, 8, new byte[4]).ConfigPath));
+        }
+
+        static void CoolerModeOnService()
+        {
+            var cooler = ((ProductCooler[])typeof(DllWrapperHelp).GetField("productCoolers", Hidden).GetValue(null))[0];
+            AppDomain.CurrentDomain.SetData("result", cooler.Mode + "," + cooler.LedColor);
+        }
+
+        [Fact]
+        public void NewScreenPageChangesWhatTheServicePlays()
+        {
+            string ini = new ProductCooler(100, 8, new byte[4]).ConfigPath;
+            string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+            try
+            {
+                Assert.Equal("23,2", Run(CoolerModeOnService, CoolerMode));
+            }
+            finally
+            {
+                if (saved == null) File.Delete(ini); else File.WriteAllText(ini, saved);
+            }
+        }
+
+        static void HardwarePage()
+        {
+            frmMain frm = StartClient();
+            Click(Find<MyButton>(frm, "btnHardware"));
+            frmyjxx page = frm.Controls.Find("frmyjxx", true).OfType<frmyjxx>().Single();
+            Label cpu = Find<Label>(page, "la_cpu1");
+            Until(() => cpu.Text.Contains("MHz"));
+            Click(Find<MyButton>(frm, "btnDevices"));
+            Assert.True(page.IsDisposed);
+        }
+
+        [Fact]
+        public void HardwarePageShowsLiveCpuReadings()
+        {
+            Run(null, HardwarePage);
+        }
+
+        static void Editor()
+        {
+            frmMain frm = StartClient();
+            Click(Find<Label>(Find<AnimationDownCtl>(frm, "animationDownCtl1"), "label4"));
+            Assert.True(frm.frmedit.Visible);
+            frm.frmedit.Close();
+        }
+
+        [Fact]
+        public void EditorOpensFromTheEditLabel()
+        {
+            Run(null, Editor);
+        }
+
+        static void Warning()
+        {
+            frmMain frm = StartClient();
+            Program.GetField("hihtWarningVal").SetValue(null, -300f);
+            Find<CheckBox>(frm, "checkWarning").Checked = true;
+            NotifyIcon icon = (NotifyIcon)typeof(frmMain).GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+            Until(() => icon.Icon == Program.GetProperty("EmptyIcon").GetValue(null));
+            Until(() => icon.Icon == frm.Icon);
+        }
+
+        [Fact]
+        public void HighTemperatureWarningBlinksTheTrayIcon()
+        {
+            Run(null, Warning);
+        }
+    }
+}
