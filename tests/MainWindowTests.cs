@@ -55,7 +55,7 @@ namespace MatrixScreen.Tests
                         AppDomain.Unload(client);
                     }
                 }
-                service.DoCallBack(onService ?? StopService);
+                if (onService != null) service.DoCallBack(onService);
                 return (string)service.GetData("result");
             }
             finally
