@@ -15,7 +15,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CydaTro;
 using MatrixScreen.MyControls;
-using XKWHelpLib;
+using MIVEVOHelpLib;
 
 namespace MatrixScreen.From
 {
