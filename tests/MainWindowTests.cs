@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CydaTro;
 using MIVEVOHelpLib;
+using MatrixScreen.Class;
 using MatrixScreen.From;
 using MatrixScreen.MyControls;
 using Xunit;
@@ -48,7 +49,9 @@ namespace MatrixScreen.Tests
                     AppDomain client = Domain("client", dir, port);
                     try
                     {
-                        client.DoCallBack(job);
+                        client.SetData("job", job);
+                        client.DoCallBack(RunJob);
+                        if (client.GetData("error") != null) throw new Xunit.Sdk.XunitException((string)client.GetData("error"));
                     }
                     finally
                     {
@@ -63,6 +66,21 @@ namespace MatrixScreen.Tests
                 service.DoCallBack(StopService);
                 AppDomain.Unload(service);
                 Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs the job and keeps its failure as text, since xunit's exceptions don't cross domains.
+        /// </summary>
+        static void RunJob()
+        {
+            try
+            {
+                ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("job"))();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("error", e.ToString());
             }
         }
 
@@ -82,7 +100,7 @@ namespace MatrixScreen.Tests
         static void StartService()
         {
             typeof(ClientTests).GetMethod("StartService", Hidden).Invoke(null, null);
-            DllWrapperHelp.hardware = new JalriRen();
+            DllWrapperHelp.hardware = new CydaTro.JalriRen();
             DllWrapperHelp.hardware.Init();
             DllWrapperHelp.hardware.OpenRefresh(500);
             DeviceTime.Instance.Start();
@@ -104,6 +122,7 @@ namespace MatrixScreen.Tests
             HardwareData.Instance.hostPort = (int)AppDomain.CurrentDomain.GetData("port");
             HardwareData.Instance.callBack += (UdpUtil.ActiveEvent)Delegate.CreateDelegate(typeof(UdpUtil.ActiveEvent), Program.GetMethod("CallBack_Recv", Hidden));
             Assert.True(HardwareData.Instance.Init(0));
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
             HardwareData.Instance.GetHardwareData(0);
             foreach (string step in new[] { "GetRunData", "GetCheckOnlineDevice", "GetDevices", "CreatEmptyIcon" })
             {
@@ -246,6 +265,7 @@ namespace MatrixScreen.Tests
             AnimationDownCtl ctl = Find<AnimationDownCtl>(frm, "animationDownCtl2");
             Assert.True(ctl.Visible);
             Assert.Equal(100, ctl.Col);
+            Directory.CreateDirectory(Path.GetDirectoryName(new ProductCooler(100, 8, new byte[4]).ConfigPath));
             Find<MyRadioButton>(ctl, "myRadioButton2").Checked = true;
             ctl.Mode = 23;
             ctl.LedColor = 2;
@@ -307,10 +327,13 @@ namespace MatrixScreen.Tests
         static void Warning()
         {
             frmMain frm = StartClient();
-            Program.GetField("hihtWarningVal").SetValue(null, -300f);
-            Find<CheckBox>(frm, "checkWarning").Checked = true;
+            CheckBox warning = Find<CheckBox>(frm, "checkWarning");
+            warning.Checked = true;
             NotifyIcon icon = (NotifyIcon)typeof(frmMain).GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
-            Until(() => icon.Icon == Program.GetProperty("EmptyIcon").GetValue(null));
+            // This machine's sensors may give no temperature, so the run data's is stood in for.
+            FieldInfo cpuTemp = Program.GetField("cpuTemp", Hidden);
+            Until(() => { cpuTemp.SetValue(null, 90f); return icon.Icon == Program.GetProperty("EmptyIcon").GetValue(null); });
+            warning.Checked = false;
             Until(() => icon.Icon == frm.Icon);
         }
 
