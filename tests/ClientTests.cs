@@ -15,20 +15,24 @@ using MatrixScreen.From;
 using MatrixScreen.MyControls;
 using Xunit;
 
+// The service and client tests share this process's singletons (HardwareData, DeviceHelp) and the
+// device stand-in's MATRIXCOMM_DEVICES, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MatrixScreen.Tests
 {
     public class ClientTests
     {
         /// <summary>
-        /// One start of the program on the given product.ini, in its own AppDomain so the product
-        /// and group lists are read afresh, as after a restart.
+        /// One start of the program in its own AppDomain (own statics, as a new process), e.g. on the
+        /// given product.ini, so the product and group lists are read afresh, as after a restart.
         /// </summary>
-        static string Run(string ini, CrossAppDomainDelegate job)
+        static string Run(string name, object value, CrossAppDomainDelegate job)
         {
             AppDomain domain = AppDomain.CreateDomain("run", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.SetData("ini", ini);
+                domain.SetData(name, value);
                 domain.DoCallBack(job);
                 return (string)domain.GetData("result");
             }
@@ -73,8 +77,8 @@ namespace MatrixScreen.Tests
             string ini = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-product.ini");
             try
             {
-                Run(ini, ChangeSettings);
-                Assert.Equal("Name0,True,G,30,70,1,3,2", Run(ini, ReadSettings));
+                Run("ini", ini, ChangeSettings);
+                Assert.Equal("Name0,True,G,30,70,1,3,2", Run("ini", ini, ReadSettings));
             }
             finally
             {
@@ -102,45 +106,57 @@ namespace MatrixScreen.Tests
             DeviceHelp.Instance.DeviceClose();
         }
 
+        /// <summary>
+        /// The client as Program runs it: linked to the service's port, its 500 ms and 1 s timers
+        /// started, messages pumped until listdevice and the screen buffer are filled.
+        /// </summary>
+        static void RunClient()
+        {
+            HardwareData.Instance.hostPort = (int)AppDomain.CurrentDomain.GetData("port");
+            HardwareData.Instance.Init(0);
+            Type program = typeof(frmMain).Assembly.GetType("MatrixScreen.Program");
+            program.GetMethod("GetCheckOnlineDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            program.GetMethod("GetDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            var listdevice = (List<Dictionary<string, string>>)program.GetField("listdevice").GetValue(null);
+            int type, width = 0, height = 0;
+            byte[] uuid;
+            for (int end = Environment.TickCount + 3000; Environment.TickCount < end && (listdevice.Count == 0 || width == 0);)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                DeviceHelp.Instance.pDeviceInfo.GetScreenPixel(1, out type, out width, out height, out uuid);
+            }
+            HardwareData.Instance.Release();
+            AppDomain.CurrentDomain.SetData("result", string.Join(" ", listdevice.Select(d => d["no"] + ":" + d["width"] + "x" + d["height"]))
+                + ", row of 3: " + DeviceHelp.Instance.GetScreenRow(3) + ", screen 1: " + width + "x" + height);
+        }
+
         [Fact]
         public void ClientTimersListTheServicesUnitsAndScreens()
         {
             string devices = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-devices.txt");
             File.WriteAllText(devices, "unit 0 28 8\nunit 3 16 16\nscreen 1 100 8 0A0B0C0D\n");
+            string before = Environment.GetEnvironmentVariable("MATRIXCOMM_DEVICES");
             Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", devices);
             int port;
             using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
                 port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
             }
+            // Service and client each in their own domain: each has its own DeviceHelp, as two
+            // processes would.
             AppDomain service = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 service.SetData("port", port);
                 service.DoCallBack(StartService);
-                HardwareData.Instance.hostPort = port;
-                Assert.True(HardwareData.Instance.Init(0));
-                Type program = typeof(frmMain).Assembly.GetType("MatrixScreen.Program");
-                program.GetMethod("GetCheckOnlineDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-                program.GetMethod("GetDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-                var listdevice = (List<Dictionary<string, string>>)program.GetField("listdevice").GetValue(null);
-                for (int end = Environment.TickCount + 3000; Environment.TickCount < end && (listdevice.Count == 0 || DeviceHelp.Instance.pDeviceInfo[10] == 0);)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(20);
-                }
-                Assert.Equal("0:28x8 3:16x16", string.Join(" ", listdevice.Select(d => d["no"] + ":" + d["width"] + "x" + d["height"])));
-                Assert.Equal(16, DeviceHelp.Instance.GetScreenRow(3));
-                int type, width, height;
-                byte[] uuid;
-                Assert.True(DeviceHelp.Instance.pDeviceInfo.GetScreenPixel(1, out type, out width, out height, out uuid));
-                Assert.Equal("100x8", width + "x" + height);
+                Assert.Equal("0:28x8 3:16x16, row of 3: 16, screen 1: 100x8", Run("port", port, RunClient));
             }
             finally
             {
-                HardwareData.Instance.Release();
                 service.DoCallBack(StopService);
                 AppDomain.Unload(service);
+                Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", before);
                 File.Delete(devices);
             }
         }
@@ -165,17 +181,18 @@ namespace MatrixScreen.Tests
         [Fact]
         public void BackspaceReleasedInTheEditorUndoesTheLastStroke()
         {
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
             using (frmEdit frm = new frmEdit())
             {
                 frm.SetMode(8, 28);
-                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
-                Color before = grid.GetGridColor(0, 0);
-                grid.SetGridColor(0, 0, Color.Red);
                 frm.Show();
+                Application.DoEvents();
+                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
+                grid.SetGridColor(3, 3, Color.Red);
                 Message up = Message.Create(frm.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
-                // A message through the program's message loop passes the installed filters first.
+                // The message loop hands every message to the installed filters first.
                 Assert.False(Application.FilterMessage(ref up));
-                Assert.Equal(before, grid.GetGridColor(0, 0));
+                Assert.Equal(0, grid.GetGridColor(3, 3).A);
             }
         }
     }
