@@ -13,9 +13,6 @@ using MatrixScreen.From;
 using MatrixScreen.MyControls;
 using Xunit;
 
-// The client and service tests share the device stand-in and its environment.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MatrixScreen.Tests
 {
     public class MainWindowTests
