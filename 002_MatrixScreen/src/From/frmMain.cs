@@ -426,8 +426,8 @@ namespace MatrixScreen.From
             this.panelDevices = new Panel();
             this.panelView = new Panel();
             this.deviceControl1 = new DeviceControl();
-            this.btnGroup = NewButton("btnGroup", "编组", 10, 196, (sender, e) => deviceControl1.AddGroup(ProductGroup.groupName));
-            this.btnUngroup = NewButton("btnUngroup", "取消编组", 140, 196, (sender, e) => deviceControl1.RemoveGroup());
+            this.btnGroup = NewButton("btnGroup", "编组", 10, 196, (sender, e) => { deviceControl1.AddGroup(ProductGroup.groupName); LoadDevices(); });
+            this.btnUngroup = NewButton("btnUngroup", "取消编组", 140, 196, (sender, e) => { deviceControl1.RemoveGroup(); LoadDevices(); });
             this.fanControl1 = new FanControl();
             this.argbLight1 = new ARGBLight();
             this.animationDownCtl1 = new AnimationDownCtl();
