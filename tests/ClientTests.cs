@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -88,23 +86,19 @@ namespace MatrixScreen.Tests
         }
 
         /// <summary>
-        /// The service's device and command steps of DllWrapperHelp.Init, on the port given.
+        /// The service as TaltaRa starts it, in the domain this runs in; its port goes to "port".
         /// </summary>
-        static void StartService()
+        internal static void StartService()
         {
-            DeviceHelp.Instance.DeviceOpen();
-            DeviceHelp.Instance.CheckOnlineDevice();
-            DeviceHelp.Instance.GetDeviceInfo(true);
-            UdpUtil.Singleton.Bind((int)AppDomain.CurrentDomain.GetData("port"));
-            UdpUtil.Singleton.Command_Recv += (UdpUtil.ActiveEvent)Delegate.CreateDelegate(typeof(UdpUtil.ActiveEvent),
-                typeof(DllWrapperHelp).GetMethod("Recv_Command_Click", BindingFlags.NonPublic | BindingFlags.Static));
-            UdpUtil.Singleton.BeginReceive();
+            CydaTroHelp service = new CydaTroHelp();
+            Assert.True(service.Start("test"));
+            AppDomain.CurrentDomain.SetData("service", service);
+            AppDomain.CurrentDomain.SetData("port", DllWrapperHelp.localPort);
         }
 
-        static void StopService()
+        internal static void StopService()
         {
-            UdpUtil.Singleton.Close();
-            DeviceHelp.Instance.DeviceClose();
+            ((CydaTroHelp)AppDomain.CurrentDomain.GetData("service")).Stop();
         }
 
         /// <summary>
@@ -139,19 +133,13 @@ namespace MatrixScreen.Tests
             File.WriteAllText(devices, "unit 0 28 8\nunit 3 16 16\nscreen 1 100 8 0A0B0C0D\n");
             string before = Environment.GetEnvironmentVariable("MATRIXCOMM_DEVICES");
             Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", devices);
-            int port;
-            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            {
-                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
-            }
             // Service and client each in their own domain: each has its own DeviceHelp, as two
             // processes would.
             AppDomain service = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                service.SetData("port", port);
                 service.DoCallBack(StartService);
-                Assert.Equal("0:28x8 3:16x16, row of 3: 16, screen 1: 100x8", Run("port", port, RunClient));
+                Assert.Equal("0:28x8 3:16x16, row of 3: 16, screen 1: 100x8", Run("port", service.GetData("port"), RunClient));
             }
             finally
             {

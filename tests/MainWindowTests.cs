@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -32,15 +30,11 @@ namespace MatrixScreen.Tests
             File.WriteAllText(Path.Combine(dir, "devices.txt"), "unit 0 28 8\nunit 1 28 8\nscreen 0 100 8 0A0B0C0D\n");
             Environment.SetEnvironmentVariable("MATRIXCOMM_DEVICES", Path.Combine(dir, "devices.txt"));
             Environment.SetEnvironmentVariable("MATRIXCOMM_LOG", Path.Combine(dir, "log.txt"));
-            int port;
-            using (UdpClient free = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            {
-                port = ((IPEndPoint)free.Client.LocalEndPoint).Port;
-            }
-            AppDomain service = Domain("service", dir, port);
+            AppDomain service = Domain("service", dir, 0);
             try
             {
-                service.DoCallBack(StartService);
+                service.DoCallBack(ClientTests.StartService);
+                int port = (int)service.GetData("port");
                 foreach (var job in jobs)
                 {
                     AppDomain client = Domain("client", dir, port);
@@ -60,7 +54,7 @@ namespace MatrixScreen.Tests
             }
             finally
             {
-                service.DoCallBack(StopService);
+                service.DoCallBack(ClientTests.StopService);
                 AppDomain.Unload(service);
                 Directory.Delete(dir, true);
             }
@@ -88,27 +82,6 @@ namespace MatrixScreen.Tests
             domain.SetData("port", port);
             domain.DoCallBack(() => ProductInfo.DefaultPath = Path.Combine((string)AppDomain.CurrentDomain.GetData("dir"), "product.ini"));
             return domain;
-        }
-
-        /// <summary>
-        /// ClientTests' service, with the steps of DllWrapperHelp.Init that play: sensor reader,
-        /// fan heartbeat, download thread and the screens' players.
-        /// </summary>
-        static void StartService()
-        {
-            typeof(ClientTests).GetMethod("StartService", Hidden).Invoke(null, null);
-            DllWrapperHelp.hardware = new CydaTro.JalriRen();
-            DllWrapperHelp.hardware.Init();
-            DllWrapperHelp.hardware.OpenRefresh(500);
-            DeviceTime.Instance.Start();
-            typeof(DllWrapperHelp).GetMethod("InitUploadTask", Hidden).Invoke(null, null);
-            typeof(DllWrapperHelp).GetMethod("UsbNotification_CallBack", Hidden).Invoke(null, null);
-        }
-
-        static void StopService()
-        {
-            DeviceTime.Instance.Stop();
-            typeof(ClientTests).GetMethod("StopService", Hidden).Invoke(null, null);
         }
 
         /// <summary>
