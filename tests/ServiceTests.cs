@@ -104,7 +104,15 @@ namespace MatrixScreen.Tests
             Assert.True(float.Parse(packge["clock"].ToString()) > 0);
             Assert.InRange(float.Parse(packge["load"].ToString()), 0, 100);
             // Static data comes from WMI, which Mono lacks: an empty list, but an answer.
-            Assert.NotNull(JArray.Parse(Encoding.UTF8.GetString(HardwareData.Instance.GetHardwareData(1000).Data)));
+            var replies = new List<CommandNo>();
+            UdpUtil.ActiveEvent recv = command => replies.Add(command.Cmd);
+            HardwareData.Instance.callBack += recv;
+            HardwareData.Instance.GetHardwareData(0);
+            HardwareData.Instance.GetHardwareData((int)CommandNo.运行数据);
+            Thread.Sleep(500);
+            HardwareData.Instance.callBack -= recv;
+            Assert.Contains(CommandNo.静态数据, replies);
+            Assert.Contains(CommandNo.运行数据, replies);
         }
 
         [Fact]

@@ -257,9 +257,9 @@ uint32_t DirPlayOneFrame(uint32_t index, uint8_t *frame, uint32_t size)
     return isOpen;
 }
 
-/* 0 while the device is open, 1 (no device) otherwise. */
+/* 1 while the device is open, 0 otherwise, as every call. */
 uint32_t GetErrorCode(void)
 {
     logEnd("GetErrorCode");
-    return !isOpen;
+    return isOpen;
 }

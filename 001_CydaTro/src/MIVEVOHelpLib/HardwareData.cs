@@ -160,11 +160,12 @@ namespace MIVEVOHelpLib
         }
 
         /// <summary>
-        /// 静态数据, the reply comes as IF_SYSTEM_SENSOR_DATA_READ
+        /// Asks for the data that type names: (int)CommandNo.运行数据 only the run data, anything else
+        /// the static data. The reply comes through callBack.
         /// </summary>
-        public ICombination GetHardwareData(int timeout)
+        public void GetHardwareData(int type)
         {
-            return Request(CommandNo.IF_SYSTEM_SENSOR_DATA_READ, null, timeout);
+            Request(type == (int)CommandNo.运行数据 ? CommandNo.运行数据 : CommandNo.静态数据, null, 0);
         }
 
         /// <summary>
