@@ -219,6 +219,18 @@ namespace MatrixScreen.Tests
         }
 
         [Fact]
+        public void ASecondServiceCannotTakeThePort()
+        {
+            // Another domain has its own UdpUtil, as another process would.
+            AppDomain other = AppDomain.CreateDomain("other", null, AppDomain.CurrentDomain.SetupInformation);
+            other.SetData("port", DllWrapperHelp.localPort);
+            other.DoCallBack(() => AppDomain.CurrentDomain.SetData("bound", UdpUtil.Singleton.Bind((int)AppDomain.CurrentDomain.GetData("port"))));
+            Assert.False((bool)other.GetData("bound"));
+            AppDomain.Unload(other);
+            Assert.True(HardwareData.Instance.CheckService(1000));
+        }
+
+        [Fact]
         public void DataItemJsonRoundTrip()
         {
             var item = new HardwareDataInfo.DataItem(HardwareDataInfo.DataType.内存, new List<Dictionary<string, object>>

@@ -34,6 +34,8 @@ namespace MIVEVOHelpLib
             {
                 Close();
                 _socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                // Mono shares a port between sockets unless told otherwise.
+                _socket.ExclusiveAddressUse = true;
                 _socket.Bind(new IPEndPoint(IPAddress.Loopback, port));
                 return true;
             }
