@@ -4,7 +4,8 @@
  * and in total from /proc/stat between two Updates, and a package temperature from hwmon or
  * /sys/class/thermal when the machine has one. Memory gives its load from /proc/meminfo, each disk
  * its activity from /proc/diskstats, and the mainboard one sub-hardware per hwmon chip with fans.
- * Per-core sensors are named "CPU Core #N", as the reader expects.
+ * Per-core sensors are named "CPU Core #N", as the reader expects. The environment variable
+ * JALRIREN_SYS names a folder read in place of /sys.
  */
 using System;
 using System.Collections.Generic;
@@ -32,6 +33,11 @@ namespace JalriRen.Hardware
 
     internal abstract class HardwareNode : IHardware
     {
+        /// <summary>
+        /// The folder read in place of /sys: JALRIREN_SYS, so that a made-up hwmon can be given.
+        /// </summary>
+        protected static readonly string Sys = Environment.GetEnvironmentVariable("JALRIREN_SYS") ?? "/sys";
+
         protected List<ISensor> _sensors = new List<ISensor>();
         protected List<IHardware> _subHardware = new List<IHardware>();
 
@@ -162,7 +168,7 @@ namespace JalriRen.Hardware
             {
                 _clocks[i].Value = i < clocks.Count
                     ? clocks[i]
-                    : ReadNumber("/sys/devices/system/cpu/cpu" + i + "/cpufreq/scaling_cur_freq", 1000f);
+                    : ReadNumber(Sys + "/devices/system/cpu/cpu" + i + "/cpufreq/scaling_cur_freq", 1000f);
             }
 
             if (_temperature != null)
@@ -223,14 +229,14 @@ namespace JalriRen.Hardware
         private static string FindTemperature()
         {
             string[] drivers = { "coretemp", "k10temp", "zenpower", "cpu_thermal" };
-            foreach (string dir in Directories("/sys/class/hwmon", "hwmon*"))
+            foreach (string dir in Directories(Sys + "/class/hwmon", "hwmon*"))
             {
                 if (drivers.Contains(ReadText(Path.Combine(dir, "name"))) && File.Exists(Path.Combine(dir, "temp1_input")))
                 {
                     return Path.Combine(dir, "temp1_input");
                 }
             }
-            string[] zones = Directories("/sys/class/thermal", "thermal_zone*")
+            string[] zones = Directories(Sys + "/class/thermal", "thermal_zone*")
                 .Where(z => File.Exists(Path.Combine(z, "temp"))).ToArray();
             string zone = zones.FirstOrDefault(z => ReadText(Path.Combine(z, "type")) == "x86_pkg_temp") ?? zones.FirstOrDefault();
             return zone == null ? null : Path.Combine(zone, "temp");
@@ -266,7 +272,7 @@ namespace JalriRen.Hardware
         private long _lastBusy;
         private Stopwatch _clock = Stopwatch.StartNew();
 
-        private Disk(string device) : base(ReadText("/sys/block/" + device + "/device/model") ?? device, HardwareType.HDD)
+        private Disk(string device) : base(ReadText(Sys + "/block/" + device + "/device/model") ?? device, HardwareType.HDD)
         {
             _device = device;
             _activity = AddSensor("Activity", SensorType.Load);
@@ -278,7 +284,7 @@ namespace JalriRen.Hardware
         /// </summary>
         public static List<IHardware> FindAll()
         {
-            return Directories("/sys/block", "*")
+            return Directories(Sys + "/block", "*")
                 .Where(d => Directory.Exists(Path.Combine(d, "device")))
                 .Select(d => (IHardware)new Disk(Path.GetFileName(d))).ToList();
         }
@@ -315,9 +321,9 @@ namespace JalriRen.Hardware
 
     internal class Mainboard : HardwareNode
     {
-        public Mainboard() : base(ReadText("/sys/class/dmi/id/board_name") ?? "Mainboard", HardwareType.Mainboard)
+        public Mainboard() : base(ReadText(Sys + "/class/dmi/id/board_name") ?? "Mainboard", HardwareType.Mainboard)
         {
-            foreach (string dir in Directories("/sys/class/hwmon", "hwmon*"))
+            foreach (string dir in Directories(Sys + "/class/hwmon", "hwmon*"))
             {
                 FanChip chip = new FanChip(dir);
                 if (chip.Sensors.Length > 0)

@@ -1,14 +1,16 @@
 /*
  * Stand-in for the cooler's USB device: a plain replacement for its native library MatrixComm.dll,
  * built as libMatrixComm.so, which Mono loads for [DllImport("MatrixComm.dll")].
- * The connected hardware is read, on every CheckOnlineDevice and GetDevices, from the text file
- * named by MATRIXCOMM_DEVICES, one line each: "unit N WIDTH HEIGHT" (channel N, 0-13) and
+ * The connected hardware is read, on every GetDevices and every call that answers with the
+ * online-device buffer, from the text file named by MATRIXCOMM_DEVICES, one line each:
+ * "unit N WIDTH HEIGHT" (channel N, 0-13) and
  * "screen I WIDTH HEIGHT UUIDHEX" (record I, 0-1). Without that file there is no device.
  * Every call appends one line to the file named by MATRIXCOMM_LOG: the function name, its numeric
  * arguments, and for each buffer its byte count and first 16 bytes in hex. The managed side passes
  * arrays without their length, so buffer sizes are those its callers use (115-byte online-device
  * buffer, 11-byte LED mode block, 10-byte display and time/temperature blocks, 100-byte screen
- * buffer). Calls return 1 while the device is open, 0 otherwise.
+ * buffer). Calls return 1 while the device is open, 0 otherwise. Every call that takes the
+ * online-device buffer as returnData fills it after its own work, as CheckOnlineDevice does.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -97,12 +99,13 @@ void DeviceClose(void)
     isOpen = 0;
 }
 
-uint32_t CheckOnlineDevice(uint8_t *returnData)
+/*
+ * The device's answer to every call that takes returnData: the units from MATRIXCOMM_DEVICES, the
+ * flow byte, each unit's light and fan speed. 0 when the device is closed or the file is gone.
+ */
+static uint32_t answer(uint8_t *returnData)
 {
-    char line[256] = "CheckOnlineDevice";
     int n, mask = 0;
-    logBuf(line, returnData, INFO_SIZE);
-    logEnd(line);
     if (!isOpen || !(isOpen = readDevices()))
         return 0;
     memset(returnData, 0, INFO_SIZE);
@@ -123,6 +126,14 @@ uint32_t CheckOnlineDevice(uint8_t *returnData)
     returnData[1] = (uint8_t)mask;
     returnData[2] = flowMode;
     return 1;
+}
+
+uint32_t CheckOnlineDevice(uint8_t *returnData)
+{
+    char line[256] = "CheckOnlineDevice";
+    logBuf(line, returnData, INFO_SIZE);
+    logEnd(line);
+    return answer(returnData);
 }
 
 uint32_t GetDevices(uint8_t *buffer)
@@ -157,7 +168,7 @@ static uint32_t channelCommand(const char *name, uint32_t channels, uint8_t *ret
     logArg(line, channels);
     logBuf(line, returnData, INFO_SIZE);
     logEnd(line);
-    return isOpen;
+    return answer(returnData);
 }
 
 uint32_t SetDisplayRestart(uint32_t channels, uint8_t *returnData)
@@ -198,7 +209,7 @@ uint32_t SetFanSpeed(uint32_t channels, uint32_t percent, uint8_t *returnData)
     for (n = 0; isOpen && n < UNITS; n++)
         if (channels >> n & 1)
             fanPercent[n] = percent;
-    return isOpen;
+    return answer(returnData);
 }
 
 uint32_t SetLedMode(uint32_t channels, uint8_t *ledModes, uint8_t *returnData)
@@ -208,7 +219,7 @@ uint32_t SetLedMode(uint32_t channels, uint8_t *ledModes, uint8_t *returnData)
     logBuf(line, ledModes, 11);
     logBuf(line, returnData, INFO_SIZE);
     logEnd(line);
-    return isOpen;
+    return answer(returnData);
 }
 
 /* info starts with the light byte, which the unit then reports in its record. */
@@ -223,7 +234,7 @@ uint32_t SetDisplayInfo(uint32_t channels, uint8_t *info, uint8_t *returnData)
     for (n = 0; isOpen && info && n < UNITS; n++)
         if (channels >> n & 1)
             light[n] = info[0];
-    return isOpen;
+    return answer(returnData);
 }
 
 uint32_t SetTimeTempInfo(uint8_t *timeTempInfo, uint8_t *returnData)
@@ -232,7 +243,7 @@ uint32_t SetTimeTempInfo(uint8_t *timeTempInfo, uint8_t *returnData)
     logBuf(line, timeTempInfo, 10);
     logBuf(line, returnData, INFO_SIZE);
     logEnd(line);
-    return isOpen;
+    return answer(returnData);
 }
 
 uint32_t DownloadResources(uint32_t channels, uint32_t width, uint32_t high, uint8_t *pResource, uint32_t byteSize)
