@@ -184,5 +184,28 @@ namespace MatrixScreen.Tests
                 Assert.Equal(0, grid.GetGridColor(3, 3).A);
             }
         }
+
+        [Fact]
+        public void DeletingAFrameLoadsTheFrameNowSelected()
+        {
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
+            using (frmEdit frm = new frmEdit())
+            {
+                frm.SetMode(8, 28);
+                frm.Show();
+                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
+                AnimationPic pic = (AnimationPic)frm.Controls.Find("animationPic1", true)[0];
+                // Frames 1-4, frame n marked in column n.
+                for (int n = 0; n < 4; n++)
+                {
+                    if (n > 0) pic.AddData(null, n);
+                    pic.SelectIndex = n;
+                    grid.SetGridColor(0, n, Color.Red);
+                }
+                pic.SelectIndex = 2;
+                typeof(frmEdit).GetMethod("la_remove_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+                Assert.Equal(new[] { 0, 255 }, new[] { grid.GetGridColor(0, 2).A, grid.GetGridColor(0, 3).A }.Select(a => (int)a));
+            }
+        }
     }
 }

@@ -208,6 +208,44 @@ namespace MatrixScreen.Tests
             Run(null, Light);
         }
 
+        static void LightSpeedOfTheClickedUnit()
+        {
+            frmMain frm = StartClient();
+            Until(() => Tiles(frm).Length == 2);
+            ProductInfo product = Tiles(frm)[0].Products[0];
+            product.Speed = 4;
+            Click(Tiles(frm)[0]);
+            Find<ARGBLight>(frm, "argbLight1").orientation = 1;
+            Assert.Equal(1, product.Orientation);
+            Assert.Equal(4, product.Speed);
+        }
+
+        [Fact]
+        public void LightEditorKeepsTheClickedUnitsSpeed()
+        {
+            Run(null, LightSpeedOfTheClickedUnit);
+        }
+
+        static void NoReply()
+        {
+            frmMain frm = StartClient();
+            MyButton cooler = Find<MyButton>(frm, "btnCooler");
+            Until(() => Tiles(frm).Length == 2 && cooler.Visible);
+            using (var silent = new System.Net.Sockets.UdpClient(0))
+            {
+                HardwareData.Instance.hostPort = ((System.Net.IPEndPoint)silent.Client.LocalEndPoint).Port;
+                int end = Environment.TickCount + 2500;
+                Until(() => Environment.TickCount > end);
+                Assert.True(Tiles(frm).Length == 2 && cooler.Visible);
+            }
+        }
+
+        [Fact]
+        public void WindowKeepsTheUnitsAndScreenWhenTheServiceIsSilent()
+        {
+            Run(null, NoReply);
+        }
+
         static void ScreenProgram()
         {
             frmMain frm = StartClient();

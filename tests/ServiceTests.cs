@@ -128,6 +128,25 @@ namespace MatrixScreen.Tests
             Assert.Equal(new byte[] { 0x0A, 0x0B, 0x0C, 0x0D }, uuid);
         }
 
+        [Fact]
+        public void ASubscriberThatWaitsHoldsUpNoReply()
+        {
+            // As frmyjxx's, whose Invoke waits for the UI thread while a timer there waits for a reply.
+            var release = new ManualResetEvent(false);
+            UdpUtil.ActiveEvent wait = command => release.WaitOne();
+            HardwareData.Instance.callBack += wait;
+            try
+            {
+                Assert.NotNull(HardwareData.Instance.GetDeviceInfo(1000));
+                Assert.NotNull(HardwareData.Instance.GetDeviceInfo(1000));
+            }
+            finally
+            {
+                HardwareData.Instance.callBack -= wait;
+                release.Set();
+            }
+        }
+
         private static string SaveAni(int rows, int cols, Color color, string path)
         {
             var ani = new AnimationFrame(rows, cols);

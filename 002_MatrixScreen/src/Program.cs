@@ -591,7 +591,7 @@ namespace MatrixScreen
             {
                 // The window builds its strip from this first buffer, since the timer's first tick
                 // only takes the snapshot and raises no update.
-                DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200);
+                DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200) ?? DeviceHelp.Instance.deviceInfo;
                 timerLoadUI = new System.Windows.Forms.Timer();
                 timerLoadUI.Interval = 500;
 
@@ -599,8 +599,9 @@ namespace MatrixScreen
                 {
                     try
                     {
-                        // The client never opens the device: the online buffer is the service's.
-                        DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200);
+                        // The client never opens the device: the online buffer is the service's,
+                        // and the last one stays when a reply is late.
+                        DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200) ?? DeviceHelp.Instance.deviceInfo;
                         var data = DeviceHelp.Instance.deviceInfo;
                         bool isRefresh = false;
                         // Only the first tick fills listdevice, with every index from 0 to 13
@@ -697,7 +698,7 @@ namespace MatrixScreen
                 {
                     try
                     {
-                        DeviceHelp.Instance.pDeviceInfo = HardwareData.Instance.GetDeviceInfo2(200);
+                        DeviceHelp.Instance.pDeviceInfo = HardwareData.Instance.GetDeviceInfo2(200) ?? DeviceHelp.Instance.pDeviceInfo;
                         var data = DeviceHelp.Instance.pDeviceInfo;
                         bool isVTranform = false;//竖换横
                         bool isHTranform = false;//横换竖

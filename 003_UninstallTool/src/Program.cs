@@ -93,6 +93,10 @@ namespace UninstallTool
                     {
                         return item;
                     }
+                    if (fileName == "MatrixSereen X-Astra-Green2 Service".ToLower())
+                    {
+                        return item;
+                    }
                 }
                 return null;
             }

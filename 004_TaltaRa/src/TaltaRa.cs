@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.ServiceProcess;
 
 using CydaTro;
@@ -35,7 +36,7 @@ namespace TaltaRa
                 // Logging is switched on and pointed at a path only here, just before the failure
                 // entry is written.
                 Log.IsLog = true;
-                Log.LogPath = ReadWriteINI.DefaultPath;
+                Log.LogPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log.txt");
                 Log.WriteLog(string.Format("{0}.{1}:\r\n\t{2}", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName, System.Reflection.MethodBase.GetCurrentMethod().Name, ex.ToString()));
                 // Rethrowing after logging makes OnStart fail, so the service does not report a
                 // running state.

@@ -1,6 +1,7 @@
 /*
  * The client side of the command wire (packet layout in Combination.cs). Init opens a local UDP
- * socket and a receive loop that raises callBack for every reply of the service at hostIP:hostPort.
+ * socket and a receive loop that raises callBack, on a pool thread, for every reply of the service
+ * at hostIP:hostPort.
  * Each sender's int is how many milliseconds it waits for the reply: 0 only sends, and the reply
  * then arrives through callBack alone.
  */
@@ -91,7 +92,9 @@ namespace MIVEVOHelpLib
                             }
                         }
                     }
-                    callBack?.Invoke(command);
+                    // Raised on a pool thread, so that a subscriber that waits (on the UI thread,
+                    // say) holds up no reply a request waits for.
+                    ThreadPool.QueueUserWorkItem(state => callBack?.Invoke(command));
                 }
                 catch (Exception)
                 {

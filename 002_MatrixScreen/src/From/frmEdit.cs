@@ -1711,6 +1711,9 @@ namespace MatrixScreen.From
             {
                 if (animationPic1.SelectIndex < 0)
                     return;
+                // Remove raises SelectClick with the index now selected, which may be the removed
+                // one's: the grid must load that frame.
+                selectPicIndex = -1;
                 animationPic1.Remove(animationPic1.SelectIndex);
             }
             catch (Exception)

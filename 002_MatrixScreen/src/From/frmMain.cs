@@ -489,6 +489,8 @@ namespace MatrixScreen.From
             this.animationDownCtl1.Name = "animationDownCtl1";
             this.animationDownCtl1.Row = 8;
             this.animationDownCtl1.Size = new Size(297, 112);
+            this.animationDownCtl1.DropDownHeight0 = 100;
+            this.animationDownCtl1.DropDownHeight1 = 80;
             // 
             // panelCooler
             // 
@@ -499,6 +501,8 @@ namespace MatrixScreen.From
             this.animationDownCtl2.Location = new Point(496, 290);
             this.animationDownCtl2.Name = "animationDownCtl2";
             this.animationDownCtl2.Size = new Size(297, 112);
+            this.animationDownCtl2.DropDownHeight0 = 100;
+            this.animationDownCtl2.DropDownHeight1 = 80;
             // 
             // panelSettings
             // 

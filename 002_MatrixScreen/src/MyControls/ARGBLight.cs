@@ -257,9 +257,9 @@ namespace MatrixScreen.MyControls
 
         /// <summary>
         /// A null product is ignored, and any exception is swallowed, which can leave the state
-        /// partly applied. Colour goes through the sliders. Speed and brightness are written to the
-        /// properties: brightness reaches its slider through the text box handler, but the speed
-        /// text box is computed from the speed slider's current position. Each setter may notify
+        /// partly applied. Colour and speed go through the sliders. Speed and brightness are written
+        /// to the properties: brightness reaches its slider through the text box handler, and the
+        /// speed text box is computed from the speed slider's position. Each setter may notify
         /// the owner, so one call can raise valueChanged several times.
         /// </summary>
         public void SetInfo(ProductInfo product)
@@ -271,6 +271,7 @@ namespace MatrixScreen.MyControls
                     lScrollBarR.Value = product.R1;
                     lScrollBarG.Value = product.G1;
                     lScrollBarB.Value = product.B1;
+                    lScrollBarSpeed.Value = product.Speed;
                     lSpeed = product.Speed;
                     lLight = product.Light;
                     orientation = product.Orientation;
