@@ -264,6 +264,33 @@ namespace MatrixScreen.Tests
             Run(null, ScreenProgram);
         }
 
+        static void Language()
+        {
+            frmMain frm = StartClient();
+            ComboBox language = Find<ComboBox>(frm, "comboLanguage");
+            FanControl fan = Find<FanControl>(frm, "fanControl1");
+            Control light = Find<ARGBLight>(frm, "argbLight1"), screen = Find<AnimationDownCtl>(frm, "animationDownCtl1");
+            Assert.Equal("Devices", Find<MyButton>(frm, "btnDevices").Text);
+            try
+            {
+                language.SelectedItem = "Chinese";
+                Assert.Equal("设备", Find<MyButton>(frm, "btnDevices").Text);
+                Assert.Equal("静音模式", Find<MyRadioButton>(fan, "myRadioButton1").tText);
+                Assert.Equal("呼吸模式", Find<MyCombox>(light, "myCombox1").Items[0].ToString());
+                Assert.Equal("红", Find<MyCombox>(screen, "myCombox2").Items[1].ToString());
+            }
+            finally
+            {
+                language.SelectedItem = "English";
+            }
+        }
+
+        [Fact]
+        public void ChoosingALanguageTurnsTheWindowsTexts()
+        {
+            Run(null, Language);
+        }
+
         static void CoolerMode()
         {
             frmMain frm = StartClient();

@@ -104,12 +104,30 @@ namespace MatrixScreen.From
         }
 
         /// <summary>
-        /// Re-reads the language file for this window and re-makes an open form page with it.
+        /// Re-reads the language file for this window and its controls, whose lists LoadCombox and
+        /// SetInfo fill again, and re-makes an open form page with it.
         /// </summary>
         public void LanguageChanged()
         {
             Loadlanguage();
             ProductGroup.groupName = ReadWriteINI.ReadIniData("Product", "groupName", ProductGroup.groupName, Program.languagePath);
+            _loading = true;
+            try
+            {
+                fanControl1.Loadlanguage();
+                argbLight1.Loadlanguage();
+                animationDownCtl1.Loadlanguage();
+                animationDownCtl2.Loadlanguage();
+                var products = deviceControl1.GetSelectItems();
+                animationDownCtl1.LoadCombox();
+                if (products.Length > 0) animationDownCtl1.SetInfo(products[0]);
+                animationDownCtl2.LoadCombox();
+                if (_cooler != null) animationDownCtl2.SetInfo(_cooler);
+            }
+            finally
+            {
+                _loading = false;
+            }
             if (_page is frmyjxx) ShowPage(new frmyjxx());
             else if (_page is frmytssl) ShowPage(new frmytssl());
         }

@@ -654,12 +654,16 @@ namespace MatrixScreen.MyControls
         /// Reads texts from the "ArgbLight" section of the language file. The current designer text
         /// is the fallback for a missing key, so InitializeComponent must run first.
         /// </summary>
-        private void Loadlanguage()
+        public void Loadlanguage()
         {
             var path = Program.languagePath;
             // Rebuilds the mode names before the constructor fills the combo, so the list shows
-            // the loaded texts.
+            // the loaded texts; a filled list is refilled with them, keeping its selection.
             LedMode.Loadlanguage();
+            int mode = myCombox1.SelectedIndex;
+            myCombox1.Items.Clear();
+            myCombox1.Items.AddRange(LedMode.ledModes);
+            myCombox1.SelectedIndex = mode;
             label8.Text = ReadWriteINI.ReadIniData("ArgbLight", "label8", label8.Text, path); //灯光模式
             label5.Text = ReadWriteINI.ReadIniData("ArgbLight", "label5", label5.Text, path); //亮度
             label1.Text = ReadWriteINI.ReadIniData("ArgbLight", "label1", label1.Text, path); //速度

@@ -530,7 +530,7 @@ namespace MatrixScreen.MyControls
         /// <summary>
         /// 加载语言文件
         /// </summary>
-        private void Loadlanguage()
+        public void Loadlanguage()
         {
             string path = Program.languagePath;
 
@@ -552,6 +552,17 @@ namespace MatrixScreen.MyControls
             myCombox1Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox1", "动画选择", path);
             myCombox2Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox2", "颜色选择", path);
             myCombox3Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox3", "模式选择", path);
+
+            // The colour and rotation lists show the names just read, keeping their selections.
+            int color = myCombox2.SelectedIndex, angle = myCombox3.SelectedIndex;
+            myCombox2.Items.Clear();
+            for (int index = 0; index <= 7; index++)
+            {
+                myCombox2.Items.Add(NumberToColor(index));
+            }
+            myCombox2.SelectedIndex = color;
+            AngleOption = _AngleOption;
+            myCombox3.SelectedIndex = angle;
         }
 
         /// <summary>

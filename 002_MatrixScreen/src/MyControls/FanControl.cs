@@ -22,13 +22,15 @@ namespace MatrixScreen.MyControls
     public class FanControl : UserControl
     {
         /// <summary>
-        /// Replaces the three button captions from the language INI file. The class name is the
-        /// section, each control's name is the key, and the current designer caption is passed as
-        /// the third argument. It must run after InitializeComponent has created the buttons.
+        /// Replaces the three button captions, and the graph's labels, from the language INI file.
+        /// The class name is the section, each control's name is the key, and the current designer
+        /// caption is passed as the third argument. It must run after InitializeComponent has
+        /// created the buttons.
         /// </summary>
-        private void Loadlanguage()
+        public void Loadlanguage()
         {
             string path = Program.languagePath;
+            myGraph1.Loadlanguage();
             this.myRadioButton1.tText = ReadWriteINI.ReadIniData(this.GetType().Name, "myRadioButton1", myRadioButton1.tText, path);
             this.myRadioButton2.tText = ReadWriteINI.ReadIniData(this.GetType().Name, "myRadioButton2", myRadioButton2.tText, path);
             this.myRadioButton3.tText = ReadWriteINI.ReadIniData(this.GetType().Name, "myRadioButton3", myRadioButton3.tText, path);

@@ -366,7 +366,7 @@ namespace MatrixScreen.MyControls
         /// runtime type and the keys label1 and label2, with the designer text as the fallback. It
         /// must run after InitializeComponent has created the labels.
         /// </summary>
-        void Loadlanguage()
+        public void Loadlanguage()
         {
             string path = Program.languagePath;
             this.label1.Text = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "label1", this.label1.Text, path);
