@@ -554,7 +554,7 @@ namespace MatrixScreen.MyControls
             myCombox3Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox3", "模式选择", path);
 
             // The colour and rotation lists show the names just read, keeping their selections.
-            int color = myCombox2.SelectedIndex, angle = myCombox3.SelectedIndex;
+            int color = myCombox2.SelectedIndex, angle = Angle;
             myCombox2.Items.Clear();
             for (int index = 0; index <= 7; index++)
             {
@@ -562,7 +562,7 @@ namespace MatrixScreen.MyControls
             }
             myCombox2.SelectedIndex = color;
             AngleOption = _AngleOption;
-            myCombox3.SelectedIndex = angle;
+            Angle = angle;
         }
 
         /// <summary>
