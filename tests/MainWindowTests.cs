@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -231,9 +233,9 @@ namespace MatrixScreen.Tests
             frmMain frm = StartClient();
             MyButton cooler = Find<MyButton>(frm, "btnCooler");
             Until(() => Tiles(frm).Length == 2 && cooler.Visible);
-            using (var silent = new System.Net.Sockets.UdpClient(0))
+            using (var silent = new UdpClient(0))
             {
-                HardwareData.Instance.hostPort = ((System.Net.IPEndPoint)silent.Client.LocalEndPoint).Port;
+                HardwareData.Instance.hostPort = ((IPEndPoint)silent.Client.LocalEndPoint).Port;
                 int end = Environment.TickCount + 2500;
                 Until(() => Environment.TickCount > end);
                 Assert.True(Tiles(frm).Length == 2 && cooler.Visible);

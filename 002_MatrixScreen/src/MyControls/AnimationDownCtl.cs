@@ -553,16 +553,13 @@ namespace MatrixScreen.MyControls
             myCombox2Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox2", "颜色选择", path);
             myCombox3Txt = CydaTro.ReadWriteINI.ReadIniData(this.GetType().Name, "myCombox3", "模式选择", path);
 
-            // The colour and rotation lists show the names just read, keeping their selections.
-            int color = myCombox2.SelectedIndex, angle = Angle;
+            // The colour and rotation lists show the names just read; SetInfo selects in them.
             myCombox2.Items.Clear();
             for (int index = 0; index <= 7; index++)
             {
                 myCombox2.Items.Add(NumberToColor(index));
             }
-            myCombox2.SelectedIndex = color;
             AngleOption = _AngleOption;
-            Angle = angle;
         }
 
         /// <summary>
