@@ -63,9 +63,9 @@ namespace UninstallTool
                     exitCode = process.ExitCode;
                     process.Close();
                 }
-                // Only exit code 0 counts as success. Codes that report success with a reboot
-                // needed, such as 3010, return false.
-                if (exitCode == 0)
+                // Exit code 0 counts as success, and so does 3010: removed, with a reboot needed
+                // for files that were still in use.
+                if (exitCode == 0 || exitCode == 3010)
                 {
                     return true;
                 }

@@ -181,10 +181,11 @@ namespace UninstallTool
                     }
                     else if (service.Status != ServiceControllerStatus.Stopped && service.Status != ServiceControllerStatus.StopPending)
                     {
-                        // Stop only sends the request and does not wait. Uninstall may start while
-                        // the service is still stopping.
                         service.Stop();
                     }
+                    // Stop only sends the request, so the uninstall waits until the service has
+                    // stopped and let go of its files.
+                    service?.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                     //卸载软件
                     if (!ProductInstall.Uninstall(guid))
                     {

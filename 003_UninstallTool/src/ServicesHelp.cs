@@ -50,19 +50,22 @@ namespace UninstallTool
         public static string GetServiceFilePath(string serviceName = "")
         {
             string label1 = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
-            RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1);
-            // Quotes are stripped so that FileInfo can parse a quoted ImagePath. If the key or the
-            // value is missing, this throws a NullReferenceException. The registry key is never
-            // disposed.
-            var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).Directory.ToString();
-            return dir;
+            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1))
+            {
+                // Quotes are stripped so that FileInfo can parse a quoted ImagePath. If the key or the
+                // value is missing, this throws a NullReferenceException.
+                var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).Directory.ToString();
+                return dir;
+            }
         }
         public static string GetServiceFileFullName(string serviceName = "")
         {
             string label1 = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
-            RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1);
-            var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).FullName;
-            return dir;
+            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1))
+            {
+                var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).FullName;
+                return dir;
+            }
         }
         /// <summary>
         /// 卸载
