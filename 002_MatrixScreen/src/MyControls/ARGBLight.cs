@@ -102,10 +102,10 @@ namespace MatrixScreen.MyControls
             // then moves the slider. valueChanged is still null inside the constructor, so these
             // defaults are never reported.
             lScrollBarR.Value = colorR = 150;
-            lScrollBarG.Value = colorB = 0;
+            lScrollBarG.Value = colorG = 0;
             lScrollBarB.Value = colorB = 255;
-            lScrollBarSpeed.Value = 6;
-            lScrollBarLight.Value = 50;
+            lScrollBarSpeed.Value = lSpeed = 6;
+            lScrollBarLight.Value = lLight = 50;
 
             // Handlers are attached only after the default slider values are in place, so those
             // defaults do not pass through them.
@@ -118,7 +118,7 @@ namespace MatrixScreen.MyControls
             myCombox1.SelectedIndexChanged += myCombox_SelectChanged;
 
             //这里设置GUI界面的值，这个必须在注册所有事件之后
-            labelSpeed.Text = ((int)lScrollBarSpeed.Value).ToString();
+            labelSpeed.Text = (lScrollBarSpeed.Value / lScrollBarSpeed.MaxValue * 100).ToString("0");
             // The sliders were given their values before their ValueChanger handlers were
             // attached, so those handlers never copied them into the text boxes; this block does
             // it directly.
@@ -137,9 +137,9 @@ namespace MatrixScreen.MyControls
                     if (txt != null)
                     {
                         var ctl = lScrollBarSpeed;
-                        // Converts the slider position to a whole percentage by truncation, e.g.
-                        // Value 6 of MaxValue 9 gives 66.
-                        var value = (int)(lScrollBarSpeed.Value / lScrollBarSpeed.MaxValue * 100);
+                        // Converts the slider position to a whole percentage rounded as the lSpeed
+                        // setter shows it, e.g. Value 6 of MaxValue 9 gives 67.
+                        var value = (int)Math.Round(lScrollBarSpeed.Value / lScrollBarSpeed.MaxValue * 100, MidpointRounding.AwayFromZero);
                         var valueText = int.Parse(txt.Text);
                         // Text set by the lSpeed setter normally matches the slider already, so
                         // this guard stops it from being written back and starting a loop.
@@ -633,10 +633,15 @@ namespace MatrixScreen.MyControls
                     gp.AddArc(x[1] - xRadius, y[1] - yRadius, 2 * xRadius, 2 * yRadius, 0, 90);
                     gp.AddLine(x[1], y[2], x[0], y[2]);
                     gp.AddArc(rect.X, y[1] - yRadius, 2 * xRadius, 2 * yRadius, 90, 90);
-                    g.FillPath(new SolidBrush(c), gp);
+                    using (SolidBrush brush = new SolidBrush(c))
+                    {
+                        g.FillPath(brush, gp);
+                    }
                     g.DrawPath(pen, gp);
                     g.Save();
+                    gp.Dispose();
                 }
+                pen.Dispose();
                 // Disposes the previous swatch before replacing it, so repeated redraws do not
                 // keep old bitmaps alive.
                 if (pic_nowColor.Image != null) pic_nowColor.Image.Dispose();
