@@ -488,12 +488,13 @@ namespace MatrixScreen.MyControls
                 case "屏幕熄灭": color = 0; break;
                 case "红": color = 1; break;
                 case "绿": color = 2; break;
-                case "红绿": color = 3; break;
+                case "黄": color = 3; break;
                 case "蓝": color = 4; break;
-                case "红蓝": color = 5; break;
-                case "绿蓝": color = 6; break;
-                case "红绿蓝": color = 7; break;
-                default: color = -1; break;
+                case "紫": color = 5; break;
+                case "青": color = 6; break;
+                case "白": color = 7; break;
+                // 语言文件中的颜色名称
+                default: color = ColorsNumber == null ? -1 : Array.IndexOf(ColorsNumber, txt); break;
             }
             return color;
         }
