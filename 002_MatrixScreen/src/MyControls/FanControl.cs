@@ -544,7 +544,7 @@ namespace MatrixScreen.MyControls
             this.myGraph1.BackColor = System.Drawing.Color.Transparent;
             this.myGraph1.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("myGraph1.BackgroundImage")));
             this.myGraph1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.myGraph1.Enabled = false;
+            this.myGraph1.Enabled = true;
             this.myGraph1.Font = new System.Drawing.Font("思源黑体", 8.999999F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.myGraph1.IsEdit = true;
             this.myGraph1.Location = new System.Drawing.Point(18, 9);
