@@ -129,6 +129,10 @@ namespace MatrixScreen.MyControls
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            // A zero size would scale everything to zero and the next resize would divide by it,
+            // so the last real size and the points are kept until the control has a size again.
+            if (Width == 0 || Height == 0)
+                return;
 
             // _sourceRect holds the previous size. Growing from 321x259 to 642x518 gives a scale
             // of 2, which moves the work rectangle X from 32 to 64 and its width from 262 to 524.
@@ -277,12 +281,13 @@ namespace MatrixScreen.MyControls
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
 
             //绘制线
-            Pen pen = new Pen(new SolidBrush(lineColor), 2);
+            Pen pen = new Pen(lineColor, 2);
             // Lines are drawn first and circles after them, so the circles cover the line ends.
             for (int i = 1; i < myPoints.Count; i++)
             {
                 e.Graphics.DrawLine(pen, myPoints[i - 1], myPoints[i]);
             }
+            pen.Dispose();
 
             //绘制圆
             Brush brush = new SolidBrush(roundColor);
@@ -290,6 +295,7 @@ namespace MatrixScreen.MyControls
             {
                 e.Graphics.FillEllipse(brush, new RectangleF(myPoints[i].X - radius, myPoints[i].Y - radius, radius * 2, radius * 2));
             }
+            brush.Dispose();
         }
 
         /// <summary>
