@@ -122,8 +122,8 @@ namespace MatrixScreen.MyControls {
         }
 
         /// <summary>
-        /// Empty text, and text that int.TryParse rejects, including numbers too large for int,
-        /// reads as MinValue.
+        /// Empty text, and text that int.TryParse rejects, reads as MinValue; ASCII digits too
+        /// large for int read as int.MaxValue, so they clamp to MaxValue.
         /// </summary>
         private int GetTextIntger(TextBox textBox) {
             int v;
@@ -131,7 +131,7 @@ namespace MatrixScreen.MyControls {
                 v = _minValue;
             } else {
                 if (!int.TryParse(textBox.Text, out v)) {
-                    v = _minValue;
+                    v = textBox.Text.All(c => c >= '0' && c <= '9') ? int.MaxValue : _minValue;
                 }
             }
             return v;
@@ -139,8 +139,14 @@ namespace MatrixScreen.MyControls {
         }
         private void txtNumeric_TextChanged(object sender, EventArgs e) {
             TextBox box = sender as TextBox;
-            // Pasted text such as 1a2 becomes 12 here.
-            box.Text = new string(box.Text.Where(c => char.IsDigit(c)).ToArray());
+            // Pasted text such as 1a2 becomes 12 here; that rewrite re-enters this handler, whose
+            // nested pass raises the event.
+            string digits = new string(box.Text.Where(c => char.IsDigit(c)).ToArray());
+            if (digits != box.Text) {
+                box.Text = digits;
+                box.SelectionStart = box.Text.Length;
+                return;
+            }
             int v = GetTextIntger(box);
             if (v < _minValue) {
                 v = _minValue;
@@ -151,10 +157,10 @@ namespace MatrixScreen.MyControls {
             // nested pass raises the event; with MaxValue 255, typing 300 becomes 255.
             if (v != GetTextIntger(box)) {
                 box.Text = v.ToString();
+                // Keeps the caret at the end after the text was rewritten.
+                box.SelectionStart = box.Text.Length;
                 return;
             }
-            // Keeps the caret at the end after the text was rewritten.
-            box.SelectionStart = box.Text.Length;
             TextChanged?.Invoke(this, e);
         }
 
