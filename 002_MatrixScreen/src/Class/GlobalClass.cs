@@ -15,7 +15,8 @@ namespace MatrixScreen.Class
 
         /// <summary>
         /// Opens the file read-only with FileShare.ReadWrite, so it can be loaded while another
-        /// process has it open for writing. A missing or unreadable file gives null.
+        /// process has it open for writing. A missing or unreadable file gives null. The bitmap
+        /// returned is a copy, so it does not depend on the stream that is closed here.
         /// </summary>
         public static Bitmap LoadBitmap(string path)
         {
@@ -26,8 +27,9 @@ namespace MatrixScreen.Class
                     throw new Exception("图片不存在");
                 }
                 using (FileStream fs = File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+                using (Bitmap bmp = new Bitmap(fs))
                 {
-                    return new Bitmap(fs);
+                    return new Bitmap(bmp);
                 }
             }
             catch (Exception ex)
