@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using CydaTro;
@@ -378,6 +379,52 @@ namespace MatrixScreen.Tests
         public void HighTemperatureWarningBlinksTheTrayIcon()
         {
             Run(null, Warning);
+        }
+
+        /// <summary>
+        /// Program.Main itself, with config.ini's localPort (the service's) and the client's own
+        /// default set to another port, where only the status query is answered.
+        /// </summary>
+        static void MainOnTheConfiguredPort()
+        {
+            using (var other = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                DllWrapperHelp.localPort = ((IPEndPoint)other.Client.LocalEndPoint).Port;
+                other.BeginReceive(ar =>
+                {
+                    try
+                    {
+                        IPEndPoint from = null;
+                        other.EndReceive(ar, ref from);
+                        byte[] reply = Combination.ToBytes(new Combination(CommandNo.IF_DEVICE_STATUS_READ, CommandDirection.Response, Encoding.UTF8.GetBytes("true")));
+                        other.Send(reply, reply.Length, from);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                }, null);
+                int tiles = -1, end = Environment.TickCount + 8000;
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    frmMain frm = (frmMain)Program.GetProperty("MainWindow").GetValue(null);
+                    if (frm != null && frm.Visible && (Tiles(frm).Length == 2 || Environment.TickCount > end))
+                    {
+                        tiles = Tiles(frm).Length;
+                        timer.Stop();
+                        frm.Close();
+                    }
+                };
+                timer.Start();
+                Program.GetMethod("Main", Hidden).Invoke(null, null);
+                Assert.Equal(2, tiles);
+            }
+        }
+
+        [Fact]
+        public void MainLinksToTheServiceOnTheConfiguredPort()
+        {
+            Run(null, MainOnTheConfiguredPort);
         }
     }
 }
