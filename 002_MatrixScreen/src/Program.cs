@@ -230,9 +230,19 @@ namespace MatrixScreen
             Process currentProcess = Process.GetCurrentProcess();
             // Only processes with the same name as this one are candidates. The first match whose
             // Id differs is returned, provided that the executing assembly's location, with '/'
-            // turned into '\', equals the current process's main-module path.
+            // turned into '\', equals that process's main-module path.
             foreach (Process process in Process.GetProcessesByName(currentProcess.ProcessName))
             {
+                string fileName;
+                try
+                {
+                    fileName = process.MainModule.FileName;
+                }
+                catch
+                {
+                    // Another user's process cannot be read without rights, so it is not this copy.
+                    continue;
+                }
                 /*
                  * 检测是否需要唤醒已经存在的程序的主窗口
                  * 条件：
@@ -243,10 +253,10 @@ namespace MatrixScreen
                 if (process.Id != currentProcess.Id
                     &&
                         Assembly.GetExecutingAssembly().Location.Replace("/", "\\") ==
-                        currentProcess.MainModule.FileName
+                        fileName
                     /* 比较完整路径适配多用户 上一行仅比较进程名 
                      * Assembly.GetExecutingAssembly().Location 为获取启动文件的完整路径
-                     * currentProcess.MainModule.FileName 为当前进程的启动文件的完整路径
+                     * fileName 为找到的进程的启动文件的完整路径
                      * 替换的作用为统一路径的切分符号统一
                      * */)
                 {
@@ -503,6 +513,7 @@ namespace MatrixScreen
                 }
                 if (!StartService())
                 {
+                    HardwareData.Instance.Release();
                     return;
                 }
                 // The settings go straight into the fields rather than through the setters, so
@@ -567,12 +578,13 @@ namespace MatrixScreen
                         Application.Run(frm);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 #endregion
-                // Runs even when the form throws, because the inner catch swallows the error, so
-                // the service channel is released on every normal exit path.
+                // Runs even when the form throws, because the inner catch shows the error, so the
+                // service channel is released on every normal exit path.
                 HardwareData.Instance.Release();
             }
             catch (Exception ex)
