@@ -113,11 +113,10 @@ namespace MatrixScreen.From
             // OnClosed removes it.
             HardwareData.Instance.callBack += CallBack_Recv;
             HardwareData.Instance.GetHardwareData((int)CommandNo.运行数据);
-            // Cached text is drawn at once rather than waiting for the reply; because this runs
-            // before the size data on the next line, ramSize and hhdSize are still 0 at this point
-            // and the memory and disk amounts read 0.0G.
-            WriteHardwareRunData(Program.runDataTxt);
+            // Cached text is drawn at once rather than waiting for the reply; the size data comes
+            // first, so ramSize and hhdSize are set before the memory and disk amounts use them.
             WriteHardwareData(Program.staticDataTxt);
+            WriteHardwareRunData(Program.runDataTxt);
         }
         /// <summary>
         /// Removing the handler stops later callbacks from writing to the labels of a closed form.
