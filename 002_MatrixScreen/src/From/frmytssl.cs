@@ -206,8 +206,9 @@ namespace MatrixScreen.From
         JObject dodwnData = Program.GetDodwnData(this._products, mode, light, speed, ledcolor, str);
         HardwareData.Instance.DownloadResources(dodwnData.ToString(Newtonsoft.Json.Formatting.None), 0);
       }
-      catch
+      catch (Exception ex)
       {
+        MessageBox.Show(ex.Message);
       }
     }
 
@@ -239,8 +240,8 @@ namespace MatrixScreen.From
         if (animationType == 1)
         {
           // The file is reloaded from the local folder for this screen size, using the stored bare
-          // name plus .ani. A missing file throws into the empty catch, so nothing is sent,
-          // although the angles stay updated.
+          // name plus .ani. A missing file throws into the catch, which shows the error, so
+          // nothing is sent, although the angles stay updated.
           path = Path.Combine(AnimationFrame.GetLocalPath(DeviceHelp.Instance.GetScreenRow(this._products[0].No), DeviceHelp.Instance.GetScreenCol(this._products[0].No)), this._products[0].AnimationName + ".ani");
           AnimationFrame animationFrame = AnimationFrame.LoadFile(path);
           // Light is scaled here by a fixed factor, not by the defauleLight / 255 ratio that
@@ -260,8 +261,9 @@ namespace MatrixScreen.From
         JObject dodwnData = Program.GetDodwnData(this._products, animationType, light, speed, ledcolor, path);
         HardwareData.Instance.DownloadResources(dodwnData.ToString(Newtonsoft.Json.Formatting.None), 0);
       }
-      catch
+      catch (Exception ex)
       {
+        MessageBox.Show(ex.Message);
       }
     }
 

@@ -58,6 +58,7 @@ namespace MatrixScreen.MyControls
             if (this.Parent == null) { return; }
             this._bgImage = bmp;
             this.Visible = true;
+            this.Invalidate();
         }
         public void ShowForm(ProductInfo[] products)
         {
@@ -68,6 +69,7 @@ namespace MatrixScreen.MyControls
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
         protected override void OnClick(EventArgs e)
