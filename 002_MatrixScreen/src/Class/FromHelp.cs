@@ -71,8 +71,9 @@ namespace MatrixScreen.Class
             path.AddArc(rectangle.X, ry[1] - radiusY, 2 * radiusX, 2 * radiusY, 90, 90);
             // The interior is always filled red whatever the pen is; the pen only draws the
             // outline on top.
-            graphics.FillPath(new SolidBrush(Color.Red), path);
+            graphics.FillPath(Brushes.Red, path);
             graphics.DrawPath(pen, path);
+            path.Dispose();
         }
 
         private static void ReadIniConfig(Control ctl)
@@ -174,7 +175,10 @@ namespace MatrixScreen.Class
                     // A fully transparent colour skips the overlay and returns the plain capture.
                     if (color.A > 0)
                     {
-                        gFilter.FillRectangle(new SolidBrush(color), 0, 0, result.Width, result.Height);
+                        using (SolidBrush brush = new SolidBrush(color))
+                        {
+                            gFilter.FillRectangle(brush, 0, 0, result.Width, result.Height);
+                        }
                     }
                     gFilter.Save();
                 }
@@ -212,7 +216,10 @@ namespace MatrixScreen.Class
             ArcRectangle.X = Bounds.Left;
             path.AddArc(ArcRectangle, 90, 90);//左下角
             path.CloseFigure();
+            Region oldRegion = ctl.Region;
             ctl.Region = new Region(path);
+            oldRegion?.Dispose();
+            path.Dispose();
         }
 
         /// <summary>

@@ -66,7 +66,10 @@ namespace MatrixScreen.MyControls {
                 GraphicsPath gp = new GraphicsPath();
                 gp.AddRectangle(this.ClientRectangle);
                 gp.CloseFigure();
+                Region oldRegion = this.Region;
                 this.Region = new Region(gp);
+                oldRegion?.Dispose();
+                gp.Dispose();
             }
         }
 

@@ -99,8 +99,11 @@ namespace MatrixScreen.MyControls
                     // The text area starts IcoHeight plus the gap from the left. At the default
                     // width of 100 and IcoHeight 20 it spans x 25 to 100, left-aligned and centred
                     // vertically.
-                    e.Graphics.DrawString(tText, Font, new SolidBrush(this.ForeColor),
-                     new RectangleF(icoHeight + _size, 0, this.Width - icoHeight - _size, this.Height), contentAlignment);
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                    {
+                        e.Graphics.DrawString(tText, Font, brush,
+                         new RectangleF(icoHeight + _size, 0, this.Width - icoHeight - _size, this.Height), contentAlignment);
+                    }
                 }
 
             }

@@ -1,6 +1,6 @@
 /*
- * TextBox that draws grey hint text over itself whenever it is empty, after the base window
- * procedure has handled message 0xf.
+ * TextBox that draws hint text (grey unless defaultTextColor is changed) over itself whenever it
+ * is empty, after the base window procedure has handled message 0xf.
  */
 using System.Windows.Forms;
 
@@ -31,10 +31,13 @@ namespace MatrixScreen.MyControls
             base.WndProc(ref m);
             if (m.Msg == 0xf&&string.IsNullOrEmpty(this.Text))
             {
-                // Draws straight onto the window handle at offset (10,0) in a fixed grey, after
+                // Draws straight onto the window handle at offset (10,0) in defaultTextColor, after
                 // the base handling so the hint lands on top.
                 System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(this.Handle);
-                graphics.DrawString(this.defaultText, this.Font, new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(0x99, 0x99, 0x99)), new System.Drawing.PointF(10, 0));
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.defaultTextColor))
+                {
+                    graphics.DrawString(this.defaultText, this.Font, brush, new System.Drawing.PointF(10, 0));
+                }
                 graphics.Dispose();
             }
         }
