@@ -70,10 +70,12 @@ namespace MatrixScreen.MyControls {
             get {
                 return (_maxValue);
             }
-            // Only stores the maximum; the current value is clamped against it the next time Value
-            // is assigned, and no repaint is requested here.
+            // Stores the maximum, then passes the current value through the Value setter, which
+            // clamps it to the new maximum, and repaints.
             set {
                 _maxValue = value;
+                Value = _value;
+                Invalidate();
             }
         }
         float _value = 50;
@@ -154,6 +156,7 @@ namespace MatrixScreen.MyControls {
                 pen.Color = _foregroundColor;
                 e.Graphics.DrawLine(pen, x1, y1, x2, y2);
             }
+            pen.Dispose();
 
             RectangleF rectangle;
             float ellipsewd;
@@ -172,7 +175,9 @@ namespace MatrixScreen.MyControls {
                 y2 = (length / _maxValue) * _value;
                 rectangle = new RectangleF(0, y2, ellipsewd, ellipsewd);
             }
-            e.Graphics.FillEllipse(new SolidBrush(_sliderColor), rectangle);
+            using (SolidBrush brush = new SolidBrush(_sliderColor)) {
+                e.Graphics.FillEllipse(brush, rectangle);
+            }
         }
 
         protected override void OnClick(EventArgs e) {
@@ -199,45 +204,41 @@ namespace MatrixScreen.MyControls {
         }
 
         /// <summary>
-        /// Maps a client point to a value over a span shrunk by the thumb size at both ends; on a
-        /// 360 by 37 bar that size is 35, so x 180 gives (180 minus 35) times 100 over 290, which
-        /// is 50, and x 20 gives a negative result that the Value setter clamps to 0. The vertical
-        /// branch uses the thumb size as its low cut-off instead of 0. Any exception thrown here is
-        /// swallowed.
+        /// Maps a client point to a value over the painted travel of the thumb's centre, so the
+        /// thumb lands under the cursor; on a 360 by 37 bar the thumb size is 35, so x 180 gives
+        /// (180 minus 17.5) times 100 over 325, which is 50, and x 10 gives a negative result that
+        /// the Value setter clamps to 0. The vertical branch uses the thumb size as its low cut-off
+        /// instead of 0. An exception thrown by a ValueChanger handler is passed on to the caller.
         /// </summary>
         void MouseToValue(Point point) {
-            try {
-                float max;
-                int wh;
-                if (_orientation == OrientationScrollBar.Horizontal) {
-                    wh = Height - 2;
-                    max = point.X;
-                    if (max <= 0) {
-                        Value = 0;
-                    } else {
-                        if (max >= Width) {
-                            Value = _maxValue;
-                        } else {
-                            max -= wh;
-                            Value = (_maxValue / (Width - wh * 2)) * max;
-                        }
-                    }
+            float max;
+            int wh;
+            if (_orientation == OrientationScrollBar.Horizontal) {
+                wh = Height - 2;
+                max = point.X;
+                if (max <= 0) {
+                    Value = 0;
                 } else {
-                    wh = Width - 2;
-                    max = point.Y;
-                    if (max <= wh) {
-                        Value = 0;
+                    if (max >= Width) {
+                        Value = _maxValue;
                     } else {
-                        if (max >= Height - wh) {
-                            Value = _maxValue;
-                        } else {
-                            max -= wh;
-                            Value = (_maxValue / (Height - wh * 2)) * max;
-                        }
+                        max -= wh / 2f;
+                        Value = (_maxValue / (Width - wh)) * max;
                     }
                 }
-            } catch {
-
+            } else {
+                wh = Width - 2;
+                max = point.Y;
+                if (max <= wh) {
+                    Value = 0;
+                } else {
+                    if (max >= Height - wh) {
+                        Value = _maxValue;
+                    } else {
+                        max -= wh;
+                        Value = (_maxValue / (Height - wh * 2)) * max;
+                    }
+                }
             }
         }
 
