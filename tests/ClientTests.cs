@@ -207,5 +207,108 @@ namespace MatrixScreen.Tests
                 Assert.Equal(new[] { 0, 255 }, new[] { grid.GetGridColor(0, 2).A, grid.GetGridColor(0, 3).A }.Select(a => (int)a));
             }
         }
+
+        [Fact]
+        public void TileComesBackToItsPlaceAfterMinMaxAndNone()
+        {
+            using (MyDevice tile = new MyDevice())
+            {
+                tile.Location = new Point(100, 100);
+                tile.Mode = MyDevice.ShowMode.Min;
+                tile.Mode = MyDevice.ShowMode.Max;
+                tile.Mode = MyDevice.ShowMode.None;
+                Assert.Equal(new Point(100, 100), tile.Location);
+            }
+        }
+
+        [Fact]
+        public void LiftedGroupOfFourDrawsItsFourPictures()
+        {
+            ProductInfo[] products = ProductInfo.GetAllProduct().Take(4).ToArray();
+            try
+            {
+                foreach (ProductInfo p in products)
+                {
+                    using (Graphics g = Graphics.FromImage(p.Image)) g.Clear(Color.Red);
+                }
+                using (MyDevice tile = new MyDevice())
+                using (Bitmap shot = new Bitmap(tile.Width, tile.Height))
+                using (Graphics g = Graphics.FromImage(shot))
+                {
+                    tile.SetProducts(products);
+                    tile.Mode = MyDevice.ShowMode.Min;
+                    typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tile, new object[] { new PaintEventArgs(g, tile.ClientRectangle) });
+                    // The centres of the four cells of the 160 by 123 tile.
+                    Assert.All(new[] { new Point(48, 30), new Point(112, 30), new Point(48, 80), new Point(112, 80) },
+                        c => Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(c.X, c.Y).ToArgb()));
+                }
+            }
+            finally
+            {
+                foreach (ProductInfo p in products)
+                {
+                    using (Graphics g = Graphics.FromImage(p.Image)) g.Clear(Color.Transparent);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeviceCollectStaysOnItsPagesWithEightProducts()
+        {
+            using (MyDeviceCollect collect = new MyDeviceCollect())
+            {
+                collect.SetProductInfos(ProductInfo.GetAllProduct().Take(8).ToArray());
+                collect.SelectIndex = 2;
+                Assert.Equal(0, collect.SelectIndex);
+            }
+        }
+
+        static void RenameAnimationFile()
+        {
+            string dir = (string)AppDomain.CurrentDomain.GetData("dir");
+            ProductInfo.DefaultPath = Path.Combine(dir, "product.ini");
+            string file = Path.Combine(dir, "old.ani");
+            File.WriteAllText(file, "{}");
+            // Unit 0 is 28 by 8 as the row and column, unit 1 only as wide.
+            byte[] info = new byte[115];
+            info[1] = 3;
+            info[7] = 28; info[8] = 8;
+            info[15] = 28; info[16] = 16;
+            DeviceHelp.Instance.deviceInfo = info;
+            foreach (int no in new[] { 0, 1 })
+            {
+                ProductInfo.Find(no).AnimationType = 1;
+                ProductInfo.Find(no).AnimationName = "old";
+            }
+            using (FileBar bar = new FileBar(8, 28))
+            {
+                bar.LoadFile(file);
+                TextBox box = (TextBox)typeof(FileBar).GetField("textBox1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bar);
+                MethodInfo keyPress = typeof(TextBox).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                // A pasted name that no file can have, then a good one.
+                foreach (string name in new[] { "a/b", "new" })
+                {
+                    box.Text = name;
+                    keyPress.Invoke(box, new object[] { new KeyPressEventArgs('\r') });
+                }
+                AppDomain.CurrentDomain.SetData("result", string.Join(",", bar.Text, File.Exists(Path.Combine(dir, "new.ani")),
+                    ProductInfo.Find(0).AnimationName, ProductInfo.Find(1).AnimationName));
+            }
+        }
+
+        [Fact]
+        public void RenamingAnAnimationFileKeepsBadNamesOutAndRenamesItsSizesProducts()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Assert.Equal("new,True,new,old", Run("dir", dir, RenameAnimationFile));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -379,5 +379,37 @@ namespace MatrixScreen.Tests
         {
             Run(null, Warning);
         }
+
+        static void PlugAThirdUnit()
+        {
+            File.AppendAllText(Path.Combine((string)AppDomain.CurrentDomain.GetData("dir"), "devices.txt"), "unit 2 28 8\n");
+            HardwareData.Instance.hostPort = (int)AppDomain.CurrentDomain.GetData("port");
+            Assert.True(HardwareData.Instance.Init(0));
+            Until(() => HardwareData.Instance.GetDeviceInfo(200).GetDeviceState(2));
+            HardwareData.Instance.Release();
+        }
+
+        static void UngroupWithASingleTileSelected()
+        {
+            frmMain frm = StartClient();
+            DeviceControl strip = Find<DeviceControl>(frm, "deviceControl1");
+            Until(() => Tiles(frm).Length == 3);
+            Tiles(frm)[0].SelectState = Tiles(frm)[1].SelectState = true;
+            strip.AddGroup(ProductGroup.groupName);
+            Assert.Equal(2, Tiles(frm).Length);
+            // The group tile and the third unit's own tile.
+            foreach (MyDevice tile in Tiles(frm))
+            {
+                tile.SelectState = true;
+            }
+            strip.RemoveGroup();
+            Assert.Equal(3, Tiles(frm).Length);
+        }
+
+        [Fact]
+        public void UngroupingWithASingleUnitSelectedReloadsTheStrip()
+        {
+            Run(null, PlugAThirdUnit, UngroupWithASingleTileSelected);
+        }
     }
 }

@@ -413,8 +413,8 @@ namespace MatrixScreen.MyControls
         public void RemoveGroup()
         {
             // Dissolves the group of every selected visible tile that has products: the group of
-            // its first product is removed and each product's Group is cleared. The strip is
-            // reloaded only if at least one tile was handled.
+            // its first product, if it has one, is removed and each product's Group is cleared.
+            // The strip is reloaded only if at least one tile was handled.
             try
             {
                 bool isChanged = false;
@@ -422,7 +422,7 @@ namespace MatrixScreen.MyControls
                 {
                     if (m.Visible && m.SelectState && m.Products != null && m.Products.Length != 0)
                     {
-                        m.Products[0].Group.Remove();
+                        m.Products[0].Group?.Remove();
                         foreach (ProductInfo p in m.Products)
                         {
                             p.Group = null;

@@ -209,6 +209,14 @@ namespace MatrixScreen.MyControls
                         label1.Visible = true;
                         return;
                     }
+                    // A pasted name with characters a file name can't hold keeps the editor open
+                    // with its text selected, as an existing name does.
+                    if (IsValidFileName(textBox1.Text) >= 0)
+                    {//名称不合法
+                        textBox1.Focus();
+                        textBox1.SelectAll();
+                        return;
+                    }
                     //重命名逻辑
                     string newFileName = Path.Combine(Path.GetDirectoryName(_filePath), textBox1.Text + Path.GetExtension(_filePath));
                     // The new path keeps the folder and extension: "D:\a\wave.gif" renamed to
@@ -223,7 +231,16 @@ namespace MatrixScreen.MyControls
                     // The old name is kept so that products still pointing at it can be found
                     // after Text changes.
                     string oldName = Text;
-                    System.IO.File.Move(_filePath, newFileName);
+                    try
+                    {
+                        System.IO.File.Move(_filePath, newFileName);
+                    }
+                    catch (Exception)
+                    {//文件被占用等，改名失败
+                        textBox1.Focus();
+                        textBox1.SelectAll();
+                        return;
+                    }
                     _filePath = newFileName;
                     Text = textBox1.Text;
                     textBox1.Visible = false;
@@ -237,7 +254,7 @@ namespace MatrixScreen.MyControls
                         // device state reports true are considered.
                         if (item.AnimationType == 1 && item.AnimationName == oldName && DeviceHelp.Instance.GetDeviceState(item.No))
                         {//动画
-                            if (DeviceHelp.Instance.GetDeviceWidth(item.No) != _col && DeviceHelp.Instance.GetDeviceHeight(item.No) != _row)
+                            if (DeviceHelp.Instance.GetDeviceWidth(item.No) != _col || DeviceHelp.Instance.GetDeviceHeight(item.No) != _row)
                             {//尺寸不一样就略过
                                 continue;
                             }

@@ -99,8 +99,7 @@ namespace MatrixScreen.MyControls
         public enum ShowMode
         {
             /// <summary>
-            /// Design size; only this mode draws the frame by selection state, the name band and
-            /// the first-page dots.
+            /// Design size; only this mode draws the frame by selection state and the name band.
             /// </summary>
             None = 0,
             /// <summary>
@@ -160,13 +159,14 @@ namespace MatrixScreen.MyControls
                 }
 
                 float x, y;
-                // The offset is taken before _nowSize is reset because it needs the size being
-                // left: coming back from Max (220 by 169) moves the location by +10 and +7,
-                // undoing the -10 and -7 applied on entering Max.
+                // Every mode moves the location by half the size being left minus half the new
+                // size, so the centre stays put and any chain of modes ends where it began:
+                // coming back from Max (220 by 169) moves the location by +10 and +7, undoing the
+                // -10 and -7 applied on entering Max.
                 if (value == ShowMode.None)
                 {
-                    x = Location.X - (_sourceSize.Width - _nowSize.Width) / 2;
-                    y = Location.Y - (_sourceSize.Height - _nowSize.Height) / 2;
+                    x = Location.X + _nowSize.Width / 2 - _sourceSize.Width / 2;
+                    y = Location.Y + _nowSize.Height / 2 - _sourceSize.Height / 2;
                     this._nowSize.Width = _sourceSize.Width;
                     this._nowSize.Height = _sourceSize.Height;
                     // Size goes through SetBoundsCore, which reads _nowSize, so the size fields
@@ -176,24 +176,27 @@ namespace MatrixScreen.MyControls
                 }
                 else if (value == ShowMode.Min)
                 {
-                    // Gives 160 by 123; the location then moves right 20 and down 15 so the
-                    // smaller tile stays about where its centre was. Both offsets are measured
-                    // against the design size.
+                    // Gives 160 by 123; from None the location then moves right 20 and down 16
+                    // so the smaller tile keeps its centre.
+                    x = Location.X + _nowSize.Width / 2;
+                    y = Location.Y + _nowSize.Height / 2;
                     this._nowSize.Width = (int)(_sourceSize.Width * _minScal);
                     this._nowSize.Height = (int)(_sourceSize.Height * _minScal);
 
-                    x = Location.X + (_sourceSize.Width - _nowSize.Width) / 2;
-                    y = Location.Y + (_sourceSize.Height - _nowSize.Height) / 2;
+                    x -= _nowSize.Width / 2;
+                    y -= _nowSize.Height / 2;
                     this.Size = this._nowSize;
                     Location = new Point((int)x, (int)y);
                 }
                 else if (value == ShowMode.Max)
                 {
+                    x = Location.X + _nowSize.Width / 2;
+                    y = Location.Y + _nowSize.Height / 2;
                     this._nowSize.Width = (int)(_sourceSize.Width * _maxScal);
                     this._nowSize.Height = (int)(_sourceSize.Height * _maxScal);
 
-                    x = Location.X + (_sourceSize.Width - _nowSize.Width) / 2;
-                    y = Location.Y + (_sourceSize.Height - _nowSize.Height) / 2;
+                    x -= _nowSize.Width / 2;
+                    y -= _nowSize.Height / 2;
                     this.Size = this._nowSize;
                     Location = new Point((int)x, (int)y);
                 }
@@ -618,7 +621,10 @@ namespace MatrixScreen.MyControls
                         sw = (_sourceTxt.Width * w);
                         y = (_sourceTxt.Y * h);
                         sh = (_sourceTxt.Height * h);
-                        e.Graphics.DrawString(ShowName, Font, new SolidBrush(ForeColor), new RectangleF(x, y, sw, sh), stringFormat);
+                        using (SolidBrush brush = new SolidBrush(ForeColor))
+                        {
+                            e.Graphics.DrawString(ShowName, Font, brush, new RectangleF(x, y, sw, sh), stringFormat);
+                        }
                     }
                     #endregion
                 }
@@ -644,8 +650,8 @@ namespace MatrixScreen.MyControls
                     #region 多产品展示
                     else if (_productsCount > 1)
                     {
-                        // Every product's image is collected, including those beyond the first
-                        // four.
+                        // Every product's image is collected; the first four are drawn and the
+                        // rest count only towards the page dots.
                         images = new Bitmap[_products.Length];
                         for (int i = 0; i < _products.Length; i++)
                         {
@@ -682,7 +688,7 @@ namespace MatrixScreen.MyControls
                             // percent padding, so two cells fit per row and two per column.
                             sw = area.Width * 0.45f;
                             sh = area.Height * 0.45f;
-                            int m = images.Length % 4;
+                            int m = Math.Min(images.Length, 4);
                             for (int i = 0; i < m; i++)
                             {
                                 // Even indexes start a new row at the left, with row i / 2 moved
@@ -724,8 +730,9 @@ namespace MatrixScreen.MyControls
                                 y = area.Y + (area.Height - pointSize) / 2f;
                                 for (int i = 0; i < count; i++)
                                 {
-                                    // In these modes the last dot is the highlighted one.
-                                    if (i == count - 1)
+                                    // As in None mode the first dot is highlighted, since the first
+                                    // four products are drawn.
+                                    if (i == 0)
                                     {
                                         e.Graphics.DrawImage(_backPoint1, new RectangleF(x, y, pointSize, pointSize), new RectangleF(0, 0, _backPoint1.Width, _backPoint1.Height), GraphicsUnit.Pixel);
                                     }
@@ -825,6 +832,7 @@ namespace MatrixScreen.MyControls
         /// <param name="angle"></param>
         public void SetAngle(int angle)
         {
+            int[] oldAngles = null;
             try
             {
                 // With nothing bound there is nothing to rotate or send.
@@ -832,8 +840,9 @@ namespace MatrixScreen.MyControls
                 {
                     return;
                 }
-                // The angle is written to every bound product before anything is sent, so it stays
-                // changed in memory even if a later step fails.
+                // The angle is written to every bound product before anything is sent, since the
+                // payload reads it; the old angles are put back below if nothing reaches the device.
+                oldAngles = Products.Select(p => p.RotationAngle).ToArray();
                 foreach (var item in Products)
                 {
                     item.RotationAngle = angle;
@@ -874,11 +883,19 @@ namespace MatrixScreen.MyControls
                 // serialised as compact, unindented JSON before it is handed to DownloadResources.
                 var res = Program.GetDodwnData(Products, type, light, speed, color, path);
 
-                HardwareData.Instance.DownloadResources(res.ToString(Newtonsoft.Json.Formatting.None, new JsonConverter[0]), 0);
+                if (HardwareData.Instance.DownloadResources(res.ToString(Newtonsoft.Json.Formatting.None, new JsonConverter[0]), 0))
+                {
+                    return;
+                }
             }
             catch
             {
 
+            }
+            // 未发送到设备，恢复原来的角度
+            for (int i = 0; oldAngles != null && i < oldAngles.Length; i++)
+            {
+                Products[i].RotationAngle = oldAngles[i];
             }
         }
 
@@ -1018,6 +1035,15 @@ namespace MatrixScreen.MyControls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                _backgroundImage0.Dispose();
+                _backgroundImage1.Dispose();
+                _backPoint0.Dispose();
+                _backPoint1.Dispose();
+                stringFormat.Dispose();
+                contextMenu.Dispose();
             }
             base.Dispose(disposing);
         }

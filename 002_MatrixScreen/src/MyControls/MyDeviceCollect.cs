@@ -105,7 +105,9 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                if (index < 0 || index > _listProduct.Count / 4)
+                // The last page is (count - 1) / 4: 8 products give pages 0 and 1. An empty list
+                // still lets page 0 through, so its tiles are hidden.
+                if (index < 0 || index > (_listProduct.Count - 1) / 4)
                 {
                     return;
                 }
