@@ -207,5 +207,28 @@ namespace MatrixScreen.Tests
                 Assert.Equal(new[] { 0, 255 }, new[] { grid.GetGridColor(0, 2).A, grid.GetGridColor(0, 3).A }.Select(a => (int)a));
             }
         }
+
+        [Fact]
+        public void KeysTypedInTheSaveAsBoxLeaveTheGridAlone()
+        {
+            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
+            using (frmEdit frm = new frmEdit())
+            using (frmSaveFile save = new frmSaveFile())
+            {
+                frm.SetMode(8, 28);
+                frm.Show();
+                Application.DoEvents();
+                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
+                grid.SetGridColor(3, 3, Color.Red);
+                save.Show(frm);
+                TextBox name = save.Controls.OfType<TextBox>().Single();
+                name.Focus();
+                Application.DoEvents();
+                Assert.True(name.Focused);
+                Message up = Message.Create(name.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
+                Application.FilterMessage(ref up);
+                Assert.Equal(255, grid.GetGridColor(3, 3).A);
+            }
+        }
     }
 }

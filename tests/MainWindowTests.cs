@@ -379,5 +379,32 @@ namespace MatrixScreen.Tests
         {
             Run(null, Warning);
         }
+
+        static void SaveInTheEditor()
+        {
+            // Unit 1 turns 16x8: its height alone matches the 8x28 editor.
+            File.WriteAllText(Environment.GetEnvironmentVariable("MATRIXCOMM_DEVICES"), "unit 0 28 8\nunit 1 16 8\nscreen 0 100 8 0A0B0C0D\n");
+            StartClient();
+            Until(() => DeviceHelp.Instance.GetDeviceWidth(1) == 16);
+            using (frmEdit edit = new frmEdit())
+            {
+                edit.SetMode(8, 28);
+                FileBar bar = (FileBar)typeof(frmEdit).GetField("_lastfileBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(edit);
+                foreach (ProductInfo product in new[] { ProductInfo.Find(0), ProductInfo.Find(1) })
+                {
+                    product.AnimationType = 1;
+                    product.AnimationName = bar.Text;
+                }
+                typeof(frmEdit).GetMethod("la_save_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, EventArgs.Empty });
+                // Channel mask 1: unit 0 alone.
+                UntilLogged("DownloadResources 1 28 8 ");
+            }
+        }
+
+        [Fact]
+        public void SavedAnimationReachesOnlyUnitsOfItsSize()
+        {
+            Run(null, SaveInTheEditor);
+        }
     }
 }

@@ -313,7 +313,7 @@ namespace MatrixScreen.From
         /// Maps global key events to grid commands. handle stays false, so every key still reaches
         /// the rest of the system. Only events whose wParam equals 0x0101 count, which means each
         /// press triggers one command. Nothing is handled while the text-to-animation form is
-        /// showing.
+        /// showing, or while the focus is in another window, such as the save-as dialog.
         /// </summary>
         private void MyHookProc(KeyboardHookLib.HookStruct hookStruct, int wParam, out bool handle)
         {
@@ -321,6 +321,7 @@ namespace MatrixScreen.From
             try
             {
                 if (frmFont != null && frmFont.Visible) return;
+                if (!ContainsFocus) return;
                 // With Control held only the copy and paste codes are handled; every other key
                 // returns here, so Control plus an arrow does not move the grid.
                 if ((ModifierKeys & Keys.Control) == Keys.Control)
@@ -682,10 +683,15 @@ namespace MatrixScreen.From
                     gPathR.AddLine(left[1], top[2], left[0], top[2]);
                     gPathR.AddArc(rc.X, top[1] - mark, 2 * mark, 2 * mark, 90, 90.0f);
 
-                    g.FillPath(new SolidBrush(c), gPathR);
+                    using (SolidBrush brush = new SolidBrush(c))
+                    {
+                        g.FillPath(brush, gPathR);
+                    }
                     g.DrawPath(b, gPathR);
                     g.Save();
+                    gPathR.Dispose();
                 }
+                b.Dispose();
                 if (pic_nowColor.Image != null)
                 {
                     pic_nowColor.Image.Dispose();
@@ -705,7 +711,7 @@ namespace MatrixScreen.From
         {
 
             lScrollBarR.Value = colorR = 150;
-            lScrollBarG.Value = colorB = 0;
+            lScrollBarG.Value = colorG = 0;
             lScrollBarB.Value = colorB = 255;
             lScrollBarL.Value = colorscal = 1f;
 
@@ -1361,7 +1367,7 @@ namespace MatrixScreen.From
                 FileBar fbar = null;
                 fbar = new FileBar(_row, _col);
                 fbar.LoadFile(filepath);
-                fbar.Location = new Point(0, _fileBars.Count * fbar.Height);
+                fbar.Location = new Point(0, _fileBars.Count * fbar.Height - (int)scrollBar1.L_ShowPosition);
                 panel4_2.Controls.Add(fbar);
                 _fileBars.Add(fbar);
                 fbar.Click += fileBar_Click;
@@ -1761,9 +1767,9 @@ namespace MatrixScreen.From
                         //节目类型是动画,节目名为当前点击编辑的文件名.
                         if (item.AnimationType == 1 && item.AnimationName == aniName && DeviceHelp.Instance.GetDeviceState(item.No))
                         {
-                            // Also keeps only devices whose reported width equals _col or whose
+                            // Also keeps only devices whose reported width equals _col and whose
                             // height equals _row.
-                            if (DeviceHelp.Instance.GetDeviceWidth(item.No) == _col ||
+                            if (DeviceHelp.Instance.GetDeviceWidth(item.No) == _col &&
                                 DeviceHelp.Instance.GetDeviceHeight(item.No) == _row)
                             {
                                 tempL.Add(item);
