@@ -113,5 +113,19 @@ namespace MatrixScreen.Tests
             Assert.Equal(new[] { 19, 6 }, new[] { big.Length, big[0].Length });
             Assert.Equal(Color.Red, big[0][1]);
         }
+
+        [Fact]
+        public void UndoAfterAMultipleModePasteBringsBackTheCellsBeneath()
+        {
+            using (var grid = new MatrixScreen.MyControls.EditAnimation())
+            {
+                grid.SetGridColor(2, 3, Color.Red);
+                grid.Mode = MatrixScreen.MyControls.EditAnimation.DrawMode.Multiple;
+                grid.PasteData(new[] { new MatrixScreen.MyControls.EditAnimation.GridDataInfo(3, 2) { color = Color.Blue }, new MatrixScreen.MyControls.EditAnimation.GridDataInfo(4, 2) { color = Color.Blue } });
+                Assert.Equal(Color.Blue, grid.ReadData()[2][3]);
+                grid.BackUpColor();
+                Assert.Equal(new[] { Color.Red, Color.Transparent }, new[] { grid.GetGridColor(2, 3), grid.GetGridColor(2, 4) });
+            }
+        }
     }
 }

@@ -454,12 +454,13 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                // Any floating selection is dropped without being written back. When the selection
-                // began, AddSelectGrid stored a whole-grid snapshot on the undo list, and popping
-                // that snapshot restores the cells that were lifted.
+                // Any floating selection is first written back, so undoing a later change keeps
+                // the lifted cells. When the selection began, AddSelectGrid stored a whole-grid
+                // snapshot on the undo list, and popping that snapshot restores the grid from
+                // before the cells were lifted.
                 if (selectPoint.Count>0)
                 {
-                    selectPoint.Clear();
+                    FillSelectColor();
                 }
                 if (colRecord.Count>0)
                 {
@@ -795,16 +796,16 @@ namespace MatrixScreen.MyControls
                     {
                         tmpx = copy.x - offX;
                         tmpy = copy.y - offY;
-                        if (tmpy < this.Row && tmpx < Column)
+                        if (tmpy >= 0 && tmpx >= 0 && tmpy < this.Row && tmpx < Column)
                         {
                             grids.Add(_gridDataInfos[tmpy][tmpx]);
                             _colors.Add(copy.color);
-                            // Each cell is written into the live grid and then lifted by
-                            // AddSelectGrid. That puts the color on a floating copy and leaves the
-                            // live cell transparent, so the pasted block can be moved before it is
-                            // committed.
-                            _gridDataInfos[tmpy][tmpx].color = copy.color;
+                            // Each cell is lifted by AddSelectGrid, whose snapshot for undo is taken
+                            // before any cell changes, and the floating copy then gets the pasted
+                            // color. The live cell is left transparent, so the pasted block can be
+                            // moved before it is committed.
                             AddSelectGrid(_gridDataInfos[tmpy][tmpx],false);
+                            selectPoint[selectPoint.Count - 1].color = copy.color;
                         }
                     }
                     // Listeners get null arrays, meaning the frame changed without a cell list.
@@ -1063,6 +1064,7 @@ namespace MatrixScreen.MyControls
                     }
                 }
                      colRecord.Clear();
+                this.Invalidate();
             }
         }
 
@@ -1236,11 +1238,17 @@ namespace MatrixScreen.MyControls
                             y1 = info.y * height;
                             if (info.IsSelect)
                             {
-                                g.FillRectangle(new SolidBrush(ChangeColor(info.color, 0.5f)), new RectangleF(new PointF(x1, y1), new  SizeF(width, height)));
+                                using (SolidBrush brush = new SolidBrush(ChangeColor(info.color, 0.5f)))
+                                {
+                                    g.FillRectangle(brush, new RectangleF(new PointF(x1, y1), new  SizeF(width, height)));
+                                }
                             }
                             else if (info.color.A == 255)
                             {
-                                g.FillRectangle(new SolidBrush(Color.FromArgb(alpha,info.color.R, info.color.G, info.color.B)), new RectangleF(new PointF(x1, y1), new SizeF(width, height)));
+                                using (SolidBrush brush = new SolidBrush(Color.FromArgb(alpha,info.color.R, info.color.G, info.color.B)))
+                                {
+                                    g.FillRectangle(brush, new RectangleF(new PointF(x1, y1), new SizeF(width, height)));
+                                }
                             }
                         }
                     }
@@ -1339,6 +1347,7 @@ namespace MatrixScreen.MyControls
                     pen.Width = 2;
                     g.DrawRectangle(pen, downRect.X, downRect.Y, downRect.Width, downRect.Height);
                 }
+                pen.Dispose();
 
                 #endregion
             }
@@ -1754,11 +1763,11 @@ namespace MatrixScreen.MyControls
                     PointF loc = (PointF)this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
-                    if (x < 0 || x > this.Column)
+                    if (x < 0 || x >= this.Column)
                     {
                         return;
                     }
-                    if (y < 0 || y > this.Row)
+                    if (y < 0 || y >= this.Row)
                     {
                         return;
                     }
@@ -1769,11 +1778,11 @@ namespace MatrixScreen.MyControls
                     PointF loc = (PointF)this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
-                    if (x < 0 || x > this.Column)
+                    if (x < 0 || x >= this.Column)
                     {
                         return;
                     }
-                    if (y < 0 || y > this.Row)
+                    if (y < 0 || y >= this.Row)
                     {
                         return;
                     }
