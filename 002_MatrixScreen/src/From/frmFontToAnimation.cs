@@ -631,9 +631,10 @@ namespace MatrixScreen.From
                 }
                 playMode = oldMode;
                 // UpdateColor begins by calling Stop, so the image is rebuilt for the new mode's
-                // centring.
+                // centring; whether the preview was playing is read before that.
+                bool isPlay = timer1.Enabled;
                 UpdateColor();
-                if (timer1.Enabled)
+                if (isPlay)
                 {
                     Stop();
                     Start();

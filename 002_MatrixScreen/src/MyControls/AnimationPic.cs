@@ -356,7 +356,7 @@ namespace MatrixScreen.MyControls
             base.OnPaint(e);
             try
             {
-                Brush br = new SolidBrush(this.ForeColor);
+                using (Brush br = new SolidBrush(this.ForeColor))
                 if (!_mousedown)
                 {
                     for (int i = 0; i < listPic.Count; i++)
@@ -433,6 +433,7 @@ namespace MatrixScreen.MyControls
                         {
                             _nowIndex = i;
                         }
+                        _mousedown = true;
                         SelectClick?.Invoke(_nowIndex, this);
                         break;
                     }
