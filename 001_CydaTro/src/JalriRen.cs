@@ -115,7 +115,7 @@ namespace CydaTro
                     if (computer == null)
                     {
                         if (!Start())
-                            return true;
+                            return false;
                     }
 
                     // The CPU group is the only one that makes the poll report failure. Missing
@@ -464,8 +464,8 @@ namespace CydaTro
         /// <summary>
         /// Reads fan speeds from the sub-hardware of each mainboard, giving one entry per Fan
         /// sensor with its trimmed name and its speed. Finding no fans yields an empty list rather
-        /// than null, and ReadRunData still adds it. A fan sensor without a value makes Value.Value
-        /// throw, and the whole call then returns null.
+        /// than null, and ReadRunData still adds it. A fan sensor without a value, such as an
+        /// unconnected header, is left out.
         /// </summary>
         public List<Dictionary<string, object>> GetFanSpeed()
         {
@@ -483,7 +483,7 @@ namespace CydaTro
                             subHardware.Update();
                             foreach (global::JalriRen.Hardware.ISensor sensor in subHardware.Sensors)
                             {
-                                if (sensor.SensorType == global::JalriRen.Hardware.SensorType.Fan)
+                                if (sensor.SensorType == global::JalriRen.Hardware.SensorType.Fan && sensor.Value.HasValue)
                                 {
                                     dicInfo = new Dictionary<string, object>();
                                     dicInfo.Add("name", sensor.Name.Trim());
