@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using CydaTro;
@@ -227,8 +228,11 @@ namespace MatrixScreen.Tests
             WaitLog("SelectDevice 3 ");
             Assert.Equal(new byte[1], Send(CommandNo.IF_DEVICE_START_WRITE, "3"));
             WaitLog("SetDisplayRestart 3 ");
-            Assert.Equal(21, Send(CommandNo.IF_SET_ALL_CHANNEL_INFO_READ, "1").Length);
-            WaitLog("GetChannelInfo 1 ");
+            byte[] info = Send(CommandNo.IF_SET_ALL_CHANNEL_INFO_READ, "1");
+            Assert.Equal(21, info.Length);
+            WaitLog("GetChannelInfo 1 21:");
+            // The device's answer for unit 1: its width, 28.
+            Assert.Equal(28, info[7]);
             Assert.Equal(new byte[1], Send(CommandNo.IF_DEVIE_SET_ALL_DISPLAY_INFO, "2," + Convert.ToBase64String(new byte[10])));
             WaitLog("SetDisplayInfo 2 10:00");
             Assert.Equal(new byte[1], Send(CommandNo.IF_SET_ALL_CHANNEL_CONNECT_OR_DISCONNECT, "1,1"));
@@ -262,6 +266,67 @@ namespace MatrixScreen.Tests
             Assert.Equal(2, back.Size);
             Assert.Equal("B", back[1]["Manufacturer"]);
             Assert.Equal(8589934592L, back.First()["Capacity"]);
+        }
+
+        [Fact]
+        public void ADownloadWaitsForTheDeviceCommandInProgress()
+        {
+            // Held as a heartbeat command holds it while it talks to the device.
+            var mutex = (Mutex)typeof(DeviceHelp).GetField("_mutex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DeviceHelp.Instance);
+            var held = new ManualResetEvent(false);
+            var release = new ManualResetEvent(false);
+            var holder = new Thread(() => { mutex.WaitOne(); held.Set(); release.WaitOne(); mutex.ReleaseMutex(); });
+            holder.Start();
+            held.WaitOne();
+            bool done = false;
+            var download = new Thread(() => done = DeviceHelp.Instance.DownloadResources(1, 28, 8, new byte[672]));
+            download.Start();
+            try
+            {
+                Assert.False(download.Join(500));
+            }
+            finally
+            {
+                release.Set();
+                download.Join();
+            }
+            Assert.True(done);
+            WaitLog("DownloadResources 1 28 8 672 ");
+        }
+
+        static void ReadFans()
+        {
+            var reader = new CydaTro.JalriRen();
+            Assert.True(reader.Start());
+            var fans = reader.GetFanSpeed();
+            reader.Stop();
+            AppDomain.CurrentDomain.SetData("result", fans == null ? "null" : string.Join(",", fans.Select(f => f["name"] + "=" + f["speed"])));
+        }
+
+        [Fact]
+        public void AFanHeaderWithoutAReadingLeavesTheOtherFans()
+        {
+            string sys = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string chip = Path.Combine(sys, "class", "hwmon", "hwmon0");
+            Directory.CreateDirectory(chip);
+            File.WriteAllText(Path.Combine(chip, "name"), "nct6775\n");
+            File.WriteAllText(Path.Combine(chip, "fan1_input"), "1200\n");
+            // An unconnected header: the file is there, its reading is not.
+            File.WriteAllText(Path.Combine(chip, "fan2_input"), "");
+            // The sensor library reads JALRIREN_SYS once per domain, so the reader runs in its own.
+            Environment.SetEnvironmentVariable("JALRIREN_SYS", sys);
+            AppDomain domain = AppDomain.CreateDomain("fans", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ReadFans);
+                Assert.Equal("Fan #1=1200", domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Environment.SetEnvironmentVariable("JALRIREN_SYS", null);
+                Directory.Delete(sys, true);
+            }
         }
     }
 }

@@ -618,6 +618,7 @@ namespace CydaTro
         {
             try
             {
+                _mutex.WaitOne();
                 if (!IsConn || deviceInfo == null)
                 {
                     return false;
@@ -635,6 +636,10 @@ namespace CydaTro
             {
                 _lastError = e;
                 return false;
+            }
+            finally
+            {
+                _mutex.ReleaseMutex();
             }
         }
 

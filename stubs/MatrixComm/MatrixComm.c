@@ -8,9 +8,10 @@
  * Every call appends one line to the file named by MATRIXCOMM_LOG: the function name, its numeric
  * arguments, and for each buffer its byte count and first 16 bytes in hex. The managed side passes
  * arrays without their length, so buffer sizes are those its callers use (115-byte online-device
- * buffer, 11-byte LED mode block, 10-byte display and time/temperature blocks, 100-byte screen
- * buffer). Calls return 1 while the device is open, 0 otherwise. Every call that takes the
- * online-device buffer as returnData fills it after its own work, as CheckOnlineDevice does.
+ * buffer, 21-byte channel info, 11-byte LED mode block, 10-byte display and time/temperature
+ * blocks, 100-byte screen buffer). Calls return 1 while the device is open, 0 otherwise. Every call
+ * that takes the online-device buffer as returnData fills it after its own work, as
+ * CheckOnlineDevice does.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -20,6 +21,7 @@
 #define UNITS 14
 #define SCREENS 2
 #define INFO_SIZE 115
+#define CHANNEL_INFO_SIZE 21
 
 static int isOpen;
 static uint8_t flowMode;
@@ -181,9 +183,22 @@ uint32_t SelectDevice(uint32_t channels, uint8_t *returnData)
     return channelCommand("SelectDevice", channels, returnData);
 }
 
+/* Channel info into the caller's 21-byte buffer: the answer's first three bytes (online mask and
+ * flow byte), then the channel's eight unit bytes, the rest 0. */
 uint32_t GetChannelInfo(uint32_t channelNumber, uint8_t *returnData)
 {
-    return channelCommand("GetChannelInfo", channelNumber, returnData);
+    char line[256] = "GetChannelInfo";
+    uint8_t info[INFO_SIZE];
+    logArg(line, channelNumber);
+    logBuf(line, returnData, CHANNEL_INFO_SIZE);
+    logEnd(line);
+    if (!answer(info))
+        return 0;
+    memset(returnData, 0, CHANNEL_INFO_SIZE);
+    memcpy(returnData, info, 3);
+    if (channelNumber < UNITS)
+        memcpy(returnData + 3, info + 3 + 8 * channelNumber, 8);
+    return 1;
 }
 
 uint32_t SetFanMode(uint32_t mode, uint8_t *returnData)
