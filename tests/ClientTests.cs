@@ -207,5 +207,29 @@ namespace MatrixScreen.Tests
                 Assert.Equal(new[] { 0, 255 }, new[] { grid.GetGridColor(0, 2).A, grid.GetGridColor(0, 3).A }.Select(a => (int)a));
             }
         }
+
+        static void MoveAGroupToTheEnd()
+        {
+            ProductInfo.DefaultPath = (string)AppDomain.CurrentDomain.GetData("ini");
+            ProductGroup a = ProductGroup.AddGroup("A");
+            ProductGroup.AddGroup("B");
+            // Position 2 is the used count, as when A is dragged behind the last group.
+            a.SetSort(2);
+            AppDomain.CurrentDomain.SetData("result", string.Join(",", ProductGroup.GetAllGroup().Select(g => g.Name)));
+        }
+
+        [Fact]
+        public void AGroupMovedBehindTheLastStaysListed()
+        {
+            string ini = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-product.ini");
+            try
+            {
+                Assert.Equal("B,A", Run("ini", ini, MoveAGroupToTheEnd));
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
     }
 }

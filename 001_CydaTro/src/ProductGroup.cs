@@ -183,7 +183,8 @@ namespace CydaTro
             }
             /// <summary>
             /// Clamps sort to 0 at the low end and to the last used position when it exceeds the
-            /// used count; a value equal to the count is kept. The group is then reinserted at that
+            /// used count; a value equal to the count is kept only for a free group, as a used one
+            /// counts itself. The group is then reinserted at that
             /// index. Every used group, plus the moved one, gets its list index as Sort, and the
             /// rest get -1. For example, moving C to 0 in A, B, C gives C, A, B with Sorts 0, 1, 2.
             /// </summary>
@@ -194,7 +195,7 @@ namespace CydaTro
                 {
                     sort = 0;
                 }
-                else if (sort > useGroupCount)
+                else if (sort > useGroupCount || (sort == useGroupCount && group.IsUse))
                 {
                     if (useGroupCount > 0)
                     {
