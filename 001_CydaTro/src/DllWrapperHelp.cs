@@ -61,7 +61,23 @@ namespace CydaTro
                 Log.LogPath = AppDomain.CurrentDomain.BaseDirectory + "log.txt";
             }
 
-            SetAccess("Users", AppDomain.CurrentDomain.BaseDirectory);
+            // 普通用户只可改写配置与动画(config.ini、config 及动画文件夹), 不可改写程序文件
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            CreatDirectory(Path.Combine(baseDirectory, "config"));
+            SetAccess("Users", Path.Combine(baseDirectory, "config"));
+            foreach (string folder in Directory.GetDirectories(baseDirectory, "Animation_*"))
+            {
+                SetAccess("Users", folder);
+            }
+            try
+            {
+                FileSecurity security = File.GetAccessControl(ReadWriteINI.DefaultPath);
+                security.AddAccessRule(new FileSystemAccessRule("Users", FileSystemRights.Modify, AccessControlType.Allow));
+                File.SetAccessControl(ReadWriteINI.DefaultPath, security);
+            }
+            catch
+            {
+            }
         }
 
         #region 动画下载线程
@@ -297,8 +313,9 @@ namespace CydaTro
                 }
                 DeviceHelp.Instance.SetDisplayRestart(0xffff);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.WriteLog(string.Format("{0}.{1}:\r\n\t{2}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, ex.Message));
             }
         }
 
