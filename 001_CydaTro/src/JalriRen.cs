@@ -5,7 +5,7 @@
  * waits for CPU readings to appear, while Stop closes it. ReadRunData is the per-poll entry point:
  * under a lock on SystemData it starts the Computer on first use, then calls each Get method. Each
  * Get method refreshes only its own hardware and returns null when it finds nothing usable or
- * fails. Only the CPU result decides what ReadRunData returns.
+ * fails. Only a failed start and the CPU result make ReadRunData report failure.
  */
 using System;
 using System.Management;
