@@ -71,6 +71,10 @@ namespace CydaTro
             }
             try
             {
+                // 新尺寸的动画文件夹由客户端创建: 程序文件夹本身只许普通用户新建子文件夹
+                DirectorySecurity folderSecurity = Directory.GetAccessControl(baseDirectory);
+                folderSecurity.AddAccessRule(new FileSystemAccessRule("Users", FileSystemRights.CreateDirectories, AccessControlType.Allow));
+                Directory.SetAccessControl(baseDirectory, folderSecurity);
                 FileSecurity security = File.GetAccessControl(ReadWriteINI.DefaultPath);
                 security.AddAccessRule(new FileSystemAccessRule("Users", FileSystemRights.Modify, AccessControlType.Allow));
                 File.SetAccessControl(ReadWriteINI.DefaultPath, security);
