@@ -168,10 +168,11 @@ namespace MatrixScreen.Tests
         }
 
         [Fact]
-        public void BackspaceReleasedInTheEditorUndoesTheLastStroke()
+        public void BackspaceUndoesTheLastStrokeOnlyWhenTypedInTheEditor()
         {
             FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
             using (frmEdit frm = new frmEdit())
+            using (frmSaveFile save = new frmSaveFile())
             {
                 frm.SetMode(8, 28);
                 frm.Show();
@@ -182,6 +183,16 @@ namespace MatrixScreen.Tests
                 // The message loop hands every message to the installed filters first.
                 Assert.False(Application.FilterMessage(ref up));
                 Assert.Equal(0, grid.GetGridColor(3, 3).A);
+                // Typed in the save-as box, the key is that box's alone.
+                grid.SetGridColor(3, 3, Color.Red);
+                save.Show(frm);
+                TextBox name = save.Controls.OfType<TextBox>().Single();
+                name.Focus();
+                Application.DoEvents();
+                Assert.True(name.Focused);
+                up = Message.Create(name.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
+                Application.FilterMessage(ref up);
+                Assert.Equal(255, grid.GetGridColor(3, 3).A);
             }
         }
 
@@ -308,29 +319,6 @@ namespace MatrixScreen.Tests
             finally
             {
                 Directory.Delete(dir, true);
-            }
-        }
-
-        [Fact]
-        public void KeysTypedInTheSaveAsBoxLeaveTheGridAlone()
-        {
-            FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
-            using (frmEdit frm = new frmEdit())
-            using (frmSaveFile save = new frmSaveFile())
-            {
-                frm.SetMode(8, 28);
-                frm.Show();
-                Application.DoEvents();
-                EditAnimation grid = (EditAnimation)frm.Controls.Find("editAnimation1", true)[0];
-                grid.SetGridColor(3, 3, Color.Red);
-                save.Show(frm);
-                TextBox name = save.Controls.OfType<TextBox>().Single();
-                name.Focus();
-                Application.DoEvents();
-                Assert.True(name.Focused);
-                Message up = Message.Create(name.Handle, 0x0101, (IntPtr)Keys.Back, IntPtr.Zero);
-                Application.FilterMessage(ref up);
-                Assert.Equal(255, grid.GetGridColor(3, 3).A);
             }
         }
 
