@@ -106,11 +106,14 @@ namespace MatrixScreen.Tests
             Assert.InRange(float.Parse(packge["load"].ToString()), 0, 100);
             // Static data comes from WMI, which Mono lacks: an empty list, but an answer.
             var replies = new List<CommandNo>();
-            UdpUtil.ActiveEvent recv = command => replies.Add(command.Cmd);
+            UdpUtil.ActiveEvent recv = command => { lock (replies) replies.Add(command.Cmd); };
             HardwareData.Instance.callBack += recv;
             HardwareData.Instance.GetHardwareData(0);
             HardwareData.Instance.GetHardwareData((int)CommandNo.运行数据);
-            Thread.Sleep(500);
+            for (int end = Environment.TickCount + 5000; replies.Count < 2 && Environment.TickCount < end;)
+            {
+                Thread.Sleep(20);
+            }
             HardwareData.Instance.callBack -= recv;
             Assert.Contains(CommandNo.静态数据, replies);
             Assert.Contains(CommandNo.运行数据, replies);
