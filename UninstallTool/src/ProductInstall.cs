@@ -18,8 +18,8 @@ namespace UninstallTool
             // The verbatim string keeps each doubled backslash as two characters, and the registry
             // resolves that to the same key. The key is opened in the process's registry view, so
             // a 32-bit build on 64-bit Windows reads the WOW6432Node uninstall list.
-            string label1 = @"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
-            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1))
+            string uninstallKeyPath = @"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(uninstallKeyPath))
             {
                 // OpenSubKey returns null when the key cannot be opened, and this line would then
                 // throw. That exception is not caught here and reaches the caller.

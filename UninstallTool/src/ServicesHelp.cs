@@ -49,22 +49,20 @@ namespace UninstallTool
         /// <returns></returns>
         public static string GetServiceFilePath(string serviceName = "")
         {
-            string label1 = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
-            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1))
+            string serviceKeyPath = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
+            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(serviceKeyPath))
             {
                 // Quotes are stripped so that FileInfo can parse a quoted ImagePath. If the key or the
                 // value is missing, this throws a NullReferenceException.
-                var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).Directory.ToString();
-                return dir;
+                return new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).Directory.ToString();
             }
         }
         public static string GetServiceFileFullName(string serviceName = "")
         {
-            string label1 = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
-            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(label1))
+            string serviceKeyPath = @"SYSTEM\CurrentControlSet\Services\" + serviceName;
+            using (RegistryKey registry = Registry.LocalMachine.OpenSubKey(serviceKeyPath))
             {
-                var dir = new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).FullName;
-                return dir;
+                return new FileInfo(registry.GetValue("ImagePath").ToString().Replace("\"", string.Empty)).FullName;
             }
         }
         /// <summary>
@@ -155,8 +153,7 @@ namespace UninstallTool
         {
             try
             {
-                ServiceController[] services = ServiceController.GetServices();
-                return services;
+                return ServiceController.GetServices();
             }
             catch (Exception ex)
             {
