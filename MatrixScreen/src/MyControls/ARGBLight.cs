@@ -75,12 +75,12 @@ namespace MatrixScreen.MyControls
         /// Colour for enabled sliders. It equals the designer's LfgColor and LSliderColor, so
         /// re-enabling a slider restores its original look.
         /// </summary>
-        private Color color0 = Color.FromArgb(216, 0x43, 0x58);
+        private Color activeColor = Color.FromArgb(216, 0x43, 0x58);
         /// <summary>
         /// Colour for disabled sliders. It equals the designer's LbgColor, so a disabled slider's
         /// track and thumb blend into its background.
         /// </summary>
-        private Color color1 = Color.FromArgb(0xa9, 0xaf, 0xc0);
+        private Color inactiveColor = Color.FromArgb(0xa9, 0xaf, 0xc0);
 
         /// <summary>
         /// The order of steps matters: controls must exist before Loadlanguage reads their default
@@ -548,9 +548,9 @@ namespace MatrixScreen.MyControls
                         this.lScrollBarR.Enabled = false;
                         this.lScrollBarG.Enabled = false;
                         this.lScrollBarB.Enabled = false;
-                        this.lScrollBarR.LSliderColor = lScrollBarR.LfgColor = color1;
-                        this.lScrollBarG.LSliderColor = lScrollBarG.LfgColor = color1;
-                        this.lScrollBarB.LSliderColor = lScrollBarB.LfgColor = color1;
+                        this.lScrollBarR.LSliderColor = lScrollBarR.LfgColor = inactiveColor;
+                        this.lScrollBarG.LSliderColor = lScrollBarG.LfgColor = inactiveColor;
+                        this.lScrollBarB.LSliderColor = lScrollBarB.LfgColor = inactiveColor;
                         this.labelR.Enabled = false;
                         this.labelG.Enabled = false;
                         this.labelB.Enabled = false;
@@ -559,9 +559,9 @@ namespace MatrixScreen.MyControls
                         this.lScrollBarR.Enabled = true;
                         this.lScrollBarG.Enabled = true;
                         this.lScrollBarB.Enabled = true;
-                        this.lScrollBarR.LSliderColor = lScrollBarR.LfgColor = color0;
-                        this.lScrollBarG.LSliderColor = lScrollBarG.LfgColor = color0;
-                        this.lScrollBarB.LSliderColor = lScrollBarB.LfgColor = color0;
+                        this.lScrollBarR.LSliderColor = lScrollBarR.LfgColor = activeColor;
+                        this.lScrollBarG.LSliderColor = lScrollBarG.LfgColor = activeColor;
+                        this.lScrollBarB.LSliderColor = lScrollBarB.LfgColor = activeColor;
                         this.labelR.Enabled = true;
                         this.labelG.Enabled = true;
                         this.labelB.Enabled = true;
@@ -576,13 +576,13 @@ namespace MatrixScreen.MyControls
                 {
                     this.lScrollBarSpeed.Enabled = false;
                     this.labelSpeed.Enabled = false;
-                    this.lScrollBarSpeed.LSliderColor = lScrollBarSpeed.LfgColor = color1;
+                    this.lScrollBarSpeed.LSliderColor = lScrollBarSpeed.LfgColor = inactiveColor;
                 }
                 else
                 {
                     this.lScrollBarSpeed.Enabled = true;
                     this.labelSpeed.Enabled = true;
-                    this.lScrollBarSpeed.LSliderColor = lScrollBarSpeed.LfgColor = color0;
+                    this.lScrollBarSpeed.LSliderColor = lScrollBarSpeed.LfgColor = activeColor;
                 }
 
                 if (this.valueChanged != null)

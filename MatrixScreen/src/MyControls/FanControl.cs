@@ -36,11 +36,11 @@ namespace MatrixScreen.MyControls
             this.myRadioButton3.tText = ReadWriteINI.ReadIniData(this.GetType().Name, "myRadioButton3", myRadioButton3.tText, path);
         }
         /// <summary>
-        /// Highlight colour for the slider of the active mode. color1 is the muted grey used for
+        /// Highlight colour for the slider of the active mode. inactiveColor is the muted grey used for
         /// the other sliders, and it matches the track background set in the designer.
         /// </summary>
-        private Color color0 = Color.FromArgb(216, 67, 88);
-        private Color color1 = Color.FromArgb(169, 175, 192);
+        private Color activeColor = Color.FromArgb(216, 67, 88);
+        private Color inactiveColor = Color.FromArgb(169, 175, 192);
         /// <summary>
         /// 0 静音模式 1 游戏模式 2 自定义
         /// </summary>
@@ -305,9 +305,9 @@ namespace MatrixScreen.MyControls
                 {//静音模式
                     myRadioButton2.Checked = false;
                     myRadioButton3.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color0;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color1;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color1;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = activeColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = inactiveColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = inactiveColor;
                     // In the preset modes the custom slider and the graph are locked, and the
                     // curve is flattened to the active slider's value.
                     lScrollBar3.IsEdit = false;
@@ -319,9 +319,9 @@ namespace MatrixScreen.MyControls
                 {//游戏模式
                     myRadioButton1.Checked = false;
                     myRadioButton3.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color1;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color0;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color1;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = inactiveColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = activeColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = inactiveColor;
                     lScrollBar3.IsEdit = false;
                     myGraph1.IsEdit = false;
                     myGraph1.SetPoint(0, 0, lScrollBar2.Value);
@@ -331,9 +331,9 @@ namespace MatrixScreen.MyControls
                 {//自定义
                     myRadioButton1.Checked = false;
                     myRadioButton2.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color1;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color1;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color0;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = inactiveColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = inactiveColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = activeColor;
                     // Custom mode keeps the current points and only unlocks the graph for
                     // dragging.
                     myGraph1.IsEdit = true;
@@ -377,27 +377,27 @@ namespace MatrixScreen.MyControls
                 {//静音模式
                     myRadioButton2.Checked = false;
                     myRadioButton3.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color0;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color1;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color1;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = activeColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = inactiveColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = inactiveColor;
                     lScrollBar3.IsEdit = false;
                 }
                 else if (myRadioButton2.Checked)
                 {//游戏模式
                     myRadioButton1.Checked = false;
                     myRadioButton3.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color1;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color0;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color1;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = inactiveColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = activeColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = inactiveColor;
                     lScrollBar3.IsEdit = false;
                 }
                 else if (myRadioButton3.Checked)
                 {//自定义
                     myRadioButton1.Checked = false;
                     myRadioButton2.Checked = false;
-                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = color1;
-                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = color1;
-                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = color0;
+                    lScrollBar1.LSliderColor = lScrollBar1.LfgColor = inactiveColor;
+                    lScrollBar2.LSliderColor = lScrollBar2.LfgColor = inactiveColor;
+                    lScrollBar3.LSliderColor = lScrollBar3.LfgColor = activeColor;
                     lScrollBar3.IsEdit = false;
                 }
                 isSync = true;
