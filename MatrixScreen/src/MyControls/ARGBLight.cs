@@ -609,8 +609,8 @@ namespace MatrixScreen.MyControls
                 Bitmap b = new Bitmap(pic_nowColor.Width, pic_nowColor.Height);
                 RectangleF rect = new RectangleF(0, 0, b.Width, b.Height);
                 Pen pen = new Pen(bgColr);
-                float xRadius = (float)radius;
-                float yRadius = (float)radius;
+                float xRadius = radius;
+                float yRadius = radius;
 
                 using (Graphics g = Graphics.FromImage(b))
                 {
