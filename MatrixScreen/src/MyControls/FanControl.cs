@@ -199,9 +199,9 @@ namespace MatrixScreen.MyControls
             {
                 // The curve becomes a flat line at the slider value across the full 0–100
                 // temperature range; a slider at 45 gives points (0,45) and (100,45).
-                LScrollBar lSCl = sender as LScrollBar;
-                myGraph1.SetPoint(0, 0, lSCl.Value);
-                myGraph1.SetPoint(1, 100, lSCl.Value);
+                LScrollBar scrollBar = sender as LScrollBar;
+                myGraph1.SetPoint(0, 0, scrollBar.Value);
+                myGraph1.SetPoint(1, 100, scrollBar.Value);
                 //更新数据
                 try { SyncData();} catch { }
             }
@@ -298,8 +298,8 @@ namespace MatrixScreen.MyControls
                 // The gate state is saved and notifications are suppressed, so the unchecking of
                 // the other buttons and the point updates below don't each fire valueChanged. The
                 // state is restored and a single notification is sent at the end.
-                bool tmp = isSync;
-                if (tmp)
+                bool wasSync = isSync;
+                if (wasSync)
                     isSync = false;
                 if (sender == myRadioButton1)
                 {//静音模式
@@ -342,9 +342,9 @@ namespace MatrixScreen.MyControls
                 {
                     return;
                 }
-                if (isSync != tmp)
+                if (isSync != wasSync)
                 {
-                    isSync = tmp;
+                    isSync = wasSync;
                 }
                 // One notification per mode switch, provided the gate was open on entry.
                 SyncData();
