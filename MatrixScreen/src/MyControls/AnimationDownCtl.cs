@@ -124,7 +124,7 @@ namespace MatrixScreen.MyControls
             get
             {
                 if (myCombox3.SelectedIndex < 0) return -1;
-                return (myCombox3.Items[myCombox3.SelectedIndex] as AngleInfo).vale;
+                return (myCombox3.Items[myCombox3.SelectedIndex] as AngleInfo).value;
             }
             set
             {
@@ -132,7 +132,7 @@ namespace MatrixScreen.MyControls
                 // are listed, the current selection stays as it was.
                 foreach (var it in myCombox3.Items)
                 {
-                    if (it is AngleInfo && (it as AngleInfo).vale == value)
+                    if (it is AngleInfo && (it as AngleInfo).value == value)
                     {
                         myCombox3.SelectedIndex = myCombox3.Items.IndexOf(it);
                         break;
@@ -723,12 +723,12 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                var my = sender as MyRadioButton;
+                var button = sender as MyRadioButton;
                 // Events for a button turning off are ignored, so only the newly checked button
                 // clears the other and reloads the list.
-                if (my == null || !my.Checked) return;
+                if (button == null || !button.Checked) return;
 
-                if (my == myRadioButton1) myRadioButton2.Checked = false;
+                if (button == myRadioButton1) myRadioButton2.Checked = false;
                 else myRadioButton1.Checked = false;
 
 
@@ -923,7 +923,7 @@ namespace MatrixScreen.MyControls
         public class AngleInfo
         {
             public string name;
-            public int vale;
+            public int value;
             /// <summary>
             /// 旋转角度，值为 angleName 的下标
             /// </summary>
@@ -969,13 +969,13 @@ namespace MatrixScreen.MyControls
             /// <summary>
             /// 构造函数
             /// </summary>
-            /// <param name="vale"></param>
-            public AngleInfo(int vale)
+            /// <param name="value"></param>
+            public AngleInfo(int value)
             {
-                // vale indexes the name table directly, so only 0–3 are valid; AngleOption passes
+                // value indexes the name table directly, so only 0–3 are valid; AngleOption passes
                 // only values in that range.
-                this.name = angleName[vale];
-                this.vale = vale;
+                this.name = angleName[value];
+                this.value = value;
             }
 
             public override string ToString()
