@@ -913,7 +913,7 @@ namespace MatrixScreen.MyControls
 
             public override string ToString()
             {
-                return fileName.ToString();
+                return fileName;
             }
         }
 
