@@ -285,12 +285,12 @@ namespace MatrixScreen.MyControls
                 this.RemoveAll();
                 if (_animation != null)
                 {
-                    var aa = new Bitmap[_animation.FrameCount()];
+                    var frameImages = new Bitmap[_animation.FrameCount()];
                     for (int i = 0; i < _animation.FrameCount(); i++)
                     {
-                        aa[i] = _animation.GetFrameImage(i, AniLineColor, AniBackColor, 4f);
+                        frameImages[i] = _animation.GetFrameImage(i, AniLineColor, AniBackColor, 4f);
                     }
-                    this.AddData(aa);
+                    this.AddData(frameImages);
                     if (_animation.FrameCount() > 0)
                     {
                         _nowIndex = 0;
@@ -317,12 +317,12 @@ namespace MatrixScreen.MyControls
         /// </summary>
         public int GetHeight()
         {
-            int t = (listPic.Count / _colCount);
+            int rows = (listPic.Count / _colCount);
             if (listPic.Count % _colCount != 0)
             {
-                t++;
+                rows++;
             }
-            return _topSize * 2 + t * productSzie.Height;
+            return _topSize * 2 + rows * productSzie.Height;
         }
         public AnimationPic()
         {
@@ -380,9 +380,9 @@ namespace MatrixScreen.MyControls
                             listPic[i].DrawPicture(e.Graphics, (i + 1).ToString(), this.Font, br, format, false);
                         }
                     }
-                    var aa = this.PointToClient(Control.MousePosition);
-                    var moveX = aa.X - _downpoint.X;
-                    var moveY = aa.Y - _downpoint.Y;
+                    var cursor = this.PointToClient(Control.MousePosition);
+                    var moveX = cursor.X - _downpoint.X;
+                    var moveY = cursor.Y - _downpoint.Y;
                     listPic[_nowIndex].DrawPicture(e.Graphics, (_nowIndex + 1).ToString(), this.Font, br, format, true, moveX, moveY);
                 }
             }
@@ -495,8 +495,7 @@ namespace MatrixScreen.MyControls
                 {
                     _animation.InsertFrame(index, colors);
                 }
-                var ceb = _animation.GetFrameImage(index, AniLineColor, AniBackColor, 4f);
-                AddData(ceb, index);
+                AddData(_animation.GetFrameImage(index, AniLineColor, AniBackColor, 4f), index);
             }
             catch (Exception)
             {
@@ -512,17 +511,17 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                PicData st = null;
+                PicData cell = null;
                 if (index < 0 || index >= listPic.Count)
                 {
                     index = listPic.Count;
-                    st = new PicData(bitmap, new Rectangle(GetPoint(index), productSzie));
-                    listPic.Add(st);
+                    cell = new PicData(bitmap, new Rectangle(GetPoint(index), productSzie));
+                    listPic.Add(cell);
                 }
                 else
                 {
-                    st = new PicData(bitmap, new Rectangle(new Point(0, 0), productSzie));
-                    listPic.Insert(index, st);
+                    cell = new PicData(bitmap, new Rectangle(new Point(0, 0), productSzie));
+                    listPic.Insert(index, cell);
                     for (int i = index; i < listPic.Count; i++)
                     {
                         listPic[i].rectangle = new Rectangle(GetPoint(i), productSzie);
@@ -535,10 +534,10 @@ namespace MatrixScreen.MyControls
                     }
                 }
                 // The control only grows here. Shrinking happens in Remove.
-                var he = GetHeight();
-                if (this.Height < he)
+                var gridHeight = GetHeight();
+                if (this.Height < gridHeight)
                 {
-                    this.Height = he;
+                    this.Height = gridHeight;
                 }
                 this.Invalidate();
             }
@@ -555,18 +554,18 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                PicData st = null;
+                PicData cell = null;
                 int index = listPic.Count;
                 foreach (Bitmap bmp in bitmaps)
                 {
-                    st = new PicData(bmp, new Rectangle(GetPoint(index), productSzie));
-                    listPic.Add(st);
+                    cell = new PicData(bmp, new Rectangle(GetPoint(index), productSzie));
+                    listPic.Add(cell);
                     index++;
                 }
-                var he = GetHeight();
-                if (this.Height < he)
+                var gridHeight = GetHeight();
+                if (this.Height < gridHeight)
                 {
-                    this.Height = he;
+                    this.Height = gridHeight;
                 }
                 this.Invalidate();
             }
@@ -604,12 +603,12 @@ namespace MatrixScreen.MyControls
                     {
                         _nowIndex--;
                     }
-                    var he = GetHeight();
+                    var gridHeight = GetHeight();
                     // Height follows the grid exactly, so it can shrink, but not below the minimum
                     // in SetBoundsCore.
-                    if (this.Height != he)
+                    if (this.Height != gridHeight)
                     {
-                        this.Height = he;
+                        this.Height = gridHeight;
                     }
                     this.Invalidate();
                     SelectClick?.Invoke(_nowIndex, this);
