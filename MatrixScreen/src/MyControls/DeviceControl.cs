@@ -145,11 +145,11 @@ namespace MatrixScreen.MyControls
                 // tiles shown.
                 int showControlCount = 0;//显示控件数量计数
                 List<ProductInfo> list = new List<ProductInfo>();
-                ProductGroup[] allGoups = ProductGroup.GetAllGroup();
+                ProductGroup[] allGroups = ProductGroup.GetAllGroup();
                 ProductInfo[] products;
                 List<ProductInfo> allProductInfo = new List<ProductInfo>();
                 bool isAdd;
-                foreach (ProductGroup group in allGoups)
+                foreach (ProductGroup group in allGroups)
                 {
                     products = group.GetAllProduct();
                     if (products == null || products.Length == 0) { continue; }
@@ -261,15 +261,15 @@ namespace MatrixScreen.MyControls
             // thrown.
             try
             {
-                int i = 0;
+                int count = 0;
                 foreach (MyDevice md in myDevices)
                 {
                     if (md.Visible && md.SelectState)
                     {
-                        i++;
+                        count++;
                     }
                 }
-                return i;
+                return count;
             }
             catch (Exception ex)
             {
@@ -355,7 +355,7 @@ namespace MatrixScreen.MyControls
             try
             {
                 if (devices == null || devices.Length < 0) { return; }
-                ProductGroup _group = null;
+                ProductGroup oldGroup = null;
                 foreach (MyDevice mine in devices)
                 {
                     if (mine.Products == null || mine.Products.Length == 0) { continue; }
@@ -365,10 +365,10 @@ namespace MatrixScreen.MyControls
                     }
                     else
                     {
-                        _group = mine.Products[0].Group;
-                        if (!object.ReferenceEquals(group, _group))
+                        oldGroup = mine.Products[0].Group;
+                        if (!object.ReferenceEquals(group, oldGroup))
                         {
-                            _group.Remove();
+                            oldGroup.Remove();
                             foreach (ProductInfo pd in mine.Products)
                             {
                                 pd.Group = group;
@@ -450,7 +450,7 @@ namespace MatrixScreen.MyControls
         /// Location of the pressed tile at mouse down; MyDevice_Up compares it with the drop
         /// position to tell the drag direction.
         /// </summary>
-        private Point _sourchPoint;
+        private Point _sourcePoint;
         private Point _downPoint;
         private MyDevice _downDevice;
         private void MyDevice_Down(object sender, MouseEventArgs e)
@@ -467,8 +467,8 @@ namespace MatrixScreen.MyControls
                     if (_downDevice != null)
                     {
                         _isMove = false;
-                        _sourchPoint = _downDevice.Location;
-                        _downDevice.Tag = _sourchPoint;
+                        _sourcePoint = _downDevice.Location;
+                        _downDevice.Tag = _sourcePoint;
                         _downDevice.BringToFront();
                     }
                 }
@@ -547,13 +547,13 @@ namespace MatrixScreen.MyControls
                             // 999 scrolls right; anything else stops the timer and resets its
                             // interval to 500.
                             Point p1 = this.Parent.PointToClient(MousePosition);
-                            int wid = _downDevice.Width / 2;
-                            int w = this.Parent.Width;
-                            if (p1.X > 0 && p1.X < wid)
+                            int edgeWidth = _downDevice.Width / 2;
+                            int parentWidth = this.Parent.Width;
+                            if (p1.X > 0 && p1.X < edgeWidth)
                             {
                                 _pageFlag = -1;
                             }
-                            else if (p1.X > w - wid && p1.X < w)
+                            else if (p1.X > parentWidth - edgeWidth && p1.X < parentWidth)
                             {
                                 _pageFlag = 1;
                             }
@@ -576,7 +576,7 @@ namespace MatrixScreen.MyControls
                         // Centres the tile horizontally on the cursor, shifted by the parent's
                         // Left; the vertical position stays where the lift left it.
                         _downDevice.Left = p.X + this.Parent.Left - _downDevice.Width / 2;
-                        Rectangle _downDevcieRectangle = new Rectangle(_downDevice.Location, _downDevice.Size);
+                        Rectangle downRect = new Rectangle(_downDevice.Location, _downDevice.Size);
                         // Another visible tile is highlighted in Max mode and raised 9 pixels only
                         // while its rectangle fully contains the dragged tile's rectangle. A
                         // single device may target any tile, but a grouped tile may only target
@@ -587,7 +587,7 @@ namespace MatrixScreen.MyControls
                             if (!m.Equals(_downDevice) && m.Visible)
                             {
                                 Rectangle r = new Rectangle(m.Location, m.Size);
-                                if (!r.Contains(_downDevcieRectangle))
+                                if (!r.Contains(downRect))
                                 {
                                     if (m.Mode != MyDevice.ShowMode.None)
                                     {
@@ -674,52 +674,52 @@ namespace MatrixScreen.MyControls
                             break;
                         }
                     }
-                    // Otherwise the drop reorders. isLeft is 0 for a drop left of the origin or at
+                    // Otherwise the drop reorders. direction is 0 for a drop left of the origin or at
                     // it, and 1 for a drop to the right.
                     if (_downDevice != null)
                     {
                         //0向左，1向右
-                        int isLeft = 0;
-                        if (_sourchPoint.X > _downDevice.Location.X)
+                        int direction = 0;
+                        if (_sourcePoint.X > _downDevice.Location.X)
                         {
-                            isLeft = 0;
+                            direction = 0;
                         }
-                        else if (_sourchPoint.X < _downDevice.Location.X)
+                        else if (_sourcePoint.X < _downDevice.Location.X)
                         {
-                            isLeft = 1;
+                            direction = 1;
                         }
-                        Point tmpP = (Point)_downDevice.Tag;
+                        Point startPoint = (Point)_downDevice.Tag;
                         // Moves of one tile width or less change nothing; the reload in finally
                         // snaps the tile back to its slot.
-                        if (Math.Abs(tmpP.X - _downDevice.Left) > _downDevice.Width)
+                        if (Math.Abs(startPoint.X - _downDevice.Left) > _downDevice.Width)
                         {
                             ///说明移动的距离太大了，只能是在同级移动
                             try
                             {
                                 int _currentsort = _downDevice.Products[0].Sort;
-                                int f = -1;//第一不相同的组
-                                int l = -1;
-                                // Grouped tiles are reordered only among group tiles. f is the
-                                // first grouped index and l the last, found by stopping at the
-                                // first hidden or single-device tile. A single group leaves f
-                                // equal to l, so nothing is reordered.
+                                int first = -1;//第一不相同的组
+                                int last = -1;
+                                // Grouped tiles are reordered only among group tiles. first is the
+                                // first grouped index and last the last, found by stopping at the
+                                // first hidden or single-device tile. A single group leaves first
+                                // equal to last, so nothing is reordered.
                                 if (_downDevice.Products.Length > 1)
                                 {
                                     for (int i = 0; i < myDevices.Count; i++)
                                     {
                                         if (!myDevices[i].Visible || myDevices[i].Products.Length <= 1)
                                         {
-                                            l = i - 1;
+                                            last = i - 1;
                                             break;
                                         }
-                                        if (myDevices[i].Products.Length > 1 && f < 0)
+                                        if (myDevices[i].Products.Length > 1 && first < 0)
                                         {
-                                            f = i;
+                                            first = i;
                                         }
                                     }
                                     // Dragging the first tile further left, or the last tile
                                     // further right, is ignored.
-                                    if (f != l && (!myDevices[f].Equals(_downDevice) || isLeft != 0) && (!myDevices[l].Equals(_downDevice) || isLeft != 1))
+                                    if (first != last && (!myDevices[first].Equals(_downDevice) || direction != 0) && (!myDevices[last].Equals(_downDevice) || direction != 1))
                                     {
                                         // Past either end, the dragged group takes the end tile's
                                         // group Sort; otherwise it takes the Sort of the first
@@ -727,27 +727,27 @@ namespace MatrixScreen.MyControls
                                         // Example with group sorts 1, 2, 3 at indices 0 to 2:
                                         // dragging index 0 rightwards to land between indices 1
                                         // and 2 finds index 2, so SetSort gets 3 − 1 = 2.
-                                        if (myDevices[f].Left > _downDevice.Left)
+                                        if (myDevices[first].Left > _downDevice.Left)
                                         {
-                                            _downDevice.Products[0].Group.SetSort(myDevices[f].Products[0].Group.Sort);
+                                            _downDevice.Products[0].Group.SetSort(myDevices[first].Products[0].Group.Sort);
                                             // _downDevice is moved to the tile index the group
                                             // will occupy after reloading, so finally restores the
                                             // selection there.
-                                            _downDevice = myDevices[f];
+                                            _downDevice = myDevices[first];
                                         }
-                                        else if (myDevices[l].Left < _downDevice.Left)
+                                        else if (myDevices[last].Left < _downDevice.Left)
                                         {
-                                            _downDevice.Products[0].Group.SetSort(myDevices[l].Products[0].Group.Sort);
-                                            _downDevice = myDevices[l];
+                                            _downDevice.Products[0].Group.SetSort(myDevices[last].Products[0].Group.Sort);
+                                            _downDevice = myDevices[last];
                                         }
                                         else
                                         {
-                                            for (int i = f + 1; i <= l; i++)
+                                            for (int i = first + 1; i <= last; i++)
                                             {
                                                 if (!myDevices[i].Equals(_downDevice) && myDevices[i].Left > _downDevice.Left)
                                                 {
                                                     _currentsort = myDevices[i].Products[0].Group.Sort;
-                                                    if (isLeft == 1)
+                                                    if (direction == 1)
                                                     {
                                                         _currentsort--;
                                                         _downDevice.Products[0].Group.SetSort(_currentsort);
@@ -768,46 +768,46 @@ namespace MatrixScreen.MyControls
                                 }
                                 else
                                 {
-                                    // Single devices are reordered among single tiles: f is the
-                                    // first single-device index and l the last visible index. The
+                                    // Single devices are reordered among single tiles: first is the
+                                    // first single-device index and last the last visible index. The
                                     // same end and in-between rules apply, using each product's
                                     // own Sort.
                                     for (int i = 0; i < myDevices.Count; i++)
                                     {
                                         if (!myDevices[i].Visible)
                                         {
-                                            l = i - 1;
+                                            last = i - 1;
                                             break;
                                         }
-                                        if (myDevices[i].Products.Length == 1 && f < 0)
+                                        if (myDevices[i].Products.Length == 1 && first < 0)
                                         {
-                                            f = i;
+                                            first = i;
                                         }
                                     }
-                                    if (f != l)
+                                    if (first != last)
                                     {
-                                        if (!myDevices[f].Equals(_downDevice) || isLeft != 0)
+                                        if (!myDevices[first].Equals(_downDevice) || direction != 0)
                                         {
-                                            if (!myDevices[l].Equals(_downDevice) || isLeft != 1)
+                                            if (!myDevices[last].Equals(_downDevice) || direction != 1)
                                             {
-                                                if (myDevices[f].Left > _downDevice.Left)
+                                                if (myDevices[first].Left > _downDevice.Left)
                                                 {
-                                                    _downDevice.Products[0].SetSort(myDevices[f].Products[0].Sort);
-                                                    _downDevice = myDevices[f];
+                                                    _downDevice.Products[0].SetSort(myDevices[first].Products[0].Sort);
+                                                    _downDevice = myDevices[first];
                                                 }
-                                                else if (myDevices[l].Left < _downDevice.Left)
+                                                else if (myDevices[last].Left < _downDevice.Left)
                                                 {
-                                                    _downDevice.Products[0].SetSort(myDevices[l].Products[0].Sort);
-                                                    _downDevice = myDevices[l];
+                                                    _downDevice.Products[0].SetSort(myDevices[last].Products[0].Sort);
+                                                    _downDevice = myDevices[last];
                                                 }
                                                 else
                                                 {
-                                                    for (int i = f + 1; i <= l; i++)
+                                                    for (int i = first + 1; i <= last; i++)
                                                     {
                                                         if (!myDevices[i].Equals(_downDevice) && myDevices[i].Left > _downDevice.Left)
                                                         {
                                                             _currentsort = myDevices[i].Products[0].Sort;
-                                                            if (isLeft == 1)
+                                                            if (direction == 1)
                                                             {
                                                                 _currentsort--;
                                                                 _downDevice.Products[0].SetSort(_currentsort);
@@ -871,8 +871,8 @@ namespace MatrixScreen.MyControls
                 {
                     if (_lastDevice != null)
                     {
-                        int f = -1;
-                        int l = -1;
+                        int first = -1;
+                        int last = -1;
                         // Finds the indexes of the anchor and the clicked tile, swapping them so
                         // the range runs low to high; anchor 5 and click 2 select 2 to 5.
                         // Shift-clicking the anchor itself finds no second index and changes
@@ -881,26 +881,26 @@ namespace MatrixScreen.MyControls
                         {
                             if (myDevices[i].Equals(_lastDevice))
                             {
-                                f = i;
+                                first = i;
                                 continue;
                             }
                             if (myDevices[i].Equals(m))
                             {
-                                l = i;
+                                last = i;
                                 continue;
                             }
                         }
-                        if (f != -1 && l != -1)
+                        if (first != -1 && last != -1)
                         {
-                            if (l < f)
+                            if (last < first)
                             {
-                                int t = l;
-                                l = f;
-                                f = t;
+                                int t = last;
+                                last = first;
+                                first = t;
                             }
                             for (int i = 0; i < myDevices.Count; i++)
                             {
-                                if (i >= f && i <= l)
+                                if (i >= first && i <= last)
                                 {
                                     myDevices[i].SelectState = true;
                                 }
