@@ -216,7 +216,7 @@ namespace MatrixScreen.MyControls
             {
                 // Cell width in pixels: with the default 617-pixel width and 28 columns this gives
                 // (617 - 1) / 28 = 22.
-                return ((float)(base.ClientSize.Width - _gridLine) / (float)this.column);
+                return ((float)(base.ClientSize.Width - _gridLine) / this.column);
             }
         }
 
@@ -230,7 +230,7 @@ namespace MatrixScreen.MyControls
                 // Cell height: with the default 177-pixel height and 8 rows it is (177 - 1) / 8 =
                 // 22. Mouse handlers divide a pixel position by these values and truncate to get a
                 // cell index.
-                return ((float)(base.ClientSize.Height - _gridLine) / (float)this.row);
+                return ((float)(base.ClientSize.Height - _gridLine) / this.row);
             }
         }
 
@@ -951,10 +951,7 @@ namespace MatrixScreen.MyControls
                             grids[i].color = _colors[i];
                         }
 
-                        if (this != null)
-                        {
-                            GridColorChanged?.Invoke(null, null, this);
-                        }
+                        GridColorChanged?.Invoke(null, null, this);
                         
                         this.Invalidate();
                     }
@@ -1421,7 +1418,7 @@ namespace MatrixScreen.MyControls
                 // nothing.
                 if (e.Button == MouseButtons.Left && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > Column )
@@ -1436,7 +1433,7 @@ namespace MatrixScreen.MyControls
                 }
                 else if (e.Button == MouseButtons.Right && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > this.Column)
@@ -1453,7 +1450,7 @@ namespace MatrixScreen.MyControls
                 // and remembers the pressed cell as the paste anchor.
                 if (this.mode==DrawMode.Multiple )
                 {
-                    downPoint = (PointF)this.PointToClient(Control.MousePosition);
+                    downPoint = this.PointToClient(Control.MousePosition);
                     downRect.X = downPoint.X;
                     downRect.Y = downPoint.Y;
                     downRect.Width = 0;
@@ -1494,7 +1491,7 @@ namespace MatrixScreen.MyControls
                 // and column.
                 if (e.Button == MouseButtons.Left && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > Column-1 )
@@ -1509,7 +1506,7 @@ namespace MatrixScreen.MyControls
                 }
                 else if (e.Button == MouseButtons.Right && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > this.Column-1)
@@ -1527,7 +1524,7 @@ namespace MatrixScreen.MyControls
                     // Keeps the rubber band normalized, with the origin at the lesser coordinate
                     // and a positive size. A press at (100, 50) and a pointer at (60, 80) give X
                     // 60, width 40, Y 50 and height 30.
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     float tmpx = loc.X - downPoint.X;
                     float tmpy = loc.Y - downPoint.Y;
                     if (tmpx < 0)
@@ -1760,7 +1757,7 @@ namespace MatrixScreen.MyControls
                 // AbsorbColor, but only when that color is fully opaque.
                 if (mode == DrawMode.Delete)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x >= this.Column)
@@ -1775,7 +1772,7 @@ namespace MatrixScreen.MyControls
 
                 }else if (mode==DrawMode.Absorb)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x >= this.Column)
