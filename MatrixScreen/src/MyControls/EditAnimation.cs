@@ -468,15 +468,15 @@ namespace MatrixScreen.MyControls
                     // Takes the newest entry, writes each saved color back into the same cell
                     // objects it recorded, then removes the entry so the next call goes one step
                     // further back.
-                    var cols = colRecord[colRecord.Count-1];
+                    var lastRecord = colRecord[colRecord.Count-1];
                     List<Color> _colors = new List<Color>();
-                    for (int i = 0; i < cols.Item1.Length; i++)
+                    for (int i = 0; i < lastRecord.Item1.Length; i++)
                     {
-                        cols.Item1[i].color = cols.Item2[i];
-                        grids.Add(cols.Item1[i]);
-                        _colors.Add(cols.Item2[i]);
+                        lastRecord.Item1[i].color = lastRecord.Item2[i];
+                        grids.Add(lastRecord.Item1[i]);
+                        _colors.Add(lastRecord.Item2[i]);
                     }
-                    colRecord.Remove(cols);
+                    colRecord.Remove(lastRecord);
                     Invalidate();
                     if (grids.Count>0)
                     {
@@ -712,30 +712,30 @@ namespace MatrixScreen.MyControls
             {
                 if (_lastdownGridPoint.X >= 0 && _lastdownGridPoint.Y >= 0)
                 {
-                    int _downpointx = -1;
-                    int _downpointy = -1;
+                    int anchorX = -1;
+                    int anchorY = -1;
                     for (int i = 0; i < colors.Length; i++)
                     {
                         for (int j = 0; j < colors[i].Length; j++)
                         {
                             if (colors[i][j].A == 255)
                             {
-                                _downpointx = j;
-                                _downpointy = i;
+                                anchorX = j;
+                                anchorY = i;
                                 // This break only leaves the inner loop; the check below then ends
                                 // the outer loop once an anchor has been found.
                                 break;
                             }
                         }
-                        if (_downpointx >= 0 && _downpointy >= 0)
+                        if (anchorX >= 0 && anchorY >= 0)
                         {
-                            int tmpx = (_lastdownGridPoint.X - _downpointx);
-                            int tmpy = (_lastdownGridPoint.Y - _downpointy);
-                            if (tmpx == 0&&tmpy==0)
+                            int shiftX = (_lastdownGridPoint.X - anchorX);
+                            int shiftY = (_lastdownGridPoint.Y - anchorY);
+                            if (shiftX == 0&&shiftY==0)
                             {
                                 break;
                             }
-                            colors = AnimationFrame.Move(tmpx, tmpy, colors);
+                            colors = AnimationFrame.Move(shiftX, shiftY, colors);
                             break;
                         }
                     }
@@ -1255,7 +1255,7 @@ namespace MatrixScreen.MyControls
                 // up, the bottom-right and top-right corners of each row's last enabled cell. Rows
                 // with no enabled cell add no points, so disabled cells at the edges fall outside
                 // the outline.
-                List<PointF> pots = new List<PointF>();
+                List<PointF> outline = new List<PointF>();
                 for (int i = 0; i < this.row; i++)
                 {
                     for (int j = 0; j < this.column; j++)
@@ -1263,9 +1263,9 @@ namespace MatrixScreen.MyControls
                         if (datainfos[i][j].isUse)
                         {
                             PointF p = new PointF(datainfos[i][j].x * width, datainfos[i][j].y * height);
-                            pots.Add(p);
+                            outline.Add(p);
                             p = new PointF(p.X, p.Y + height);
-                            pots.Add(p);
+                            outline.Add(p);
                             break;
                         }
                     }
@@ -1277,14 +1277,14 @@ namespace MatrixScreen.MyControls
                         if (datainfos[i][j].isUse)
                         {
                             PointF p = new PointF((datainfos[i][j].x + 1) * width,  (datainfos[i][j].y + 1) * height);
-                            pots.Add(p);
+                            outline.Add(p);
                             p = new PointF(p.X, p.Y-height);
-                            pots.Add(p);
+                            outline.Add(p);
                             break;
                         }
                     }
                 }
-                g.DrawPolygon(pen, pots.ToArray());
+                g.DrawPolygon(pen, outline.ToArray());
 
                 x2 = y1 = y2 = x1 = 0;
                 // Inner horizontal lines run along the top edge of rows 1 and below, from the
