@@ -541,7 +541,7 @@ namespace MatrixScreen.MyControls
         /// 设置绘图数据 写入到 实时绘图数据
         /// </summary>
         /// <param name="colors"></param>
-        public void SetDate(Color[][] colors, int offsetX = 0, int offsetY = 0)
+        public void SetData(Color[][] colors, int offsetX = 0, int offsetY = 0)
         {
             try
             {
