@@ -263,7 +263,7 @@ namespace MatrixScreen.MyControls
                         }
                     }
                 }
-                else if (key.KeyChar == 8)
+                else if (key.KeyChar == (char)Keys.Back)
                 {
                     // Backspace (character 8) is let through before the filter below.
                     return;
