@@ -118,7 +118,7 @@ namespace MatrixScreen.MyControls {
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            float x1, x2, y1, y2, linebigdotw;
+            float x1, x2, y1, y2, trackWidth;
             float w = Width;
             float h = Height;
             float length;
@@ -126,21 +126,21 @@ namespace MatrixScreen.MyControls {
             // at both ends; for a 360 by 37 horizontal bar the width is about 12.33, the track
             // runs from x 12.33 to 347.67, and its length is about 335.33.
             if (_orientation == OrientationScrollBar.Horizontal) {
-                linebigdotw = h / 3;
-                x1 = linebigdotw;
-                x2 = w - linebigdotw;
+                trackWidth = h / 3;
+                x1 = trackWidth;
+                x2 = w - trackWidth;
                 y1 = h / 2;
                 y2 = h / 2;
-                length = w - linebigdotw * 2;
+                length = w - trackWidth * 2;
             } else {
-                linebigdotw = w / 3;
+                trackWidth = w / 3;
                 x1 = w / 2;
                 x2 = w / 2;
-                y1 = linebigdotw;
-                y2 = h - linebigdotw;
-                length = h - linebigdotw * 2;
+                y1 = trackWidth;
+                y2 = h - trackWidth;
+                length = h - trackWidth * 2;
             }
-            Pen pen = new Pen(_backgroundColor, linebigdotw);
+            Pen pen = new Pen(_backgroundColor, trackWidth);
             pen.StartCap = LineCap.Round;
             pen.EndCap = LineCap.Round;
             e.Graphics.DrawLine(pen, x1, y1, x2, y2);
@@ -159,21 +159,21 @@ namespace MatrixScreen.MyControls {
             pen.Dispose();
 
             RectangleF rectangle;
-            float ellipsewd;
+            float thumbSize;
 
             // The thumb is a circle two pixels smaller than the short side, placed along the
             // remaining length; in the same example its diameter is 35 and its travel 325, so it
             // starts at x 162.5 and its centre lands at 180, matching the end of the filled part.
             if (_orientation == OrientationScrollBar.Horizontal) {
-                ellipsewd = h - 2;
-                length = w - ellipsewd;
+                thumbSize = h - 2;
+                length = w - thumbSize;
                 x2 = (length / _maxValue) * _value;
-                rectangle = new RectangleF(x2, 0, ellipsewd, ellipsewd);
+                rectangle = new RectangleF(x2, 0, thumbSize, thumbSize);
             } else {
-                ellipsewd = w - 2;
-                length = h - ellipsewd;
+                thumbSize = w - 2;
+                length = h - thumbSize;
                 y2 = (length / _maxValue) * _value;
-                rectangle = new RectangleF(0, y2, ellipsewd, ellipsewd);
+                rectangle = new RectangleF(0, y2, thumbSize, thumbSize);
             }
             using (SolidBrush brush = new SolidBrush(_sliderColor)) {
                 e.Graphics.FillEllipse(brush, rectangle);
@@ -211,32 +211,32 @@ namespace MatrixScreen.MyControls {
         /// instead of 0. An exception thrown by a ValueChanger handler is passed on to the caller.
         /// </summary>
         void MouseToValue(Point point) {
-            float max;
-            int wh;
+            float position;
+            int thumbSize;
             if (_orientation == OrientationScrollBar.Horizontal) {
-                wh = Height - 2;
-                max = point.X;
-                if (max <= 0) {
+                thumbSize = Height - 2;
+                position = point.X;
+                if (position <= 0) {
                     Value = 0;
                 } else {
-                    if (max >= Width) {
+                    if (position >= Width) {
                         Value = _maxValue;
                     } else {
-                        max -= wh / 2f;
-                        Value = (_maxValue / (Width - wh)) * max;
+                        position -= thumbSize / 2f;
+                        Value = (_maxValue / (Width - thumbSize)) * position;
                     }
                 }
             } else {
-                wh = Width - 2;
-                max = point.Y;
-                if (max <= wh) {
+                thumbSize = Width - 2;
+                position = point.Y;
+                if (position <= thumbSize) {
                     Value = 0;
                 } else {
-                    if (max >= Height - wh) {
+                    if (position >= Height - thumbSize) {
                         Value = _maxValue;
                     } else {
-                        max -= wh;
-                        Value = (_maxValue / (Height - wh * 2)) * max;
+                        position -= thumbSize;
+                        Value = (_maxValue / (Height - thumbSize * 2)) * position;
                     }
                 }
             }
