@@ -89,7 +89,7 @@ namespace MatrixScreen.MyControls {
             textBox1.Text = "0";
             textBox1.TextChanged += txtNumeric_TextChanged;
             textBox1.KeyPress += TxtNumeric_KeyPress;
-            textBox1.LostFocus += txtNumeric_LostFocus; ;
+            textBox1.LostFocus += txtNumeric_LostFocus;
 
         }
 
