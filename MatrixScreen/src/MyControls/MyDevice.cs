@@ -590,7 +590,7 @@ namespace MatrixScreen.MyControls
                                 sw = pointSize;
                                 sh = pointSize;
 
-                                float interval1 = pointSize * 2;
+                                float dotStep = pointSize * 2;
 
                                 for (int i = 0; i < count; i++)
                                 {
@@ -604,7 +604,7 @@ namespace MatrixScreen.MyControls
                                     {
                                         e.Graphics.DrawImage(_backPoint0, new RectangleF(pointX, y, sw, sh), new RectangleF(0, 0, _backPoint0.Width, _backPoint1.Height), GraphicsUnit.Pixel);
                                     }
-                                    pointX += interval1;
+                                    pointX += dotStep;
                                 }
                             }
                         }
@@ -688,8 +688,8 @@ namespace MatrixScreen.MyControls
                             // percent padding, so two cells fit per row and two per column.
                             sw = area.Width * 0.45f;
                             sh = area.Height * 0.45f;
-                            int m = Math.Min(images.Length, 4);
-                            for (int i = 0; i < m; i++)
+                            int shownCount = Math.Min(images.Length, 4);
+                            for (int i = 0; i < shownCount; i++)
                             {
                                 // Even indexes start a new row at the left, with row i / 2 moved
                                 // down by half the area height; odd indexes move right by half the
@@ -797,18 +797,18 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                var oItem = sender as ToolStripMenuItem;
+                var clicked = sender as ToolStripMenuItem;
 
                 // Choosing the angle that is already checked does nothing, so the data is not sent
                 // again.
-                if (oItem.Checked)
+                if (clicked.Checked)
                 {
                     return;
                 }
                 // Only the clicked item stays checked, so the menu behaves like a radio group.
                 foreach (ToolStripMenuItem item in toolList)
                 {
-                    if (item == oItem)
+                    if (item == clicked)
                     {
                         item.Checked = true;
                     }
@@ -818,8 +818,7 @@ namespace MatrixScreen.MyControls
                     }
                 }
                 // The Tag was stored as an int in InitcontextMenu, so this unboxing cast matches.
-                int at = (int)oItem.Tag;
-                SetAngle(at);
+                SetAngle((int)clicked.Tag);
 
             }
             catch (Exception)
@@ -908,7 +907,7 @@ namespace MatrixScreen.MyControls
                 base.OnClick(e);
                 // Mouse clicks arrive as MouseEventArgs; any other EventArgs makes the cast throw
                 // and the click is dropped by the catch.
-                var oEv = (MouseEventArgs)e;
+                var mouseArgs = (MouseEventArgs)e;
 
                 // Any click closes the inline editor; its text has already been applied through
                 // ShowName.
@@ -917,7 +916,7 @@ namespace MatrixScreen.MyControls
                     textBox1.Visible = false;
                 }
 
-                if (oEv.Button == System.Windows.Forms.MouseButtons.Left)
+                if (mouseArgs.Button == System.Windows.Forms.MouseButtons.Left)
                 {
                     // A left click only selects; clearing the selection is left to whoever sets
                     // SelectState to false.
@@ -927,7 +926,7 @@ namespace MatrixScreen.MyControls
                         Invalidate();
                     }
                 }
-                else if (oEv.Button == System.Windows.Forms.MouseButtons.Right)
+                else if (mouseArgs.Button == System.Windows.Forms.MouseButtons.Right)
                 {
                     // Check marks are synced to the first product's RotationAngle before showing,
                     // or all cleared when nothing is bound; an angle not in the menu leaves none
@@ -976,17 +975,17 @@ namespace MatrixScreen.MyControls
                 float h = ClientSize.Height / _sourceSize.Height;
 
                 var x = (_sourceTxt.X * w);
-                var ex = (x + _sourceTxt.Width * w);
+                var right = (x + _sourceTxt.Width * w);
                 var y = (_sourceTxt.Y * h);
-                var ey = (y + _sourceTxt.Height * h);
+                var bottom = (y + _sourceTxt.Height * h);
 
                 // The cursor must lie inside the name band, edges included, for the editor to
                 // open; the band is scaled by the same w and h as in CheckDoublePoint.
-                if (point.X < x || point.X > ex)
+                if (point.X < x || point.X > right)
                 {
                     return;
                 }
-                if (point.Y < y || point.Y > ey)
+                if (point.Y < y || point.Y > bottom)
                 {
                     return;
                 }
