@@ -87,13 +87,13 @@ namespace MatrixScreen.MyControls
         /// <summary>
         /// 设置数据源 自动隐藏
         /// </summary>
-        /// <param name="myDevice"></param>
-        public void SetProductInfos(ProductInfo[] myDevice)
+        /// <param name="products"></param>
+        public void SetProductInfos(ProductInfo[] products)
         {
             _listProduct.Clear();
-            if (myDevice != null)
+            if (products != null)
             {
-                _listProduct.AddRange(myDevice);
+                _listProduct.AddRange(products);
             }
             // InitUI must come first: it resets the current page to -1, so ShowPage(0) is not
             // skipped as already shown.
