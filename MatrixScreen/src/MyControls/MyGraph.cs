@@ -174,11 +174,11 @@ namespace MatrixScreen.MyControls
                 return;
             if (e.Button == MouseButtons.Left)
             {
-                PointF PT1 = (PointF)PointToClient(MousePosition);
+                PointF point = PointToClient(MousePosition);
                 // The hit area is the work rectangle enlarged by radius/2 on each side, so points
                 // sitting on its edge can still be grabbed.
-                RectangleF tmpRect = new RectangleF(nowWorkRect.X - radius / 2, nowWorkRect.Y - radius / 2, nowWorkRect.Width + radius, nowWorkRect.Height + radius);
-                if (!tmpRect.Contains(PT1))
+                RectangleF hitRect = new RectangleF(nowWorkRect.X - radius / 2, nowWorkRect.Y - radius / 2, nowWorkRect.Width + radius, nowWorkRect.Height + radius);
+                if (!hitRect.Contains(point))
                 {
                     return;
                 }
@@ -187,7 +187,7 @@ namespace MatrixScreen.MyControls
                 {
                     // The first point within radius pixels wins. If no point is that close,
                     // downPointIndex is reset to -1 and later moves do nothing.
-                    if (Distance(PT1, myPoints[i]) <= radius)
+                    if (Distance(point, myPoints[i]) <= radius)
                     {
                         downPoint = myPoints[i];
                         downPointIndex = i;
@@ -205,11 +205,11 @@ namespace MatrixScreen.MyControls
                 return;
             if (e.Button == MouseButtons.Left && downPointIndex >= 0)
             {
-                PointF pt1 = (PointF)PointToClient(MousePosition);
-                RectangleF tmpRect = new RectangleF(nowWorkRect.X - radius / 2, nowWorkRect.Y - radius / 2, nowWorkRect.Width + radius, nowWorkRect.Height + radius);
+                PointF point = PointToClient(MousePosition);
+                RectangleF hitRect = new RectangleF(nowWorkRect.X - radius / 2, nowWorkRect.Y - radius / 2, nowWorkRect.Width + radius, nowWorkRect.Height + radius);
                 // Moves outside the enlarged work rectangle are ignored rather than clamped, so
                 // the point stays at its last accepted position.
-                if (!tmpRect.Contains(pt1))
+                if (!hitRect.Contains(point))
                 {
                     return;
                 }
@@ -222,39 +222,39 @@ namespace MatrixScreen.MyControls
                 // X may not go below 106 and Y may not exceed 144, which keeps the point at least
                 // radius pixels right of and above it; the next point bounds it from the other
                 // side.
-                int i = downPointIndex - 1;
-                if (i >= 0)
+                int neighbour = downPointIndex - 1;
+                if (neighbour >= 0)
                 {
-                    minX = myPoints[i].X + radius;
-                    maxY = myPoints[i].Y - radius;
+                    minX = myPoints[neighbour].X + radius;
+                    maxY = myPoints[neighbour].Y - radius;
                 }
-                i = downPointIndex + 1;
-                if (i < myPoints.Count)
+                neighbour = downPointIndex + 1;
+                if (neighbour < myPoints.Count)
                 {
-                    maxX = myPoints[i].X - radius;
-                    minY = myPoints[i].Y + radius;
+                    maxX = myPoints[neighbour].X - radius;
+                    minY = myPoints[neighbour].Y + radius;
                 }
-                if (pt1.X < minX)
+                if (point.X < minX)
                 {
-                    pt1.X = minX;
+                    point.X = minX;
                 }
-                if (pt1.X > maxX)
+                if (point.X > maxX)
                 {
-                    pt1.X = maxX;
+                    point.X = maxX;
                 }
-                if (pt1.Y < minY)
+                if (point.Y < minY)
                 {
-                    pt1.Y = minY;
+                    point.Y = minY;
                 }
-                if (pt1.Y > maxY)
+                if (point.Y > maxY)
                 {
-                    pt1.Y = maxY;
+                    point.Y = maxY;
                 }
                 // Only a real change is stored, repainted and reported, so holding the mouse still
                 // raises no events.
-                if (myPoints[downPointIndex].X != pt1.X || myPoints[downPointIndex].Y != pt1.Y)
+                if (myPoints[downPointIndex].X != point.X || myPoints[downPointIndex].Y != point.Y)
                 {
-                    myPoints[downPointIndex] = pt1;
+                    myPoints[downPointIndex] = point;
                     Invalidate();
 
                     ValueChanger?.Invoke(this, downPointIndex);
