@@ -56,7 +56,7 @@ namespace MatrixScreen.MyControls
         /// <summary>
         /// Gap in pixels between the icon and the text.
         /// </summary>
-        private int _size = 5;
+        private int _textGap = 5;
         private string txt = "";
         private StringFormat contentAlignment;
         private bool _checked;
@@ -102,7 +102,7 @@ namespace MatrixScreen.MyControls
                     using (SolidBrush brush = new SolidBrush(this.ForeColor))
                     {
                         e.Graphics.DrawString(tText, Font, brush,
-                         new RectangleF(icoHeight + _size, 0, this.Width - icoHeight - _size, this.Height), contentAlignment);
+                         new RectangleF(icoHeight + _textGap, 0, this.Width - icoHeight - _textGap, this.Height), contentAlignment);
                     }
                 }
 
