@@ -605,14 +605,14 @@ namespace MatrixScreen.MyControls
         {
             try
             {
-                Color c = Color.FromArgb(colorR, colorG, colorB);
-                Bitmap b = new Bitmap(pic_nowColor.Width, pic_nowColor.Height);
-                RectangleF rect = new RectangleF(0, 0, b.Width, b.Height);
+                Color fillColor = Color.FromArgb(colorR, colorG, colorB);
+                Bitmap swatch = new Bitmap(pic_nowColor.Width, pic_nowColor.Height);
+                RectangleF rect = new RectangleF(0, 0, swatch.Width, swatch.Height);
                 Pen pen = new Pen(bgColr);
                 float xRadius = radius;
                 float yRadius = radius;
 
-                using (Graphics g = Graphics.FromImage(b))
+                using (Graphics g = Graphics.FromImage(swatch))
                 {
                     g.SmoothingMode = SmoothingMode.HighQuality;
                     g.Clear(Color.Transparent);
@@ -633,7 +633,7 @@ namespace MatrixScreen.MyControls
                     gp.AddArc(x[1] - xRadius, y[1] - yRadius, 2 * xRadius, 2 * yRadius, 0, 90);
                     gp.AddLine(x[1], y[2], x[0], y[2]);
                     gp.AddArc(rect.X, y[1] - yRadius, 2 * xRadius, 2 * yRadius, 90, 90);
-                    using (SolidBrush brush = new SolidBrush(c))
+                    using (SolidBrush brush = new SolidBrush(fillColor))
                     {
                         g.FillPath(brush, gp);
                     }
@@ -645,7 +645,7 @@ namespace MatrixScreen.MyControls
                 // Disposes the previous swatch before replacing it, so repeated redraws do not
                 // keep old bitmaps alive.
                 if (pic_nowColor.Image != null) pic_nowColor.Image.Dispose();
-                pic_nowColor.Image = b;
+                pic_nowColor.Image = swatch;
 
 
             }
