@@ -409,10 +409,10 @@ namespace MatrixScreen.MyControls
                 // Old colors are captured before being overwritten so the entry pushed below can
                 // restore them. Both arrays are expected to have the same length, and any failure
                 // is swallowed.
-                Color[] _colors = new Color[colors.Length];
+                Color[] oldColors = new Color[colors.Length];
                 for (int i = 0; i < gridDatas.Length; i++)
                 {
-                    _colors[i] = gridDatas[i].color;
+                    oldColors[i] = gridDatas[i].color;
                     gridDatas[i].color = colors[i];
                 }
                 // Checking before adding keeps this path at no more than 101 entries: with 101
@@ -424,7 +424,7 @@ namespace MatrixScreen.MyControls
                  
                 // Each call pushes one entry, so a multi-cell change such as a 3 by 3 brush stroke
                 // is undone in one step.
-                colRecord.Add((gridDatas,_colors));
+                colRecord.Add((gridDatas,oldColors));
                 // Listeners get the new colors, not the old ones stored for undo.
                 GridColorChanged?.Invoke(gridDatas, colors, this);
                 this.Invalidate();
