@@ -48,10 +48,10 @@ namespace MatrixScreen.MyControls {
             set {
                 try {
                     _maxValue = value;
-                    int i = GetTextIntger(textBox1);
-                    if (i > _maxValue) {
-                        i = _maxValue;
-                        this.Text = i.ToString();
+                    int current = GetTextIntger(textBox1);
+                    if (current > _maxValue) {
+                        current = _maxValue;
+                        this.Text = current.ToString();
                         TextChanged?.Invoke(this, EventArgs.Empty);
                     }
                 } catch { }
@@ -63,10 +63,10 @@ namespace MatrixScreen.MyControls {
             set {
                 try {
                     _minValue = value;
-                    int i = GetTextIntger(textBox1);
-                    if (i < _minValue) {
-                        i = _minValue;
-                        this.Text = i.ToString();
+                    int current = GetTextIntger(textBox1);
+                    if (current < _minValue) {
+                        current = _minValue;
+                        this.Text = current.ToString();
                         TextChanged?.Invoke(this, EventArgs.Empty);
                     }
                 } catch { }
@@ -126,15 +126,15 @@ namespace MatrixScreen.MyControls {
         /// large for int read as int.MaxValue, so they clamp to MaxValue.
         /// </summary>
         private int GetTextIntger(TextBox textBox) {
-            int v;
+            int number;
             if (textBox.TextLength == 0) {
-                v = _minValue;
+                number = _minValue;
             } else {
-                if (!int.TryParse(textBox.Text, out v)) {
-                    v = textBox.Text.All(c => c >= '0' && c <= '9') ? int.MaxValue : _minValue;
+                if (!int.TryParse(textBox.Text, out number)) {
+                    number = textBox.Text.All(c => c >= '0' && c <= '9') ? int.MaxValue : _minValue;
                 }
             }
-            return v;
+            return number;
 
         }
         private void txtNumeric_TextChanged(object sender, EventArgs e) {
@@ -147,16 +147,16 @@ namespace MatrixScreen.MyControls {
                 box.SelectionStart = box.Text.Length;
                 return;
             }
-            int v = GetTextIntger(box);
-            if (v < _minValue) {
-                v = _minValue;
-            } else if (v > _maxValue) {
-                v = _maxValue;
+            int number = GetTextIntger(box);
+            if (number < _minValue) {
+                number = _minValue;
+            } else if (number > _maxValue) {
+                number = _maxValue;
             }
             // When clamping changed the number, rewriting the text re-enters this handler and that
             // nested pass raises the event; with MaxValue 255, typing 300 becomes 255.
-            if (v != GetTextIntger(box)) {
-                box.Text = v.ToString();
+            if (number != GetTextIntger(box)) {
+                box.Text = number.ToString();
                 // Keeps the caret at the end after the text was rewritten.
                 box.SelectionStart = box.Text.Length;
                 return;
