@@ -98,15 +98,15 @@ namespace MatrixScreen.MyControls
                     rect.Y += moveY;
                     float x = rect.X + picRect.X;
                     float y = rect.Y + picRect.Y;
-                    RectangleF rectstr = new RectangleF(x, y, picRect.Width, picRect.Height);
-                    g.FillRectangle(_brush, rectstr);
+                    RectangleF picArea = new RectangleF(x, y, picRect.Width, picRect.Height);
+                    g.FillRectangle(_brush, picArea);
                     if (isSide)
                     {
-                        g.DrawImage(_sidePic1, rectstr, new RectangleF(0, 0, _sidePic1.Width, _sidePic1.Height), GraphicsUnit.Pixel);
+                        g.DrawImage(_sidePic1, picArea, new RectangleF(0, 0, _sidePic1.Width, _sidePic1.Height), GraphicsUnit.Pixel);
                     }
                     else
                     {
-                        g.DrawImage(_sidePic0, rectstr, new RectangleF(0, 0, _sidePic0.Width, _sidePic0.Height), GraphicsUnit.Pixel);
+                        g.DrawImage(_sidePic0, picArea, new RectangleF(0, 0, _sidePic0.Width, _sidePic0.Height), GraphicsUnit.Pixel);
                     }
                     if (bitmap != null)
                     {
@@ -143,8 +143,8 @@ namespace MatrixScreen.MyControls
                         // + 2.5.
                         x = rect.X + _borderSize / 2 + (sizeW - w) / 2;
                         y = rect.Y + _borderSize / 2 + (sizeH - h) / 2;
-                        rectstr = new RectangleF(x, y, w, h);
-                        g.DrawImage(bitmap, rectstr, new RectangleF(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
+                        picArea = new RectangleF(x, y, w, h);
+                        g.DrawImage(bitmap, picArea, new RectangleF(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
                     }
                     x = rect.X + txtRect.X;
                     y = rect.Y + txtRect.Y;
