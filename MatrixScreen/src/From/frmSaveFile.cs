@@ -1,5 +1,5 @@
 /*
- * Asks for the name of a new animation file. OK is enabled only for a name FileBar.IsValidFileName
+ * Asks for the name of a new animation file. OK is enabled only for a name FileBar.IndexOfInvalidChar
  * accepts that is not yet taken in FilePath; FileName is that name with ".ani".
  */
 using System;
@@ -38,7 +38,7 @@ namespace MatrixScreen.From
             myTextBox1.TextChanged += (sender, e) =>
             {
                 string name = myTextBox1.Text;
-                btnOK.Enabled = name.Trim().Length > 0 && FileBar.IsValidFileName(name) < 0 && !File.Exists(Path.Combine(FilePath, FileName));
+                btnOK.Enabled = name.Trim().Length > 0 && FileBar.IndexOfInvalidChar(name) < 0 && !File.Exists(Path.Combine(FilePath, FileName));
             };
             Text = "MatrixScreen";
             FormBorderStyle = FormBorderStyle.FixedDialog;

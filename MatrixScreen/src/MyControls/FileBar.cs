@@ -50,7 +50,7 @@ namespace MatrixScreen.MyControls
         /// <summary>
         /// 检查图片名字是否合法
         /// </summary>
-        public static int IsValidFileName(string filename)
+        public static int IndexOfInvalidChar(string filename)
         {
             // Returns the index of the first character not allowed in a file name, or -1 if there
             // is none; "a:b" gives 1. A null name throws NullReferenceException.
@@ -211,7 +211,7 @@ namespace MatrixScreen.MyControls
                     }
                     // A pasted name with characters a file name can't hold keeps the editor open
                     // with its text selected, as an existing name does.
-                    if (IsValidFileName(textBox1.Text) >= 0)
+                    if (IndexOfInvalidChar(textBox1.Text) >= 0)
                     {//名称不合法
                         textBox1.Focus();
                         textBox1.SelectAll();
