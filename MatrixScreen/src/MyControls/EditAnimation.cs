@@ -791,20 +791,20 @@ namespace MatrixScreen.MyControls
                     // The current selection is committed first, so the pasted cells start a fresh
                     // selection.
                     FillSelectColor();
-                    int tmpx, tmpy;
+                    int targetX, targetY;
                     foreach (var copy in copyData)
                     {
-                        tmpx = copy.x - offX;
-                        tmpy = copy.y - offY;
-                        if (tmpy >= 0 && tmpx >= 0 && tmpy < this.Row && tmpx < Column)
+                        targetX = copy.x - offX;
+                        targetY = copy.y - offY;
+                        if (targetY >= 0 && targetX >= 0 && targetY < this.Row && targetX < Column)
                         {
-                            grids.Add(_gridDataInfos[tmpy][tmpx]);
+                            grids.Add(_gridDataInfos[targetY][targetX]);
                             _colors.Add(copy.color);
                             // Each cell is lifted by AddSelectGrid, whose snapshot for undo is taken
                             // before any cell changes, and the floating copy then gets the pasted
                             // color. The live cell is left transparent, so the pasted block can be
                             // moved before it is committed.
-                            AddSelectGrid(_gridDataInfos[tmpy][tmpx],false);
+                            AddSelectGrid(_gridDataInfos[targetY][targetX],false);
                             selectPoint[selectPoint.Count - 1].color = copy.color;
                         }
                     }
@@ -918,15 +918,15 @@ namespace MatrixScreen.MyControls
                     // ReadData also turns non-opaque live cells transparent. The shifted result is
                     // then compared cell by cell, so only cells whose color really changes are
                     // written.
-                    var _datas = AnimationFrame.Move(offsetX, offsetY, this.ReadData());
-                    for (int i = 0; i < _datas.Length; i++)
+                    var moved = AnimationFrame.Move(offsetX, offsetY, this.ReadData());
+                    for (int i = 0; i < moved.Length; i++)
                     {
-                        for (int j = 0; j < _datas[i].Length; j++)
+                        for (int j = 0; j < moved[i].Length; j++)
                         {
-                            if (_datas[i][j] != _gridDataInfos[i][j].color)
+                            if (moved[i][j] != _gridDataInfos[i][j].color)
                             {
                                 grids.Add(_gridDataInfos[i][j]);
-                                _colors.Add(_datas[i][j]);
+                                _colors.Add(moved[i][j]);
                             }
                         }
                     }
@@ -1525,28 +1525,28 @@ namespace MatrixScreen.MyControls
                     // and a positive size. A press at (100, 50) and a pointer at (60, 80) give X
                     // 60, width 40, Y 50 and height 30.
                     PointF loc = this.PointToClient(Control.MousePosition);
-                    float tmpx = loc.X - downPoint.X;
-                    float tmpy = loc.Y - downPoint.Y;
-                    if (tmpx < 0)
+                    float bandWidth = loc.X - downPoint.X;
+                    float bandHeight = loc.Y - downPoint.Y;
+                    if (bandWidth < 0)
                     {
                         downRect.X = loc.X;
-                        tmpx = -tmpx;
+                        bandWidth = -bandWidth;
                     }
                     else
                     {
                         downRect.X = downPoint.X;
                     }
-                    if (tmpy < 0)
+                    if (bandHeight < 0)
                     {
                         downRect.Y = loc.Y;
-                        tmpy = -tmpy;
+                        bandHeight = -bandHeight;
                     }
                     else
                     {
                         downRect.Y = downPoint.Y;
                     }
-                    downRect.Width = tmpx;
-                    downRect.Height = tmpy;
+                    downRect.Width = bandWidth;
+                    downRect.Height = bandHeight;
                     Invalidate();
                 }
             }
