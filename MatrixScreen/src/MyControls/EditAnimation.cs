@@ -216,7 +216,7 @@ namespace MatrixScreen.MyControls
             {
                 // Cell width in pixels: with the default 617-pixel width and 28 columns this gives
                 // (617 - 1) / 28 = 22.
-                return ((float)(base.ClientSize.Width - _gridLine) / (float)this.column);
+                return ((float)(base.ClientSize.Width - _gridLine) / this.column);
             }
         }
 
@@ -230,7 +230,7 @@ namespace MatrixScreen.MyControls
                 // Cell height: with the default 177-pixel height and 8 rows it is (177 - 1) / 8 =
                 // 22. Mouse handlers divide a pixel position by these values and truncate to get a
                 // cell index.
-                return ((float)(base.ClientSize.Height - _gridLine) / (float)this.row);
+                return ((float)(base.ClientSize.Height - _gridLine) / this.row);
             }
         }
 
@@ -409,10 +409,10 @@ namespace MatrixScreen.MyControls
                 // Old colors are captured before being overwritten so the entry pushed below can
                 // restore them. Both arrays are expected to have the same length, and any failure
                 // is swallowed.
-                Color[] _colors = new Color[colors.Length];
+                Color[] oldColors = new Color[colors.Length];
                 for (int i = 0; i < gridDatas.Length; i++)
                 {
-                    _colors[i] = gridDatas[i].color;
+                    oldColors[i] = gridDatas[i].color;
                     gridDatas[i].color = colors[i];
                 }
                 // Checking before adding keeps this path at no more than 101 entries: with 101
@@ -424,7 +424,7 @@ namespace MatrixScreen.MyControls
                  
                 // Each call pushes one entry, so a multi-cell change such as a 3 by 3 brush stroke
                 // is undone in one step.
-                colRecord.Add((gridDatas,_colors));
+                colRecord.Add((gridDatas,oldColors));
                 // Listeners get the new colors, not the old ones stored for undo.
                 GridColorChanged?.Invoke(gridDatas, colors, this);
                 this.Invalidate();
@@ -468,15 +468,15 @@ namespace MatrixScreen.MyControls
                     // Takes the newest entry, writes each saved color back into the same cell
                     // objects it recorded, then removes the entry so the next call goes one step
                     // further back.
-                    var cols = colRecord[colRecord.Count-1];
+                    var lastRecord = colRecord[colRecord.Count-1];
                     List<Color> _colors = new List<Color>();
-                    for (int i = 0; i < cols.Item1.Length; i++)
+                    for (int i = 0; i < lastRecord.Item1.Length; i++)
                     {
-                        cols.Item1[i].color = cols.Item2[i];
-                        grids.Add(cols.Item1[i]);
-                        _colors.Add(cols.Item2[i]);
+                        lastRecord.Item1[i].color = lastRecord.Item2[i];
+                        grids.Add(lastRecord.Item1[i]);
+                        _colors.Add(lastRecord.Item2[i]);
                     }
-                    colRecord.Remove(cols);
+                    colRecord.Remove(lastRecord);
                     Invalidate();
                     if (grids.Count>0)
                     {
@@ -541,7 +541,7 @@ namespace MatrixScreen.MyControls
         /// 设置绘图数据 写入到 实时绘图数据
         /// </summary>
         /// <param name="colors"></param>
-        public void SetDate(Color[][] colors, int offsetX = 0, int offsetY = 0)
+        public void SetData(Color[][] colors, int offsetX = 0, int offsetY = 0)
         {
             try
             {
@@ -712,30 +712,30 @@ namespace MatrixScreen.MyControls
             {
                 if (_lastdownGridPoint.X >= 0 && _lastdownGridPoint.Y >= 0)
                 {
-                    int _downpointx = -1;
-                    int _downpointy = -1;
+                    int anchorX = -1;
+                    int anchorY = -1;
                     for (int i = 0; i < colors.Length; i++)
                     {
                         for (int j = 0; j < colors[i].Length; j++)
                         {
                             if (colors[i][j].A == 255)
                             {
-                                _downpointx = j;
-                                _downpointy = i;
+                                anchorX = j;
+                                anchorY = i;
                                 // This break only leaves the inner loop; the check below then ends
                                 // the outer loop once an anchor has been found.
                                 break;
                             }
                         }
-                        if (_downpointx >= 0 && _downpointy >= 0)
+                        if (anchorX >= 0 && anchorY >= 0)
                         {
-                            int tmpx = (_lastdownGridPoint.X - _downpointx);
-                            int tmpy = (_lastdownGridPoint.Y - _downpointy);
-                            if (tmpx == 0&&tmpy==0)
+                            int shiftX = (_lastdownGridPoint.X - anchorX);
+                            int shiftY = (_lastdownGridPoint.Y - anchorY);
+                            if (shiftX == 0&&shiftY==0)
                             {
                                 break;
                             }
-                            colors = AnimationFrame.Move(tmpx, tmpy, colors);
+                            colors = AnimationFrame.Move(shiftX, shiftY, colors);
                             break;
                         }
                     }
@@ -791,20 +791,20 @@ namespace MatrixScreen.MyControls
                     // The current selection is committed first, so the pasted cells start a fresh
                     // selection.
                     FillSelectColor();
-                    int tmpx, tmpy;
+                    int targetX, targetY;
                     foreach (var copy in copyData)
                     {
-                        tmpx = copy.x - offX;
-                        tmpy = copy.y - offY;
-                        if (tmpy >= 0 && tmpx >= 0 && tmpy < this.Row && tmpx < Column)
+                        targetX = copy.x - offX;
+                        targetY = copy.y - offY;
+                        if (targetY >= 0 && targetX >= 0 && targetY < this.Row && targetX < Column)
                         {
-                            grids.Add(_gridDataInfos[tmpy][tmpx]);
+                            grids.Add(_gridDataInfos[targetY][targetX]);
                             _colors.Add(copy.color);
                             // Each cell is lifted by AddSelectGrid, whose snapshot for undo is taken
                             // before any cell changes, and the floating copy then gets the pasted
                             // color. The live cell is left transparent, so the pasted block can be
                             // moved before it is committed.
-                            AddSelectGrid(_gridDataInfos[tmpy][tmpx],false);
+                            AddSelectGrid(_gridDataInfos[targetY][targetX],false);
                             selectPoint[selectPoint.Count - 1].color = copy.color;
                         }
                     }
@@ -918,15 +918,15 @@ namespace MatrixScreen.MyControls
                     // ReadData also turns non-opaque live cells transparent. The shifted result is
                     // then compared cell by cell, so only cells whose color really changes are
                     // written.
-                    var _datas = AnimationFrame.Move(offsetX, offsetY, this.ReadData());
-                    for (int i = 0; i < _datas.Length; i++)
+                    var moved = AnimationFrame.Move(offsetX, offsetY, this.ReadData());
+                    for (int i = 0; i < moved.Length; i++)
                     {
-                        for (int j = 0; j < _datas[i].Length; j++)
+                        for (int j = 0; j < moved[i].Length; j++)
                         {
-                            if (_datas[i][j] != _gridDataInfos[i][j].color)
+                            if (moved[i][j] != _gridDataInfos[i][j].color)
                             {
                                 grids.Add(_gridDataInfos[i][j]);
-                                _colors.Add(_datas[i][j]);
+                                _colors.Add(moved[i][j]);
                             }
                         }
                     }
@@ -951,10 +951,7 @@ namespace MatrixScreen.MyControls
                             grids[i].color = _colors[i];
                         }
 
-                        if (this != null)
-                        {
-                            GridColorChanged?.Invoke(null, null, this);
-                        }
+                        GridColorChanged?.Invoke(null, null, this);
                         
                         this.Invalidate();
                     }
@@ -1258,7 +1255,7 @@ namespace MatrixScreen.MyControls
                 // up, the bottom-right and top-right corners of each row's last enabled cell. Rows
                 // with no enabled cell add no points, so disabled cells at the edges fall outside
                 // the outline.
-                List<PointF> pots = new List<PointF>();
+                List<PointF> outline = new List<PointF>();
                 for (int i = 0; i < this.row; i++)
                 {
                     for (int j = 0; j < this.column; j++)
@@ -1266,9 +1263,9 @@ namespace MatrixScreen.MyControls
                         if (datainfos[i][j].isUse)
                         {
                             PointF p = new PointF(datainfos[i][j].x * width, datainfos[i][j].y * height);
-                            pots.Add(p);
+                            outline.Add(p);
                             p = new PointF(p.X, p.Y + height);
-                            pots.Add(p);
+                            outline.Add(p);
                             break;
                         }
                     }
@@ -1280,14 +1277,14 @@ namespace MatrixScreen.MyControls
                         if (datainfos[i][j].isUse)
                         {
                             PointF p = new PointF((datainfos[i][j].x + 1) * width,  (datainfos[i][j].y + 1) * height);
-                            pots.Add(p);
+                            outline.Add(p);
                             p = new PointF(p.X, p.Y-height);
-                            pots.Add(p);
+                            outline.Add(p);
                             break;
                         }
                     }
                 }
-                g.DrawPolygon(pen, pots.ToArray());
+                g.DrawPolygon(pen, outline.ToArray());
 
                 x2 = y1 = y2 = x1 = 0;
                 // Inner horizontal lines run along the top edge of rows 1 and below, from the
@@ -1421,7 +1418,7 @@ namespace MatrixScreen.MyControls
                 // nothing.
                 if (e.Button == MouseButtons.Left && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > Column )
@@ -1436,7 +1433,7 @@ namespace MatrixScreen.MyControls
                 }
                 else if (e.Button == MouseButtons.Right && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > this.Column)
@@ -1453,7 +1450,7 @@ namespace MatrixScreen.MyControls
                 // and remembers the pressed cell as the paste anchor.
                 if (this.mode==DrawMode.Multiple )
                 {
-                    downPoint = (PointF)this.PointToClient(Control.MousePosition);
+                    downPoint = this.PointToClient(Control.MousePosition);
                     downRect.X = downPoint.X;
                     downRect.Y = downPoint.Y;
                     downRect.Width = 0;
@@ -1494,7 +1491,7 @@ namespace MatrixScreen.MyControls
                 // and column.
                 if (e.Button == MouseButtons.Left && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > Column-1 )
@@ -1509,7 +1506,7 @@ namespace MatrixScreen.MyControls
                 }
                 else if (e.Button == MouseButtons.Right && this.Mode == DrawMode.Fill)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x > this.Column-1)
@@ -1527,29 +1524,29 @@ namespace MatrixScreen.MyControls
                     // Keeps the rubber band normalized, with the origin at the lesser coordinate
                     // and a positive size. A press at (100, 50) and a pointer at (60, 80) give X
                     // 60, width 40, Y 50 and height 30.
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
-                    float tmpx = loc.X - downPoint.X;
-                    float tmpy = loc.Y - downPoint.Y;
-                    if (tmpx < 0)
+                    PointF loc = this.PointToClient(Control.MousePosition);
+                    float bandWidth = loc.X - downPoint.X;
+                    float bandHeight = loc.Y - downPoint.Y;
+                    if (bandWidth < 0)
                     {
                         downRect.X = loc.X;
-                        tmpx = -tmpx;
+                        bandWidth = -bandWidth;
                     }
                     else
                     {
                         downRect.X = downPoint.X;
                     }
-                    if (tmpy < 0)
+                    if (bandHeight < 0)
                     {
                         downRect.Y = loc.Y;
-                        tmpy = -tmpy;
+                        bandHeight = -bandHeight;
                     }
                     else
                     {
                         downRect.Y = downPoint.Y;
                     }
-                    downRect.Width = tmpx;
-                    downRect.Height = tmpy;
+                    downRect.Width = bandWidth;
+                    downRect.Height = bandHeight;
                     Invalidate();
                 }
             }
@@ -1760,7 +1757,7 @@ namespace MatrixScreen.MyControls
                 // AbsorbColor, but only when that color is fully opaque.
                 if (mode == DrawMode.Delete)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x >= this.Column)
@@ -1775,7 +1772,7 @@ namespace MatrixScreen.MyControls
 
                 }else if (mode==DrawMode.Absorb)
                 {
-                    PointF loc = (PointF)this.PointToClient(Control.MousePosition);
+                    PointF loc = this.PointToClient(Control.MousePosition);
                     int x = (int)(loc.X / GridWidth);
                     int y = (int)(loc.Y / GridHeight);
                     if (x < 0 || x >= this.Column)
