@@ -3,8 +3,8 @@
  * and GPU temperatures and fan speed every DelayFanSpeed milliseconds. While IsSendFanSpeed is
  * true, it also sends a computed fan speed to each online product; DeviceHelp.SetFlowMode flips
  * IsSendFanSpeed. The other loop refreshes the readings in Animation.AnimationRealtime about once
- * a second. Both loops run while flag is true. Start creates them, and Stop clears flag and aborts
- * them.
+ * a second. Both loops run while isRunning is true. Start creates them, and Stop clears isRunning
+ * and aborts them.
  */
 using System;
 using System.Collections.Generic;
@@ -27,7 +27,7 @@ namespace CydaTro
         /// <summary>
         /// Read by both thread loops on each pass and cleared by Stop.
         /// </summary>
-        private bool flag;
+        private bool isRunning;
 
         public static DeviceTime Instance { get { return lazy.Value; } }
 
@@ -59,10 +59,10 @@ namespace CydaTro
                 // pass.
                 DeviceHelp.Instance.DeviceOpen();
                 // Threads are only created when missing, so repeated Start calls do not add loops.
-                // flag is set before the first thread starts so that its loop runs.
+                // isRunning is set before the first thread starts so that its loop runs.
                 if (thread == null)
                 {
-                    flag = true;
+                    isRunning = true;
                     thread = new Thread(_thread);
                     thread.Start();
                 }
@@ -88,15 +88,15 @@ namespace CydaTro
             {
                 if (thread != null)
                 {
-                    // flag is cleared before Abort, and setting the fields to null lets a later
-                    // Start create new threads.
-                    flag = false;
+                    // isRunning is cleared before Abort, and setting the fields to null
+                    // lets a later Start create new threads.
+                    isRunning = false;
                     thread.Abort();
                     thread = null;
                 }
                 if(thread_ReadRunData!=null)
                 {
-                    flag = false;
+                    isRunning = false;
                     thread_ReadRunData.Abort();
                     thread_ReadRunData = null;
                 }
@@ -215,7 +215,7 @@ namespace CydaTro
             // Starting one second back makes the first refresh happen after the first 100 ms sleep
             // rather than a full second later.
             int lastTick = Environment.TickCount - 1000;
-            while (flag)
+            while (isRunning)
             {
                 if (Environment.TickCount - lastTick > 1000)
                 {
@@ -234,7 +234,7 @@ namespace CydaTro
         {
             // The first send comes only after DelayFanSpeed has passed.
             int lastTick = Environment.TickCount;
-            while (flag)
+            while (isRunning)
             {
                 if (Environment.TickCount - lastTick > DelayFanSpeed)
                 {
