@@ -32,7 +32,7 @@ namespace CydaTro
         public static DeviceTime Instance { get { return lazy.Value; } }
 
         /// <summary>
-        /// Written from other threads and read by _thread on every pass.
+        /// Written from other threads and read by _thread_TimeTemp on every pass.
         /// </summary>
         public bool IsSendFanSpeed = true;
         /// <summary>
@@ -63,7 +63,7 @@ namespace CydaTro
                 if (thread == null)
                 {
                     isRunning = true;
-                    thread = new Thread(_thread);
+                    thread = new Thread(_thread_TimeTemp);
                     thread.Start();
                 }
                 if (thread_ReadRunData == null)
@@ -230,7 +230,7 @@ namespace CydaTro
         /// <summary>
         /// 发送时间温度信息线程
         /// </summary>
-        private void _thread()
+        private void _thread_TimeTemp()
         {
             // The first send comes only after DelayFanSpeed has passed.
             int lastTick = Environment.TickCount;
