@@ -158,7 +158,7 @@ namespace CydaTro
                         if (systemItem.Size > 0)
                         {
                             // Only the first GPU entry is read.
-                            var item = (Dictionary<string, object>)systemItem[0];
+                            var item = systemItem[0];
 
                             clock = float.Parse(item["clock"].ToString());
                             load = float.Parse(item["load"].ToString());
@@ -173,7 +173,7 @@ namespace CydaTro
                     {
                         if (systemItem.Size > 0 && Animation.AnimationRealtime.ramSize != 0)
                         {
-                            var item = (Dictionary<string, object>)systemItem[0];
+                            var item = systemItem[0];
 
                             // Memory is taken as a percentage of ramSize; e.g. 40 with a ramSize
                             // of 16 gives 6.4, in the units of the summed Capacity values.
