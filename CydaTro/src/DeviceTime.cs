@@ -190,10 +190,10 @@ namespace CydaTro
                         {
                             foreach (Dictionary<string, object> item in systemItem)
                             {
-                                float maxValue;
-                                if (float.TryParse(item["speed"].ToString(), out maxValue))
+                                float fanSpeed;
+                                if (float.TryParse(item["speed"].ToString(), out fanSpeed))
                                 {
-                                    speed = Math.Max(maxValue, speed);
+                                    speed = Math.Max(fanSpeed, speed);
                                 }
                             }
                         }
