@@ -674,11 +674,11 @@ namespace CydaTro
                 {
                     for (int i = 0; i < productCoolers.Length; i++)
                     {
-                        if (DeviceInfoHelp.GetScreenPixel(bytes, i, out int devType, out int width, out int height, out byte[] mask))
+                        if (DeviceInfoHelp.GetScreenPixel(bytes, i, out int devType, out int width, out int height, out byte[] uuid))
                         {
                             if (productCoolers[i] == null)
                             {
-                                productCoolers[i] = new ProductCooler(width, height, mask);
+                                productCoolers[i] = new ProductCooler(width, height, uuid);
                                 productCoolers[i].StartPlay();
                             }
                             else
@@ -687,7 +687,7 @@ namespace CydaTro
                                 {
                                     productCoolers[i].Dispose();
                                     productCoolers[i] = null;
-                                    productCoolers[i] = new ProductCooler(width, height, mask);
+                                    productCoolers[i] = new ProductCooler(width, height, uuid);
                                     productCoolers[i].StartPlay();
                                 }
                             }
