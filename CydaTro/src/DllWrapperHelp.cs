@@ -487,9 +487,9 @@ namespace CydaTro
                 command.cmdType = CommandDirection.Response;
                 string[] cs = Encoding.UTF8.GetString(command.Data).Split(',');
                 int index = int.Parse(cs[1]);
-                int flag = int.Parse(cs[0]);
+                int connect = int.Parse(cs[0]);
                 int flow = DeviceHelp.Instance.deviceInfo[2];
-                if (flag == 0)//断开
+                if (connect == 0)//断开
                 {
                     flow &= ~(1 << index);
                 }
@@ -529,8 +529,8 @@ namespace CydaTro
                 JObject json = JObject.Parse(Encoding.UTF8.GetString(command.Data));
                 if (!json.ContainsKey("products") || !json.ContainsKey("mode") || !json.ContainsKey("animationName") || !json.ContainsKey("light") || !json.ContainsKey("speed") || !json.ContainsKey("color"))
                 {
-                    byte[] bytess = System.Text.Encoding.UTF8.GetBytes("数据错误");
-                    command.Data = new byte[bytess.Length];
+                    byte[] errorBytes = System.Text.Encoding.UTF8.GetBytes("数据错误");
+                    command.Data = new byte[errorBytes.Length];
                     command.Data[0] = 0x1;
                     command.cmdType = CommandDirection.Response;
                     UdpUtil.Singleton.Send(command, command.remoteEP);
@@ -569,8 +569,8 @@ namespace CydaTro
                 Log.WriteLog("收到更新请求:" + json.ToString());
                 if (!json.ContainsKey("name") || !json.ContainsKey("AnimationName") || !json.ContainsKey("Mode") || !json.ContainsKey("RotationAngle") || !json.ContainsKey("LedColor"))
                 {
-                    byte[] bytess = System.Text.Encoding.UTF8.GetBytes("数据错误");
-                    command.Data = new byte[bytess.Length];
+                    byte[] errorBytes = System.Text.Encoding.UTF8.GetBytes("数据错误");
+                    command.Data = new byte[errorBytes.Length];
                     command.Data[0] = 0x1;
                     command.cmdType = CommandDirection.Response;
                     UdpUtil.Singleton.Send(command, command.remoteEP);
@@ -979,12 +979,12 @@ namespace CydaTro
         /// </summary>
         public static bool CreatDirectory(string path)
         {
-            bool flag;
+            bool success;
             try
             {
                 if (Directory.Exists(path))
                 {
-                    flag = true;
+                    success = true;
                 }
                 else
                 {
@@ -994,14 +994,14 @@ namespace CydaTro
                         CreatDirectory(parentPath);
                     }
                     Directory.CreateDirectory(path);
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception)
             {
-                flag = false;
+                success = false;
             }
-            return flag;
+            return success;
         }
         /// <summary>
         /// UDP监听端口
