@@ -158,13 +158,13 @@ namespace CydaTro
         private int lastGetDeviceInfo = Environment.TickCount - 2000;
 
         /// <summary>
-        /// With flag true the buffer is always refreshed; otherwise it is refreshed at most once
+        /// With force true the buffer is always refreshed; otherwise it is refreshed at most once
         /// per second, and calls inside that window return the previous contents. Exceptions from
         /// DllWrapper are not caught here.
         /// </summary>
-        public byte[] GetDeviceInfo(bool flag = false)
+        public byte[] GetDeviceInfo(bool force = false)
         {
-            if (flag)
+            if (force)
             {
                 DllWrapper.GetDevices(_pDeviceInfo);
                 lastGetDeviceInfo = Environment.TickCount;
