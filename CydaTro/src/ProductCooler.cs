@@ -429,12 +429,12 @@ namespace CydaTro
                         // Long delays are slept in slices of at most 50 ms so that a Stop is
                         // noticed quickly. For example, speed 120 sleeps 50, 50 and 20 ms, unless
                         // isPlay turns false between slices.
-                        int d = 0;
-                        while (isPlay && d < speed)
+                        int slept = 0;
+                        while (isPlay && slept < speed)
                         {
-                            int dd = speed - d > 50 ? 50 : speed - d;
-                            System.Threading.Thread.Sleep(dd);
-                            d += dd;
+                            int slice = speed - slept > 50 ? 50 : speed - slept;
+                            System.Threading.Thread.Sleep(slice);
+                            slept += slice;
                         }
                     }
                 }
