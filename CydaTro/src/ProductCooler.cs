@@ -575,29 +575,29 @@ namespace CydaTro
         /// </summary>
         public string ToJson()
         {
-            JObject jd = new JObject();
+            JObject json = new JObject();
             //机型名称
             if (width == 24 && height == 24)
             {
-                jd.Add("name", "waterPro");
+                json.Add("name", "waterPro");
             }
             else if (width == 100 && height == 8)
             {
-                jd.Add("name", "fanPro");
+                json.Add("name", "fanPro");
             }
             else
             {
-                jd.Add("name", "");
+                json.Add("name", "");
             }
             //当前动画
-            jd.Add("AnimationName", AnimationName);
+            json.Add("AnimationName", AnimationName);
             //模式
-            jd.Add("Mode", Mode);
+            json.Add("Mode", Mode);
             //角度
-            jd.Add("RotationAngle", RotationAngle);
+            json.Add("RotationAngle", RotationAngle);
             //彩灯颜色
-            jd.Add("LedColor", LedColor);
-            return jd.ToString(Formatting.None);
+            json.Add("LedColor", LedColor);
+            return json.ToString(Formatting.None);
         }
     }
 }
