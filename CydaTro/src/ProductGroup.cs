@@ -95,18 +95,18 @@ namespace CydaTro
             /// </summary>
             public ProductGroup AddGroup(string groupName)
             {
-                ProductGroup product = null;
+                ProductGroup group = null;
                 for (int i = 0; i < groups.Count; i++)
                 {
                     if (groups[i].IsUse == false)
                     {
                         groups[i].Name = groupName;
                         groups[i].Sort = GetUseGroupCount();
-                        product = groups[i];
+                        group = groups[i];
                         break;
                     }
                 }
-                return product;
+                return group;
             }
             public void Remove(int id)
             {
@@ -170,16 +170,16 @@ namespace CydaTro
 
             public int GetUseGroupCount()
             {
-                int s = 0;
+                int count = 0;
                 foreach (var item in groups)
                 {
                     if (item.IsUse == false)
                     {
                         break;
                     }
-                    s++;
+                    count++;
                 }
-                return s;
+                return count;
             }
             /// <summary>
             /// Clamps sort to 0 at the low end and to the last used position when it exceeds the
