@@ -46,7 +46,7 @@ namespace CydaTro
             /// Lazy creates the list once, on first access, and that first access reads all 14
             /// slots from the file.
             /// </summary>
-            public static Groups Singleton { get { return Instancelock.Value; } }
+            public static Groups Singleton { get { return lazy.Value; } }
             List<ProductGroup> groups = new List<ProductGroup>();
             Groups()
             {
@@ -228,7 +228,7 @@ namespace CydaTro
                     }
                 }
             }
-            static readonly Lazy<Groups> Instancelock = new Lazy<Groups>(() => new Groups());
+            static readonly Lazy<Groups> lazy = new Lazy<Groups>(() => new Groups());
         }
         int _id = -1;
         string _name = "";

@@ -210,7 +210,7 @@ namespace CydaTro
         /// </summary>
         private class MyProducts
         {
-            public static MyProducts Singleton { get { return Instancelock.Value; } }
+            public static MyProducts Singleton { get { return lazy.Value; } }
             private MyProducts()
             {
                 InitProduct();
@@ -311,7 +311,7 @@ namespace CydaTro
                 }
                 return products.ToArray();
             }
-            static readonly Lazy<MyProducts> Instancelock = new Lazy<MyProducts>(() => new MyProducts());
+            static readonly Lazy<MyProducts> lazy = new Lazy<MyProducts>(() => new MyProducts());
 
         }
 
