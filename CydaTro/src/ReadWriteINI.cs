@@ -34,17 +34,17 @@ namespace CydaTro
         /// other line. Lines are not trimmed, so " [net]" and "[net] " are not headers; "[]" fails
         /// the length check and "[a]b]" fails the inner bracket check.
         /// </summary>
-        private static string GetSection(string temp)
+        private static string GetSection(string line)
         {
             try
             {
-                if (string.IsNullOrEmpty(temp))
+                if (string.IsNullOrEmpty(line))
                     return null;
-                if (temp.Length < 3)
+                if (line.Length < 3)
                     return null;
-                if (temp[0] != '[' || temp[temp.Length - 1] != ']')
+                if (line[0] != '[' || line[line.Length - 1] != ']')
                     return null;
-                string section = temp.Substring(1, temp.Length - 2);
+                string section = line.Substring(1, line.Length - 2);
                 if (section.IndexOf('[') >= 0 || section.IndexOf(']') >= 0)
                     return null;
                 return section;
@@ -57,10 +57,10 @@ namespace CydaTro
         /// <summary>
         /// Matches a line that starts with exactly the key followed by '=', case-sensitive and
         /// without trimming. With key "port", "port=80" gives "80" and "port=" gives "", while
-        /// "port = 80" and "Port=80" fail. A line equal to the key itself makes temp[key.Length]
+        /// "port = 80" and "Port=80" fail. A line equal to the key itself makes line[key.Length]
         /// throw, and the catch turns that into false.
         /// </summary>
-        private static bool GetValue(string temp, string key, out string value)
+        private static bool GetValue(string line, string key, out string value)
         {
             value = "";
             try
@@ -69,18 +69,18 @@ namespace CydaTro
                     return false;
                 if (key[key.Length - 1] == '=')
                     return false;
-                if (string.IsNullOrEmpty(temp))
+                if (string.IsNullOrEmpty(line))
                     return false;
-                if (temp.Length < key.Length)
+                if (line.Length < key.Length)
                     return false;
                 for (int i = 0; i < key.Length; i++)
                 {
-                    if (temp[i] != key[i])
+                    if (line[i] != key[i])
                         return false;
                 }
-                if (temp[key.Length] != '=')
+                if (line[key.Length] != '=')
                     return false;
-                value = temp.Substring(key.Length + 1);
+                value = line.Substring(key.Length + 1);
                 return true;
             }
             catch (Exception ex)
