@@ -291,7 +291,7 @@ namespace CydaTro.Animation
         }
 
         //------------------context线程切换------------------
-        void Call_PlayAnimation(object obj)
+        void Call_WriteData(object obj)
         {
             // Runs either on the worker thread or, when posted, on the context's thread.
             // Exceptions from handlers are swallowed. Because a multicast delegate stops at the
@@ -321,7 +321,7 @@ namespace CydaTro.Animation
                 // then delays the next frame and stretches all the animation timing.
                 if (synchronization == null)
                 {
-                    Call_PlayAnimation(colors);
+                    Call_WriteData(colors);
                 }
                 else
                 {
@@ -329,7 +329,7 @@ namespace CydaTro.Animation
                     // runs later on the context's thread. Frames can queue up if that thread is
                     // busy. The hand-built branches allocate a new array for every frame, so a
                     // posted frame is not overwritten by the next one being composed.
-                    synchronization.Post(Call_PlayAnimation, colors);
+                    synchronization.Post(Call_WriteData, colors);
                 }
             }
             catch (Exception ex)
