@@ -152,12 +152,12 @@ namespace MIVEVOHelpLib
         {
             int steps = Steps();
             Color[][] frame = data[index / steps];
-            // s: steps still to go before the frame is in place.
-            int s = steps - 1 - index % steps;
+            // Steps still to go before the frame is in place.
+            int stepsLeft = steps - 1 - index % steps;
             Color[][] colors = frame;
-            if (s > 0)
+            if (stepsLeft > 0)
             {
-                colors = Effect(frame, s, steps);
+                colors = Effect(frame, stepsLeft, steps);
             }
             if (angle == 1)
             {
@@ -174,20 +174,20 @@ namespace MIVEVOHelpLib
             return colors;
         }
 
-        private Color[][] Effect(Color[][] frame, int s, int steps)
+        private Color[][] Effect(Color[][] frame, int stepsLeft, int steps)
         {
             switch (moveType)
             {
                 case MoveType.Left:
-                    return Move(s, 0, frame);
+                    return Move(stepsLeft, 0, frame);
                 case MoveType.Right:
-                    return Move(-s, 0, frame);
+                    return Move(-stepsLeft, 0, frame);
                 case MoveType.Up:
-                    return Move(0, s, frame);
+                    return Move(0, stepsLeft, frame);
                 case MoveType.Down:
-                    return Move(0, -s, frame);
+                    return Move(0, -stepsLeft, frame);
             }
-            double t = 1 - (double)s / steps;
+            double t = 1 - (double)stepsLeft / steps;
             Color[][] res = Blank(height, width);
             for (int r = 0; r < height; r++)
             {
