@@ -199,23 +199,23 @@ namespace CydaTro.Animation
             else if (mode == 20)
             {
                 // A single resting frame with no scroll, so the animation holds just this one
-                // grid; the literal 2 equals tcol on this panel.
+                // grid.
                 Color[][] colors = AnimationHelp.Format(FontToBin.ToColor3_5($"CPU:40°", color), row, col);
-                colors = AnimationFrame.Move(2, trow, colors);
+                colors = AnimationFrame.Move(tcol, trow, colors);
                 animation.AddFrame(colors);
             }
             else if (mode == 21)
             {
                 // Same one-frame layout for the GPU reading.
                 Color[][] colors = AnimationHelp.Format(FontToBin.ToColor3_5($"GPU:45°", color), row, col);
-                colors = AnimationFrame.Move(2, trow, colors);
+                colors = AnimationFrame.Move(tcol, trow, colors);
                 animation.AddFrame(colors);
             }
             else if (mode == 22)
             {
                 // Same one-frame layout for the fan text.
                 Color[][] colors = AnimationHelp.Format(FontToBin.ToColor3_5($"F:1234", color), row, col);
-                colors = AnimationFrame.Move(2, trow, colors);
+                colors = AnimationFrame.Move(tcol, trow, colors);
                 animation.AddFrame(colors);
             }
             else
@@ -230,9 +230,9 @@ namespace CydaTro.Animation
                 for (int i = 0; i < strs.Length; i++)
                 {
                     var colors = FontToBin.ToColor3_5(strs[i], color);
-                    // The literal 28 matches col. Unlike Format, the row pad on the next line is
-                    // always trow, not the shortfall to 8 rows.
-                    colors = AnimationFrame.AddCol(colors, 28);
+                    // Unlike Format, the row pad on the next line is always trow, not the
+                    // shortfall to 8 rows.
+                    colors = AnimationFrame.AddCol(colors, col);
                     colors = AnimationFrame.AddRow(colors, trow);
                     // Only the first string gets a resting frame before its scroll, and its
                     // horizontal shifts total 2 + (28 - 2) = 28. Later strings get no resting
@@ -240,13 +240,13 @@ namespace CydaTro.Animation
                     // the same offset.
                     if (i == 0)
                     {
-                        colors = AnimationFrame.Move(2, trow, colors);
+                        colors = AnimationFrame.Move(tcol, trow, colors);
                         animation.AddFrame(colors);
-                        colors = AnimationFrame.Move(col - 2, 0, colors);
+                        colors = AnimationFrame.Move(col - tcol, 0, colors);
                     }
                     else
                     {
-                        colors = AnimationFrame.Move(28, trow, colors);
+                        colors = AnimationFrame.Move(col, trow, colors);
                     }
                     // Adds one frame per column of the padded grid, shifting one column left after
                     // each frame.
