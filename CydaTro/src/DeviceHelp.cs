@@ -664,11 +664,9 @@ namespace CydaTro
                 // The angle is handed to GetDownloadData, and the width and height are taken from
                 // the animation as they stand.
                 pResource = animation.GetDownloadData(angle);
-                int width = animation.width;
-                int high = animation.height;
 
                 // Connection checks and error handling are those of the raw-buffer overload.
-                return DownloadResources(channels, (UInt32)width, (UInt32)high, pResource);
+                return DownloadResources(channels, (UInt32)animation.width, (UInt32)animation.height, pResource);
             }
             catch (Exception e)
             {
