@@ -158,13 +158,13 @@ namespace CydaTro
         private int lastGetDeviceInfo = Environment.TickCount - 2000;
 
         /// <summary>
-        /// With flag true the buffer is always refreshed; otherwise it is refreshed at most once
+        /// With force true the buffer is always refreshed; otherwise it is refreshed at most once
         /// per second, and calls inside that window return the previous contents. Exceptions from
         /// DllWrapper are not caught here.
         /// </summary>
-        public byte[] GetDeviceInfo(bool flag = false)
+        public byte[] GetDeviceInfo(bool force = false)
         {
-            if (flag)
+            if (force)
             {
                 DllWrapper.GetDevices(_pDeviceInfo);
                 lastGetDeviceInfo = Environment.TickCount;
@@ -664,11 +664,9 @@ namespace CydaTro
                 // The angle is handed to GetDownloadData, and the width and height are taken from
                 // the animation as they stand.
                 pResource = animation.GetDownloadData(angle);
-                int width = animation.width;
-                int high = animation.height;
 
                 // Connection checks and error handling are those of the raw-buffer overload.
-                return DownloadResources(channels, (UInt32)width, (UInt32)high, pResource);
+                return DownloadResources(channels, (UInt32)animation.width, (UInt32)animation.height, pResource);
             }
             catch (Exception e)
             {

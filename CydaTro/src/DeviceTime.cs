@@ -3,8 +3,8 @@
  * and GPU temperatures and fan speed every DelayFanSpeed milliseconds. While IsSendFanSpeed is
  * true, it also sends a computed fan speed to each online product; DeviceHelp.SetFlowMode flips
  * IsSendFanSpeed. The other loop refreshes the readings in Animation.AnimationRealtime about once
- * a second. Both loops run while flag is true. Start creates them, and Stop clears flag and aborts
- * them.
+ * a second. Both loops run while isRunning is true. Start creates them, and Stop clears isRunning
+ * and aborts them.
  */
 using System;
 using System.Collections.Generic;
@@ -27,12 +27,12 @@ namespace CydaTro
         /// <summary>
         /// Read by both thread loops on each pass and cleared by Stop.
         /// </summary>
-        private bool flag;
+        private bool isRunning;
 
         public static DeviceTime Instance { get { return lazy.Value; } }
 
         /// <summary>
-        /// Written from other threads and read by _thread on every pass.
+        /// Written from other threads and read by _thread_TimeTemp on every pass.
         /// </summary>
         public bool IsSendFanSpeed = true;
         /// <summary>
@@ -59,11 +59,11 @@ namespace CydaTro
                 // pass.
                 DeviceHelp.Instance.DeviceOpen();
                 // Threads are only created when missing, so repeated Start calls do not add loops.
-                // flag is set before the first thread starts so that its loop runs.
+                // isRunning is set before the first thread starts so that its loop runs.
                 if (thread == null)
                 {
-                    flag = true;
-                    thread = new Thread(_thread);
+                    isRunning = true;
+                    thread = new Thread(_thread_TimeTemp);
                     thread.Start();
                 }
                 if (thread_ReadRunData == null)
@@ -88,15 +88,15 @@ namespace CydaTro
             {
                 if (thread != null)
                 {
-                    // flag is cleared before Abort, and setting the fields to null lets a later
-                    // Start create new threads.
-                    flag = false;
+                    // isRunning is cleared before Abort, and setting the fields to null
+                    // lets a later Start create new threads.
+                    isRunning = false;
                     thread.Abort();
                     thread = null;
                 }
                 if(thread_ReadRunData!=null)
                 {
-                    flag = false;
+                    isRunning = false;
                     thread_ReadRunData.Abort();
                     thread_ReadRunData = null;
                 }
@@ -158,7 +158,7 @@ namespace CydaTro
                         if (systemItem.Size > 0)
                         {
                             // Only the first GPU entry is read.
-                            var item = (Dictionary<string, object>)systemItem[0];
+                            var item = systemItem[0];
 
                             clock = float.Parse(item["clock"].ToString());
                             load = float.Parse(item["load"].ToString());
@@ -173,7 +173,7 @@ namespace CydaTro
                     {
                         if (systemItem.Size > 0 && Animation.AnimationRealtime.ramSize != 0)
                         {
-                            var item = (Dictionary<string, object>)systemItem[0];
+                            var item = systemItem[0];
 
                             // Memory is taken as a percentage of ramSize; e.g. 40 with a ramSize
                             // of 16 gives 6.4, in the units of the summed Capacity values.
@@ -190,10 +190,10 @@ namespace CydaTro
                         {
                             foreach (Dictionary<string, object> item in systemItem)
                             {
-                                float maxValue;
-                                if (float.TryParse(item["speed"].ToString(), out maxValue))
+                                float fanSpeed;
+                                if (float.TryParse(item["speed"].ToString(), out fanSpeed))
                                 {
-                                    speed = Math.Max(maxValue, speed);
+                                    speed = Math.Max(fanSpeed, speed);
                                 }
                             }
                         }
@@ -215,7 +215,7 @@ namespace CydaTro
             // Starting one second back makes the first refresh happen after the first 100 ms sleep
             // rather than a full second later.
             int lastTick = Environment.TickCount - 1000;
-            while (flag)
+            while (isRunning)
             {
                 if (Environment.TickCount - lastTick > 1000)
                 {
@@ -230,11 +230,11 @@ namespace CydaTro
         /// <summary>
         /// 发送时间温度信息线程
         /// </summary>
-        private void _thread()
+        private void _thread_TimeTemp()
         {
             // The first send comes only after DelayFanSpeed has passed.
             int lastTick = Environment.TickCount;
-            while (flag)
+            while (isRunning)
             {
                 if (Environment.TickCount - lastTick > DelayFanSpeed)
                 {

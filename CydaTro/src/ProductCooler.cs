@@ -429,12 +429,12 @@ namespace CydaTro
                         // Long delays are slept in slices of at most 50 ms so that a Stop is
                         // noticed quickly. For example, speed 120 sleeps 50, 50 and 20 ms, unless
                         // isPlay turns false between slices.
-                        int d = 0;
-                        while (isPlay && d < speed)
+                        int slept = 0;
+                        while (isPlay && slept < speed)
                         {
-                            int dd = speed - d > 50 ? 50 : speed - d;
-                            System.Threading.Thread.Sleep(dd);
-                            d += dd;
+                            int slice = speed - slept > 50 ? 50 : speed - slept;
+                            System.Threading.Thread.Sleep(slice);
+                            slept += slice;
                         }
                     }
                 }
@@ -575,29 +575,29 @@ namespace CydaTro
         /// </summary>
         public string ToJson()
         {
-            JObject jd = new JObject();
+            JObject json = new JObject();
             //机型名称
             if (width == 24 && height == 24)
             {
-                jd.Add("name", "waterPro");
+                json.Add("name", "waterPro");
             }
             else if (width == 100 && height == 8)
             {
-                jd.Add("name", "fanPro");
+                json.Add("name", "fanPro");
             }
             else
             {
-                jd.Add("name", "");
+                json.Add("name", "");
             }
             //当前动画
-            jd.Add("AnimationName", AnimationName);
+            json.Add("AnimationName", AnimationName);
             //模式
-            jd.Add("Mode", Mode);
+            json.Add("Mode", Mode);
             //角度
-            jd.Add("RotationAngle", RotationAngle);
+            json.Add("RotationAngle", RotationAngle);
             //彩灯颜色
-            jd.Add("LedColor", LedColor);
-            return jd.ToString(Formatting.None);
+            json.Add("LedColor", LedColor);
+            return json.ToString(Formatting.None);
         }
     }
 }
