@@ -715,25 +715,25 @@ namespace MatrixScreen
                         bool isVTranform = false;//竖换横
                         bool isHTranform = false;//横换竖
                         #region 设备数量发生改变
-                        int iwidth = 0;
-                        int iheight = 0;
-                        int irotates = 0;
-                        byte[] irotable = null;
+                        int type = 0;
+                        int width = 0;
+                        int height = 0;
+                        byte[] uuid = null;
                         // Both screens are checked and the flags are only ever set, never cleared,
                         // so one screen can set isVTranform and the other isHTranform in the same
                         // tick.
                         for (int i = 0; i < 2; i++)
                         {
-                            if (DeviceInfoHelp.GetScreenPixel(data, i, out iwidth, out iheight, out irotates, out irotable))
+                            if (DeviceInfoHelp.GetScreenPixel(data, i, out type, out width, out height, out uuid))
                             {
-                                // isVTranform needs a height of exactly 100 with irotates of 8,
-                                // and isHTranform needs a height of exactly 24 with irotates of
+                                // isVTranform needs a width of exactly 100 with a height of 8,
+                                // and isHTranform needs a width of exactly 24 with a height of
                                 // 24. Any other combination leaves both flags false.
-                                if (iheight == 100 && irotates == 8)
+                                if (width == 100 && height == 8)
                                 {
                                     isVTranform = true;
                                 }
-                                else if (iheight == 24 && irotates == 24)
+                                else if (width == 24 && height == 24)
                                 {
                                     isHTranform = true;
                                 }
