@@ -360,7 +360,7 @@ namespace MatrixScreen
         /// The three timers are created lazily, each behind a null check, so calling their setup
         /// methods again does not add a second Tick handler.
         /// </summary>
-        static System.Windows.Forms.Timer timerLoadUI = null;
+        static System.Windows.Forms.Timer timerCheckOnlineDevice = null;
         static System.Windows.Forms.Timer timerRunData = null;
         static System.Windows.Forms.Timer timeGetDevices = null;
         /// <summary>
@@ -599,15 +599,15 @@ namespace MatrixScreen
         /// </summary>
         private static void GetCheckOnlineDevice()
         {
-            if (timerLoadUI == null)
+            if (timerCheckOnlineDevice == null)
             {
                 // The window builds its strip from this first buffer, since the timer's first tick
                 // only takes the snapshot and raises no update.
                 DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200) ?? DeviceHelp.Instance.deviceInfo;
-                timerLoadUI = new System.Windows.Forms.Timer();
-                timerLoadUI.Interval = 500;
+                timerCheckOnlineDevice = new System.Windows.Forms.Timer();
+                timerCheckOnlineDevice.Interval = 500;
 
-                timerLoadUI.Tick += (object sender, EventArgs e) =>
+                timerCheckOnlineDevice.Tick += (object sender, EventArgs e) =>
                 {
                     try
                     {
@@ -692,7 +692,7 @@ namespace MatrixScreen
                     }
                 };
 
-                timerLoadUI.Enabled = true;
+                timerCheckOnlineDevice.Enabled = true;
             }
         }
         /// <summary>
