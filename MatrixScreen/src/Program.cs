@@ -659,10 +659,6 @@ namespace MatrixScreen
                                     else if (DeviceInfoHelp.GetDeviceWidth(_deviceInfo, i) != DeviceInfoHelp.GetDeviceWidth(data, i))
                                     {
                                         isRefresh = true;
-                                        var width = DeviceInfoHelp.GetDeviceWidth(_deviceInfo, i);
-                                        var height = DeviceInfoHelp.GetDeviceHeight(_deviceInfo, i);
-                                        var width1 = DeviceInfoHelp.GetDeviceWidth(data, i);
-                                        var height1 = DeviceInfoHelp.GetDeviceHeight(data, i);
                                         break;
                                     }
                                     else if (DeviceInfoHelp.GetDeviceHeight(_deviceInfo, i) != DeviceInfoHelp.GetDeviceHeight(data, i))
