@@ -272,7 +272,7 @@ namespace MatrixScreen
         /// 显示运行中程序的窗体 当 out 参数 process 有值时
         /// </summary>
         /// <param name="process"></param>
-        private static void HandleRunningInstance(Process process, string windosName)
+        private static void HandleRunningInstance(Process process, string windowName)
         {
             //Process.MainWindowHandle在某些情况下会返回null 因此采用其他方法枚举窗口标题来获取窗口句柄
             IntPtr MainWindowHandle;
@@ -284,7 +284,7 @@ namespace MatrixScreen
                 // process name and window title instead.
                 if (process.MainWindowHandle == IntPtr.Zero)
                 {
-                    MainWindowHandle = (IntPtr)MatrixScreen.Class.ProessMessage.GetProcessHandle(process.ProcessName, windosName);
+                    MainWindowHandle = MatrixScreen.Class.ProessMessage.GetProcessHandle(process.ProcessName, windowName);
                 }
                 else
                 {
