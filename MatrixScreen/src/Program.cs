@@ -200,17 +200,17 @@ namespace MatrixScreen
         public static JObject GetDodwnData(ProductInfo[] products, int mode, int light, int speed, int color, string fileName)
         {
             JObject data = new JObject();
-            JArray pptz = new JArray();
-            JObject bs;
+            JArray productArray = new JArray();
+            JObject productObject;
 
             foreach (var t in products)
             {
-                bs = new JObject();
-                bs.Add("No", t.No);
-                bs.Add("RotationAngle", t.RotationAngle);
-                pptz.Add(bs);
+                productObject = new JObject();
+                productObject.Add("No", t.No);
+                productObject.Add("RotationAngle", t.RotationAngle);
+                productArray.Add(productObject);
             }
-            data.Add("products", pptz);
+            data.Add("products", productArray);
             data.Add("mode", mode);
             data.Add("animationName", fileName);
             data.Add("light", light);
