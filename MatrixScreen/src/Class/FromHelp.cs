@@ -23,8 +23,7 @@ namespace MatrixScreen.Class
     public static class FromHelp
     {
         /// <summary>
-        /// Win32 hit-test codes for window edges and corners. The value 16 of HTBOTTOMLEFT is also
-        /// compared against grid sizes in SetEditAnimation.
+        /// Win32 hit-test codes for window edges and corners.
         /// </summary>
         public const int HTLEFT = 10;
         public const int HTRIGHT = 11;
@@ -313,12 +312,12 @@ namespace MatrixScreen.Class
         }
         /// <summary>
         /// Sets the cells cut off on each panel shape to state false; sizes that are not listed
-        /// leave the grid unchanged. The first branch compares against HTBOTTOMLEFT, whose value 16
-        /// makes it match a 16×16 grid, the size frmytssl passes.
+        /// leave the grid unchanged. The first branch matches a 16×16 grid, the size frmytssl
+        /// passes.
         /// </summary>
         public static void SetEditAnimation(this MyControls.EditAnimation editAnimation,int row,int col)
         {
-            if (row == HTBOTTOMLEFT && col == HTBOTTOMLEFT)
+            if (row == 16 && col == 16)
             {
                 // Each corner loses its corner cell plus the two cells beside it, 12 cells in all,
                 // for example (0,0), (0,1) and (1,0) at the top-left.
@@ -359,7 +358,7 @@ namespace MatrixScreen.Class
                 editAnimation.SetGridState(0, 26, false);
                 editAnimation.SetGridState(26, 26, false);
             }
-            else if (row == HTBOTTOMLEFT && col == 50)
+            else if (row == 16 && col == 50)
             {
                 // For 16×50, each corner loses a three-step shape: three cells along the edge row,
                 // two in the next row and one in the third, 24 cells in all.
