@@ -136,12 +136,12 @@ namespace MatrixScreen.Class
             ReadIniConfig(ctl);
             foreach (Control c in ctl.Controls)
             {
-                string path;
+                string fontName;
                 // A child with no usable font name is skipped together with its whole subtree.
                 if (!string.IsNullOrEmpty(c.Font.OriginalFontName))
-                    path = c.Font.OriginalFontName;
+                    fontName = c.Font.OriginalFontName;
                 else if (!string.IsNullOrEmpty(c.Font.Name))
-                    path = c.Font.Name;
+                    fontName = c.Font.Name;
                 else
                     continue;
                 // Containers are handled recursively first. The child's own font is then set
@@ -150,7 +150,7 @@ namespace MatrixScreen.Class
                 {
                     LoadControlsFont(c);
                 }
-                c.SetFont(path, c.Font.Size, c.Font.Style);
+                c.SetFont(fontName, c.Font.Size, c.Font.Style);
                 ReadIniConfig(ctl);
             }
         }
