@@ -86,7 +86,6 @@ namespace MatrixScreen.Class
             try
             {
                 DirectoryInfo d = new DirectoryInfo(path);
-                d.GetFiles();
                 return d.GetFiles();
             }
             catch
