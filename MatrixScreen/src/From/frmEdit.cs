@@ -326,37 +326,37 @@ namespace MatrixScreen.From
                 // returns here, so Control plus an arrow does not move the grid.
                 if ((ModifierKeys & Keys.Control) == Keys.Control)
                 {
-                    if (hookStruct.vkCode == 67 && wParam == 0x0101)//抬起
+                    if (hookStruct.vkCode == (int)Keys.C && wParam == 0x0101)//抬起
                     {
                         Key_AnimationData("copy");
                     }
-                    else if (hookStruct.vkCode == 86 && wParam == 0x0101)//抬起
+                    else if (hookStruct.vkCode == (int)Keys.V && wParam == 0x0101)//抬起
                     {
                         Key_AnimationData("paste");
                     }
                     return;
                 }
-                if (hookStruct.vkCode == 46 && wParam == 0x0101)//delete
+                if (hookStruct.vkCode == (int)Keys.Delete && wParam == 0x0101)//delete
                 {
                     Key_AnimationData("delete");
                 }
-                else if (hookStruct.vkCode == 38 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Up && wParam == 0x0101)
                 {
                     Key_AnimationData("up");
                 }
-                else if (hookStruct.vkCode == 40 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Down && wParam == 0x0101)
                 {
                     Key_AnimationData("down");
                 }
-                else if (hookStruct.vkCode == 37 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Left && wParam == 0x0101)
                 {
                     Key_AnimationData("left");
                 }
-                else if (hookStruct.vkCode == 39 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Right && wParam == 0x0101)
                 {
                     Key_AnimationData("right");
                 }
-                else if (hookStruct.vkCode == 8 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Back && wParam == 0x0101)
                 {
                     Key_AnimationData("back");
                 }
