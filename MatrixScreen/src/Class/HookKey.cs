@@ -82,7 +82,7 @@ namespace MatrixScreen.Class
             KeyBoardHookStruct vKeyBoardHookStruct =
                 (KeyBoardHookStruct)Marshal.PtrToStructure(lParam, typeof(KeyBoardHookStruct));
             //alt
-            if (vKeyBoardHookStruct.VkCode == 0xA4 && wParam == (int)WM.KEYDOWN_SYSTEM)
+            if (vKeyBoardHookStruct.VkCode == (int)Keys.LMenu && wParam == (int)WM.KEYDOWN_SYSTEM)
             {
                 // Each check pairs a key with a single message type, so only the press is blocked
                 // and the release still passes on. The Alt keys arrive as system key-down
@@ -90,7 +90,7 @@ namespace MatrixScreen.Class
                 return 1;
             }
             //alt
-            if (vKeyBoardHookStruct.VkCode == 0xA5 && wParam == (int)WM.KEYDOWN_SYSTEM)
+            if (vKeyBoardHookStruct.VkCode == (int)Keys.RMenu && wParam == (int)WM.KEYDOWN_SYSTEM)
             {
                 return 1;
             }
