@@ -1781,15 +1781,14 @@ namespace MatrixScreen.From
                         //发送修改到节目设置页锁定的设备上,根据当前选取的文件参数.
                         var aniframe = animationPic1.Animation;
                         var filepath = _lastfileBar.FilePath;
-                        var special = 7;
-                        var previewgroup = 1;
+                        var ledColor = 7;
+                        var mode = 1;
                         // Device brightness is the animation's light scaled from 0–255 onto
                         // AnimationDownCtl.defauleLight, and the device speed is speed / 20 with
                         // integer division: a speed of 120 sends 6.
                         var light = (int)(AnimationDownCtl.defauleLight / 255.0f * aniframe.light);
-                        var speed = (int)((aniframe.speed) / 20);
-                        special = 7;
-                        var json = Program.GetDodwnData(tempL.ToArray(), previewgroup, light, speed, special, filepath);
+                        var speed = aniframe.speed / 20;
+                        var json = Program.GetDodwnData(tempL.ToArray(), mode, light, speed, ledColor, filepath);
                         // One request is built for all qualifying devices and handed to
                         // HardwareData as compact JSON.
                         HardwareData.Instance.DownloadResources(json.ToString(Newtonsoft.Json.Formatting.None));
