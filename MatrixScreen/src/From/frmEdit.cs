@@ -1760,7 +1760,7 @@ namespace MatrixScreen.From
                     animationPic1.Animation.Save(_lastfileBar.FilePath);
                     //自动下发文件
                     var products = ProductInfo.GetAllProduct();
-                    var tempL = new List<ProductInfo>();
+                    var targets = new List<ProductInfo>();
                     var aniName = _lastfileBar.Text;
                     foreach (var item in products)
                     {
@@ -1772,11 +1772,11 @@ namespace MatrixScreen.From
                             if (DeviceHelp.Instance.GetDeviceWidth(item.No) == _col &&
                                 DeviceHelp.Instance.GetDeviceHeight(item.No) == _row)
                             {
-                                tempL.Add(item);
+                                targets.Add(item);
                             }
                         }
                     }
-                    if (tempL.Count > 0)
+                    if (targets.Count > 0)
                     {
                         //发送修改到节目设置页锁定的设备上,根据当前选取的文件参数.
                         var aniframe = animationPic1.Animation;
@@ -1788,7 +1788,7 @@ namespace MatrixScreen.From
                         // integer division: a speed of 120 sends 6.
                         var light = (int)(AnimationDownCtl.defauleLight / 255.0f * aniframe.light);
                         var speed = aniframe.speed / 20;
-                        var json = Program.GetDodwnData(tempL.ToArray(), mode, light, speed, ledColor, filepath);
+                        var json = Program.GetDodwnData(targets.ToArray(), mode, light, speed, ledColor, filepath);
                         // One request is built for all qualifying devices and handed to
                         // HardwareData as compact JSON.
                         HardwareData.Instance.DownloadResources(json.ToString(Newtonsoft.Json.Formatting.None));
