@@ -654,7 +654,7 @@ namespace MatrixScreen.From
                 Bitmap map = new Bitmap(pic_nowColor.Width, pic_nowColor.Height);
 
                 RectangleF rc = new RectangleF(0, 0, map.Width, map.Height);
-                Pen b = new Pen(bgColr);
+                Pen pen = new Pen(bgColr);
                 // mark is the corner radius and d1 keeps the right and bottom edges one pixel
                 // inside the bitmap so the outline stays visible. For the 20x20 swatch with radius
                 // 1, left and top are {1, 18, 19}.
@@ -687,11 +687,11 @@ namespace MatrixScreen.From
                     {
                         g.FillPath(brush, gPathR);
                     }
-                    g.DrawPath(b, gPathR);
+                    g.DrawPath(pen, gPathR);
                     g.Save();
                     gPathR.Dispose();
                 }
-                b.Dispose();
+                pen.Dispose();
                 if (pic_nowColor.Image != null)
                 {
                     pic_nowColor.Image.Dispose();
