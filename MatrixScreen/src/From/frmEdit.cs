@@ -143,7 +143,7 @@ namespace MatrixScreen.From
             moveLabel.Add(la_move_Jiti);
             moveLabel.Add(la_move_Shizi);
             moveLabel.Add(la_move_Qifu);
-            // Layout trace: label9 starts at 0; if it is 64 wide, la_move_none goes at 84 (64 +
+            // For example, label9 starts at 0; if it is 64 wide, la_move_none goes at 84 (64 +
             // 20), and if that is 19 wide la_move_left goes at 113 (84 + 19 + 10), each later
             // label following the previous one with a 10 pixel gap.
             moveLabel[0].Left = 0;
@@ -1617,7 +1617,7 @@ namespace MatrixScreen.From
         /// Copies an external .ani file into the folder for the current size. A file that fails to
         /// load or whose width and height differ from the current matrix raises an exception, which
         /// the catch swallows, so nothing is imported and no message appears. Name clashes get a
-        /// counter: "a.ani" becomes "a(1.ani" style names as "a(1).ani", then "a(2).ani".
+        /// counter: "a.ani" becomes "a(1).ani", then "a(2).ani".
         /// </summary>
         private void la_import_Click(object sender, EventArgs e)
         {
