@@ -594,42 +594,42 @@ namespace MatrixScreen.From
             {
                 // Each sender maps to its mode. Clicks from unknown senders, or on the mode that
                 // is already active, change nothing.
-                int oldMode = playMode;
+                int newMode = playMode;
                 if (sender == la_op0)
                 {
                     //停留
-                    oldMode = 0;
+                    newMode = 0;
                 }
                 else if (sender == la_op1)
                 {
                     //从左往右
-                    oldMode = 1;
+                    newMode = 1;
                 }
                 else if (sender == la_op2)
                 {
                     //从右往左
-                    oldMode = 2;
+                    newMode = 2;
                 }
                 else if (sender == la_op3)
                 {
                     //从上往下
-                    oldMode = 3;
+                    newMode = 3;
                 }
                 else if (sender == la_op4)
                 {
                     //从下往上
-                    oldMode = 4;
+                    newMode = 4;
                 }
                 else
                 {
                     return;
                 }
 
-                if (oldMode == playMode)
+                if (newMode == playMode)
                 {
                     return;
                 }
-                playMode = oldMode;
+                playMode = newMode;
                 // UpdateColor begins by calling Stop, so the image is rebuilt for the new mode's
                 // centring; whether the preview was playing is read before that.
                 bool isPlay = timer1.Enabled;
