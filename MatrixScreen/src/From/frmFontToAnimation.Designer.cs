@@ -65,7 +65,7 @@ namespace MatrixScreen.From
             this.txtInput.Name = "txtInput";
             this.txtInput.Size = new System.Drawing.Size(611, 21);
             this.txtInput.TabIndex = 7;
-            this.txtInput.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.txtInput.TextChanged += new System.EventHandler(this.txtInput_TextChanged);
             // 
             // button1
             // 

@@ -347,7 +347,7 @@ namespace MatrixScreen.From
             return null;
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txtInput_TextChanged(object sender, EventArgs e)
         {
             try
             {
