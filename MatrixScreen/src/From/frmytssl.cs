@@ -51,10 +51,10 @@ namespace MatrixScreen.From
       this.InitializeComponent();
       // Parenting the grid to the picture box lets it draw over the box image. The next line
       // centres it: (420 - 352) / 2 = 34 on both axes.
-      this.pictureBox1.Controls.Add((Control) this.editAnimation1);
+      this.pictureBox1.Controls.Add(this.editAnimation1);
       this.editAnimation1.Location = new Point((this.pictureBox1.Width - this.editAnimation1.Width) / 2, (this.pictureBox1.Height - this.editAnimation1.Height) / 2);
       this.BackgroundImageLayout = ImageLayout.Stretch;
-      this.BackgroundImage = (Image) Properties.Resources.底色;
+      this.BackgroundImage = Properties.Resources.底色;
       this.editAnimation1.SetEditAnimation(16, 16);
       this.animationDownCtl1.valuesChanged += new Action<MyControls.AnimationDownCtl, bool>(this.animationDownCtl1_ValuesChanged);
       this.animationDownCtl1.angleChanged += new Action<MyControls.AnimationDownCtl, int>(this.animationDownCtl1_angleChanged);
@@ -72,11 +72,11 @@ namespace MatrixScreen.From
       this._openAni = this.animationDownCtl1.GetAnimation();
       if (this._openAni == null)
       {
-        this.editAnimation1.WriteData((Color[][]) null);
+        this.editAnimation1.WriteData(null);
       }
       else
       {
-        this.editAnimation1.Alpha = (int) this._openAni.light;
+        this.editAnimation1.Alpha = this._openAni.light;
         this.editAnimation1.WriteData(this._openAni.GetFrame(0));
         this._openFrameIndex = 0;
         // The interval is set but the timer is not started here, so the first frame stays still
@@ -92,7 +92,7 @@ namespace MatrixScreen.From
       if (this._openAniReal == null)
         return;
       this._openAniReal.Dispose();
-      this._openAniReal = (AnimationRealtime) null;
+      this._openAniReal = null;
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ namespace MatrixScreen.From
       }
       catch
       {
-        this._products = (ProductInfo[]) null;
+        this._products = null;
         this.channels = 0U;
       }
     }
@@ -137,22 +137,22 @@ namespace MatrixScreen.From
         // replaced.
         this.timer1.Stop();
         if (this._openAni != null)
-          this._openAni = (AnimationFrame) null;
+          this._openAni = null;
         if (this._openAniReal != null)
         {
           this._openAniReal.Dispose();
-          this._openAniReal = (AnimationRealtime) null;
+          this._openAniReal = null;
         }
         if (this.animationDownCtl1.Mode == 1)
         {
           this._openAni = this.animationDownCtl1.GetAnimation();
           if (this._openAni == null)
           {
-            this.editAnimation1.WriteData((Color[][]) null);
+            this.editAnimation1.WriteData(null);
             return;
           }
           str = Path.GetFileNameWithoutExtension(this.animationDownCtl1.Animation);
-          this.editAnimation1.Alpha = (int) this._openAni.light;
+          this.editAnimation1.Alpha = this._openAni.light;
           this.editAnimation1.WriteData(this._openAni.GetFrame(0));
           this._openFrameIndex = 0;
           this.timer1.Interval = this._openAni.speed;
@@ -165,7 +165,7 @@ namespace MatrixScreen.From
           {
             // The realtime source pushes each new colour grid through this handler. Disposing it
             // on the next change or on close ends the updates.
-            this._openAniReal.WriteData += (AnimationRealtime.WriteDataHandler) (colors => this.editAnimation1.WriteData(colors));
+            this._openAniReal.WriteData += colors => this.editAnimation1.WriteData(colors);
             this._openAniReal.Play();
           }
         }
@@ -179,10 +179,10 @@ namespace MatrixScreen.From
         {
           // Scales the file's light, out of 255, to the device default. A file light of 255 gives
           // defauleLight, and 128 gives about half of it.
-          light = (int) ((float) MyControls.AnimationDownCtl.defauleLight / (float) byte.MaxValue * (float) this._openAni.light);
+          light = (int) ((float) MyControls.AnimationDownCtl.defauleLight / byte.MaxValue * this._openAni.light);
           // Converts the preview interval in milliseconds to the device speed value: 100 ms gives
           // 5.
-          speed = (int) ((float) this._openAni.speed / 20f);
+          speed = (int) (this._openAni.speed / 20f);
           ledcolor = 7;
         }
         else
@@ -246,8 +246,8 @@ namespace MatrixScreen.From
           AnimationFrame animationFrame = AnimationFrame.LoadFile(path);
           // Light is scaled here by a fixed factor, not by the defauleLight / 255 ratio that
           // ValuesChanged uses. Speed uses the same milliseconds / 20 conversion.
-          light = (int) (0.05882353f * (float) animationFrame.light);
-          speed = (int) ((float) animationFrame.speed / 20f);
+          light = (int) (0.05882353f * animationFrame.light);
+          speed = (int) (animationFrame.speed / 20f);
           ledcolor = 7;
         }
         else
@@ -322,7 +322,7 @@ namespace MatrixScreen.From
     /// </summary>
     private void InitializeComponent()
     {
-      this.components = (IContainer) new Container();
+      this.components = new Container();
       this.pictureBox1 = new PictureBox();
       this.editAnimation1 = new MyControls.EditAnimation();
       this.animationDownCtl1 = new MyControls.AnimationDownCtl();
@@ -330,14 +330,14 @@ namespace MatrixScreen.From
       ((ISupportInitialize) this.pictureBox1).BeginInit();
       this.SuspendLayout();
       this.pictureBox1.BackColor = Color.Transparent;
-      this.pictureBox1.Image = (Image) Properties.Resources.bg_16x16;
+      this.pictureBox1.Image = Properties.Resources.bg_16x16;
       this.pictureBox1.Location = new Point(300, 70);
       this.pictureBox1.Name = "pictureBox1";
       this.pictureBox1.Size = new Size(420, 420);
       this.pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
       this.pictureBox1.TabIndex = 8;
       this.pictureBox1.TabStop = false;
-      this.editAnimation1.Alpha = (int) byte.MaxValue;
+      this.editAnimation1.Alpha = byte.MaxValue;
       this.editAnimation1.BackColor = Color.Transparent;
       this.editAnimation1.Column = 16;
       this.editAnimation1.FillSize = 0;
@@ -365,12 +365,12 @@ namespace MatrixScreen.From
       this.animationDownCtl1.Size = new Size(297, 112);
       this.animationDownCtl1.TabIndex = 38;
       this.timer1.Tick += new EventHandler(this.timer1_Tick);
-      this.BackgroundImage = (Image) Properties.Resources.底色;
+      this.BackgroundImage = Properties.Resources.底色;
       this.BackgroundImageLayout = ImageLayout.Stretch;
       this.ClientSize = new Size(1020, 700);
-      this.Controls.Add((Control) this.animationDownCtl1);
-      this.Controls.Add((Control) this.editAnimation1);
-      this.Controls.Add((Control) this.pictureBox1);
+      this.Controls.Add(this.animationDownCtl1);
+      this.Controls.Add(this.editAnimation1);
+      this.Controls.Add(this.pictureBox1);
       this.DoubleBuffered = true;
       this.Font = new Font("思源黑体", 8.999999f);
       this.FormBorderStyle = FormBorderStyle.None;
