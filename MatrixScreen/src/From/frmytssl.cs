@@ -132,7 +132,7 @@ namespace MatrixScreen.From
       try
       {
         int mode = this.animationDownCtl1.Mode;
-        string str = "";
+        string fileName = "";
         // Stopping first keeps a pending tick from stepping a frame animation that is about to be
         // replaced.
         this.timer1.Stop();
@@ -151,7 +151,7 @@ namespace MatrixScreen.From
             this.editAnimation1.WriteData(null);
             return;
           }
-          str = Path.GetFileNameWithoutExtension(this.animationDownCtl1.Animation);
+          fileName = Path.GetFileNameWithoutExtension(this.animationDownCtl1.Animation);
           this.editAnimation1.Alpha = this._openAni.light;
           this.editAnimation1.WriteData(this._openAni.GetFrame(0));
           this._openFrameIndex = 0;
@@ -197,13 +197,13 @@ namespace MatrixScreen.From
         {
           product.AnimationType = mode;
           product.AnimationColor = ledcolor;
-          product.AnimationName = str;
+          product.AnimationName = fileName;
         }
         // Products keep the bare file name, but the download receives the full path. In realtime
         // mode the path stays empty.
         if (mode == 1)
-          str = this.animationDownCtl1.Animation;
-        JObject dodwnData = Program.GetDodwnData(this._products, mode, light, speed, ledcolor, str);
+          fileName = this.animationDownCtl1.Animation;
+        JObject dodwnData = Program.GetDodwnData(this._products, mode, light, speed, ledcolor, fileName);
         HardwareData.Instance.DownloadResources(dodwnData.ToString(Newtonsoft.Json.Formatting.None), 0);
       }
       catch (Exception ex)
@@ -219,16 +219,16 @@ namespace MatrixScreen.From
         if (this._products == null || this._products.Length <= 0)
           return;
         // Set when at least one product's angle actually changed; with no change nothing is sent.
-        bool flag = false;
+        bool changed = false;
         foreach (ProductInfo product in this._products)
         {
           if (product.RotationAngle != angle)
           {
             product.RotationAngle = angle;
-            flag = true;
+            changed = true;
           }
         }
-        if (!flag)
+        if (!changed)
           return;
         // The first product stands for all of them, since ValuesChanged set every product to the
         // same values.
