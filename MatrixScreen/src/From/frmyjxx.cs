@@ -286,7 +286,7 @@ namespace MatrixScreen.From
                         la_board1.Text = "";
                         JArray jArray = JArray.Parse(data);
                         string Product = "";
-                        float f = 0, f1 = 0, f2 = 0;
+                        float clock = 0, load = 0, temperature = 0;
                         HardwareDataInfo.DataItem item = null;
                         foreach (JObject jo in jArray)
                         {
@@ -300,16 +300,16 @@ namespace MatrixScreen.From
                                     // none matches, la_cpu1 keeps its previous text.
                                     if (item2["name"].ToString() == "packge")
                                     {
-                                        f = float.Parse(item2["clock"].ToString());
-                                        f1 = float.Parse(item2["load"].ToString());
-                                        f2 = float.Parse(item2["temperature"].ToString());
+                                        clock = float.Parse(item2["clock"].ToString());
+                                        load = float.Parse(item2["load"].ToString());
+                                        temperature = float.Parse(item2["temperature"].ToString());
 
                                         // Clock is rounded to a whole number and load and
                                         // temperature to one decimal, e.g. 3700.4, 12.34 and 45.06
                                         // give 3700MHz, 12.3% and 45.1°C, each padded to strleng.
-                                        Product = $"{info0}:{f.ToString("0")}MHz".PadRight(strleng) +
-                                                  $"{info1}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                                  $"{info2}:{f2.ToString("0.0")}°C".PadRight(strleng);
+                                        Product = $"{info0}:{clock.ToString("0")}MHz".PadRight(strleng) +
+                                                  $"{info1}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                                  $"{info2}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
                                         la_cpu1.Text = Product;
                                         break;
@@ -323,12 +323,12 @@ namespace MatrixScreen.From
                                 // la_gpu0 keeps the last name it was given.
                                 if (item.Size > 0)
                                 {
-                                    f = 0;
-                                    f1 = float.Parse(item[0]["load"].ToString());
-                                    f2 = float.Parse(item[0]["temperature"].ToString());
+                                    clock = 0;
+                                    load = float.Parse(item[0]["load"].ToString());
+                                    temperature = float.Parse(item[0]["temperature"].ToString());
 
-                                    Product = $"{info3}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                             $"{info4}:{f2.ToString("0.0")}°C".PadRight(strleng);
+                                    Product = $"{info3}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                             $"{info4}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
                                     la_gpu0.Text = item[0]["name"].ToString();
                                 }
@@ -338,13 +338,13 @@ namespace MatrixScreen.From
                             {
                                 if (item.Size > 0)
                                 {
-                                    f1 = float.Parse(item[0]["Memory"].ToString());
+                                    load = float.Parse(item[0]["Memory"].ToString());
                                     // Memory is a percentage of ramSize: with 16 GiB and 42.5,
                                     // used is 0.425 × 16 = 6.8G and available is 0.575 × 16 =
                                     // 9.2G.
-                                    Product = $"{info5}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                              $"{info6}:{(f1 / 100f * ramSize).ToString("0.0")}G".PadRight(strleng) +
-                                                  $"{info7}:{((1f - f1 / 100f) * ramSize).ToString("0.0")}G".PadRight(strleng);
+                                    Product = $"{info5}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                              $"{info6}:{(load / 100f * ramSize).ToString("0.0")}G".PadRight(strleng) +
+                                                  $"{info7}:{((1f - load / 100f) * ramSize).ToString("0.0")}G".PadRight(strleng);
                                 }
                                 la_memory1.Text = Product;
                             }
@@ -352,12 +352,12 @@ namespace MatrixScreen.From
                             {
                                 if (item.Size > 0)
                                 {
-                                    f1 = float.Parse(item[0]["load"].ToString());
+                                    load = float.Parse(item[0]["load"].ToString());
                                     // Remaining capacity treats load as the used share of hhdSize:
                                     // with 465.8 GiB and a load of 30 it shows 0.7 × 465.8 =
                                     // 326.0G.
-                                    Product = $"{info8}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                                 $"{info9}:{((1f - f1 / 100f) * hhdSize).ToString("0.0")}G".PadRight(strleng);
+                                    Product = $"{info8}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                                 $"{info9}:{((1f - load / 100f) * hhdSize).ToString("0.0")}G".PadRight(strleng);
                                 }
                                 else
                                 {
@@ -374,9 +374,9 @@ namespace MatrixScreen.From
                                     {
                                         // TryParse skips entries whose speed is not a number, so a
                                         // single bad entry does not throw into the catch below.
-                                        if (float.TryParse(item2["speed"].ToString(), out f1))
+                                        if (float.TryParse(item2["speed"].ToString(), out float fanSpeed))
                                         {
-                                            speed = Math.Max(f1, speed);
+                                            speed = Math.Max(fanSpeed, speed);
                                         }
                                     }
                                 }
