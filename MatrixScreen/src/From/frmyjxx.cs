@@ -365,7 +365,7 @@ namespace MatrixScreen.From
                                 }
                                 la_harddisk1.Text = Product;
                             }
-                            else if (item.DataType == HardwareDataInfo.DataType.声音)
+                            else if (item.DataType == HardwareDataInfo.DataType.Fan)
                             {
                                 float speed = 0;
                                 if (item.Size > 0)
