@@ -4,7 +4,7 @@
  * strings cached on Program at construction or from HardwareData's callback, which CallBack_Recv
  * routes by command number to WriteHardwareData or WriteHardwareRunData. Both writers move onto
  * the UI thread, walk the array entry by entry and branch on each entry's DataType to fill a pair
- * of labels per device. They share ramSize and hhdSize, which only WriteHardwareData sets and
+ * of labels per device. They share ramSize and hddSize, which only WriteHardwareData sets and
  * WriteHardwareRunData uses to turn percentages into gigabytes, so amounts stay 0.0G until sizes
  * have been written.
  */
@@ -36,7 +36,7 @@ namespace MatrixScreen.From
         /// WriteHardwareRunData; both stay 0 until a size array has been parsed.
         /// </summary>
         float ramSize = 0;
-        float hhdSize = 0;
+        float hddSize = 0;
 
         /// <summary>
         /// Default prefixes for the live-reading lines; Loadlanguage may replace them, and
@@ -114,7 +114,7 @@ namespace MatrixScreen.From
             HardwareData.Instance.callBack += CallBack_Recv;
             HardwareData.Instance.GetHardwareData((int)CommandNo.运行数据);
             // Cached text is drawn at once rather than waiting for the reply; the size data comes
-            // first, so ramSize and hhdSize are set before the memory and disk amounts use them.
+            // first, so ramSize and hddSize are set before the memory and disk amounts use them.
             WriteHardwareData(Program.staticDataTxt);
             WriteHardwareRunData(Program.runDataTxt);
         }
@@ -206,13 +206,13 @@ namespace MatrixScreen.From
                                 {
                                     // Only the first disk entry counts; for example Size
                                     // 500107862016 divided by 1024³ gives about 465.8 GiB.
-                                    hhdSize = float.Parse(item[0]["Size"].ToString());
-                                    hhdSize = hhdSize / 1024f / 1024f / 1024f;
+                                    hddSize = float.Parse(item[0]["Size"].ToString());
+                                    hddSize = hddSize / 1024f / 1024f / 1024f;
                                     Product = item[0]["Caption"].ToString();
                                 }
                                 else
                                 {
-                                    hhdSize = 0;
+                                    hddSize = 0;
                                 }
                                 la_harddisk0.Text = Product;
                             }
@@ -268,7 +268,7 @@ namespace MatrixScreen.From
 
         /// <summary>
         /// Builds one line of readings per device from the live array; derived amounts use ramSize
-        /// and hhdSize, so they depend on WriteHardwareData having run first.
+        /// and hddSize, so they depend on WriteHardwareData having run first.
         /// </summary>
         void WriteHardwareRunData(string data)
         {
@@ -353,11 +353,11 @@ namespace MatrixScreen.From
                                 if (item.Size > 0)
                                 {
                                     load = float.Parse(item[0]["load"].ToString());
-                                    // Remaining capacity treats load as the used share of hhdSize:
+                                    // Remaining capacity treats load as the used share of hddSize:
                                     // with 465.8 GiB and a load of 30 it shows 0.7 × 465.8 =
                                     // 326.0G.
                                     Product = $"{info8}:{load.ToString("0.0")}%".PadRight(strleng) +
-                                                 $"{info9}:{((1f - load / 100f) * hhdSize).ToString("0.0")}G".PadRight(strleng);
+                                                 $"{info9}:{((1f - load / 100f) * hddSize).ToString("0.0")}G".PadRight(strleng);
                                 }
                                 else
                                 {
