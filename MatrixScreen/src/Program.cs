@@ -904,9 +904,9 @@ namespace MatrixScreen
                             // Only the first GPU entry is read, so any further GPUs are ignored.
                             if (item.Size > 0)
                             {
-                                _clock = float.Parse(((Dictionary<string, object>)item[0])["clock"].ToString());
-                                _load = float.Parse(((Dictionary<string, object>)item[0])["load"].ToString());
-                                _temperature = float.Parse(((Dictionary<string, object>)item[0])["temperature"].ToString());
+                                _clock = float.Parse(item[0]["clock"].ToString());
+                                _load = float.Parse(item[0]["load"].ToString());
+                                _temperature = float.Parse(item[0]["temperature"].ToString());
                                 AnimationRealtime.gpuClock = _clock;
                                 AnimationRealtime.gpuLoad = _load;
                                 AnimationRealtime.gpuTemp = _temperature;
@@ -921,7 +921,7 @@ namespace MatrixScreen
                             // step is skipped and the used size keeps its old value.
                             if (item.Size > 0 && AnimationRealtime.ramSize != 0)
                             {
-                                _load = float.Parse(((Dictionary<string, object>)item[0])["Memory"].ToString());
+                                _load = float.Parse(item[0]["Memory"].ToString());
 
                                 AnimationRealtime.ramUseSiize = _load / 100f * AnimationRealtime.ramSize;
                             }
