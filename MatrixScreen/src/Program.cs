@@ -861,9 +861,9 @@ namespace MatrixScreen
                         runDataTxt = "";
                     }
                     JArray array = JArray.Parse(runDataTxt);
-                    float _clock;//频率
-                    float _load;//负载
-                    float _temperature;//温度
+                    float clock;//频率
+                    float load;//负载
+                    float temperature;//温度
                     HardwareDataInfo.DataItem item = null;
                     foreach (JObject jo in array)
                     {
@@ -880,13 +880,13 @@ namespace MatrixScreen
                                 // values stay.
                                 if (pro["name"].ToString() == "packge")
                                 {
-                                    _clock = float.Parse(pro["clock"].ToString());
-                                    _load = float.Parse(pro["load"].ToString());
-                                    _temperature = float.Parse(pro["temperature"].ToString());
-                                    AnimationRealtime.cpuClock = _clock;
-                                    AnimationRealtime.cpuLoad = _load;
-                                    AnimationRealtime.cpuTemp = _temperature;
-                                    cpuTemp = _temperature;
+                                    clock = float.Parse(pro["clock"].ToString());
+                                    load = float.Parse(pro["load"].ToString());
+                                    temperature = float.Parse(pro["temperature"].ToString());
+                                    AnimationRealtime.cpuClock = clock;
+                                    AnimationRealtime.cpuLoad = load;
+                                    AnimationRealtime.cpuTemp = temperature;
+                                    cpuTemp = temperature;
                                     break;
                                 }
                             }
@@ -904,12 +904,12 @@ namespace MatrixScreen
                             // Only the first GPU entry is read, so any further GPUs are ignored.
                             if (item.Size > 0)
                             {
-                                _clock = float.Parse(item[0]["clock"].ToString());
-                                _load = float.Parse(item[0]["load"].ToString());
-                                _temperature = float.Parse(item[0]["temperature"].ToString());
-                                AnimationRealtime.gpuClock = _clock;
-                                AnimationRealtime.gpuLoad = _load;
-                                AnimationRealtime.gpuTemp = _temperature;
+                                clock = float.Parse(item[0]["clock"].ToString());
+                                load = float.Parse(item[0]["load"].ToString());
+                                temperature = float.Parse(item[0]["temperature"].ToString());
+                                AnimationRealtime.gpuClock = clock;
+                                AnimationRealtime.gpuLoad = load;
+                                AnimationRealtime.gpuTemp = temperature;
                             }
                             continue;
                         }
@@ -921,9 +921,9 @@ namespace MatrixScreen
                             // step is skipped and the used size keeps its old value.
                             if (item.Size > 0 && AnimationRealtime.ramSize != 0)
                             {
-                                _load = float.Parse(item[0]["Memory"].ToString());
+                                load = float.Parse(item[0]["Memory"].ToString());
 
-                                AnimationRealtime.ramUseSiize = _load / 100f * AnimationRealtime.ramSize;
+                                AnimationRealtime.ramUseSiize = load / 100f * AnimationRealtime.ramSize;
                             }
                             continue;
                         }
