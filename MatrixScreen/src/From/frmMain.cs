@@ -165,11 +165,11 @@ namespace MatrixScreen.From
                 }
                 if (_cooler != null && _cooler.Width == width && _cooler.Height == height) return;
                 var data = DeviceHelp.Instance.pDeviceInfo;
-                int type, w, h;
+                int type, screenWidth, screenHeight;
                 byte[] uuid;
                 for (int i = 0; i < 2; i++)
                 {
-                    if (DeviceInfoHelp.GetScreenPixel(data, i, out type, out w, out h, out uuid) && w == width && h == height)
+                    if (DeviceInfoHelp.GetScreenPixel(data, i, out type, out screenWidth, out screenHeight, out uuid) && screenWidth == width && screenHeight == height)
                     {
                         _cooler = new ProductCooler(width, height, uuid) { IsSave = true };
                         break;
