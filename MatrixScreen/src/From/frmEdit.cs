@@ -723,13 +723,13 @@ namespace MatrixScreen.From
               {
                   try
                   {
-                      var temp = sender as MyColorText;
-                      if (temp != null)
+                      var box = sender as MyColorText;
+                      if (box != null)
                       {
-                          var txt = int.Parse(temp.Text);
-                          if ((int)lScrollBarR.Value != txt)
+                          var value = int.Parse(box.Text);
+                          if ((int)lScrollBarR.Value != value)
                           {
-                              lScrollBarR.Value = txt;
+                              lScrollBarR.Value = value;
                           }
                       }
                   }
@@ -739,13 +739,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarG.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarG.Value != value)
                         {
-                            lScrollBarG.Value = txt;
+                            lScrollBarG.Value = value;
                         }
                     }
                 }
@@ -755,13 +755,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarB.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarB.Value != value)
                         {
-                            lScrollBarB.Value = txt;
+                            lScrollBarB.Value = value;
                         }
                     }
                 }
@@ -771,13 +771,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarL.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarL.Value != value)
                         {
-                            lScrollBarL.Value = txt;
+                            lScrollBarL.Value = value;
                         }
                     }
                 }
