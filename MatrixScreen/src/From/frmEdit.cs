@@ -1272,17 +1272,17 @@ namespace MatrixScreen.From
         {
             try
             {
-                var sen = sender as Label;
-                if (sen == null)
+                var label = sender as Label;
+                if (label == null)
                     return;
 
-                var index = sen.Name.IndexOf("la_move_");
+                var index = label.Name.IndexOf("la_move_");
                 if (index < 0)
                     return;
                 // Turns the label suffix into an enum name by upper-casing its first letter:
                 // "la_move_left" gives "Left" (8 is the length of "la_move_"). If no enum member
                 // has that name, Enum.Parse throws and the catch ignores the click.
-                var name = sen.Name.Substring(index + 8, 1).ToUpper() + sen.Name.Substring(index + 9);
+                var name = label.Name.Substring(index + 8, 1).ToUpper() + label.Name.Substring(index + 9);
                 var move = (AnimationFrame.MoveType)Enum.Parse(typeof(AnimationFrame.MoveType), name);
                 SetAniMove(move);
             }
