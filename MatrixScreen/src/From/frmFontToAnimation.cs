@@ -165,34 +165,34 @@ namespace MatrixScreen.From
             {
                 // Any running preview stops before _colors is replaced.
                 Stop();
-                string _str = txtInput.Text.Trim();
+                string text = txtInput.Text.Trim();
                 // Text made only of whitespace counts as empty. The throw lands in the catch
                 // below, which clears _colors and blanks the editor. The untrimmed text is what
                 // gets rendered afterwards.
-                if (string.IsNullOrEmpty(_str))
+                if (string.IsNullOrEmpty(text))
                 {
                     throw new Exception();
                 }
                 if (playMode == 0)
                 {
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                 }
                 else if (playMode == 1 || playMode == 2)
                 {
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                 }
                 else if (playMode == 3 || playMode == 4)
                 {
                     // In the vertical modes each character goes on its own line so the text stacks
                     // top to bottom. For example, "AB" becomes "A\r\nB", and the Substring removes
                     // the final two-character line break.
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                     string tmpStr = "";
-                    foreach (var item in _str)
+                    foreach (var item in text)
                     {
                         tmpStr += item + "\r\n";
                     }
-                    _str = tmpStr.Substring(0, tmpStr.Length - 2);
+                    text = tmpStr.Substring(0, tmpStr.Length - 2);
                 }
 
                 // The 8x28 panel uses FontToBin with a fixed built-in font and ignores selectFont.
@@ -200,13 +200,13 @@ namespace MatrixScreen.From
                 // renders with selectFont through FontToPixe.
                 if (_col == 28 && _row == 8)
                 {
-                    _colors = FontToBin.ToColor3_5(_str, selectColor);
+                    _colors = FontToBin.ToColor3_5(text, selectColor);
                     _colors = AnimationFrame.AddRow(_colors, 1);
                     _colors = AnimationFrame.Move(0, 1, _colors);
                 }
                 else
                 {
-                    var data = FontToPixe.GetFontBin(_str, selectFont, 0, 0);
+                    var data = FontToPixe.GetFontBin(text, selectFont, 0, 0);
                     if (data == null)
                     {
                         throw new Exception("生成失败");
