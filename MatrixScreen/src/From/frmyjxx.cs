@@ -157,47 +157,47 @@ namespace MatrixScreen.From
                     try
                     {
                         JArray jArray = JArray.Parse(data);
-                        string Product = "";
+                        string text = "";
                         HardwareDataInfo.DataItem item = null;
                         foreach (JObject jo in jArray)
                         {
                             // Reset for every entry so an entry with no rows leaves its label
                             // empty instead of reusing the previous device's name.
-                            Product = "";
+                            text = "";
                             item = HardwareDataInfo.DataItem.ToHardwareDataItem(jo.ToString());
                             if (item.DataType == HardwareDataInfo.DataType.CPU)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Name"].ToString();
+                                    text = item[0]["Name"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_cpu0.Text = Product;
+                                la_cpu0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.Board)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Product"].ToString();
+                                    text = item[0]["Product"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_board0.Text = Product;
+                                la_board0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.图形控制器)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Caption"].ToString();
+                                    text = item[0]["Caption"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.硬盘)
@@ -208,19 +208,19 @@ namespace MatrixScreen.From
                                     // 500107862016 divided by 1024³ gives about 465.8 GiB.
                                     hddSize = float.Parse(item[0]["Size"].ToString());
                                     hddSize = hddSize / 1024f / 1024f / 1024f;
-                                    Product = item[0]["Caption"].ToString();
+                                    text = item[0]["Caption"].ToString();
                                 }
                                 else
                                 {
                                     hddSize = 0;
                                 }
-                                la_harddisk0.Text = Product;
+                                la_harddisk0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.内存)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Manufacturer"].ToString();
+                                    text = item[0]["Manufacturer"].ToString();
                                     ramSize = 0;
                                     // Capacity is summed over every entry while the name comes
                                     // from the first; two entries of 8589934592 bytes give
@@ -233,10 +233,10 @@ namespace MatrixScreen.From
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                     ramSize = 0;
                                 }
-                                la_memory0.Text = Product;
+                                la_memory0.Text = text;
                             }
                         }
                     }
@@ -285,12 +285,12 @@ namespace MatrixScreen.From
                         // la_board1 is cleared on every call and no branch below fills it.
                         la_board1.Text = "";
                         JArray jArray = JArray.Parse(data);
-                        string Product = "";
+                        string text = "";
                         float clock = 0, load = 0, temperature = 0;
                         HardwareDataInfo.DataItem item = null;
                         foreach (JObject jo in jArray)
                         {
-                            Product = "";
+                            text = "";
                             item = HardwareDataInfo.DataItem.ToHardwareDataItem(jo.ToString());
                             if (item.DataType == HardwareDataInfo.DataType.CPU)
                             {
@@ -307,11 +307,11 @@ namespace MatrixScreen.From
                                         // Clock is rounded to a whole number and load and
                                         // temperature to one decimal, e.g. 3700.4, 12.34 and 45.06
                                         // give 3700MHz, 12.3% and 45.1°C, each padded to strleng.
-                                        Product = $"{info0}:{clock.ToString("0")}MHz".PadRight(strleng) +
+                                        text = $"{info0}:{clock.ToString("0")}MHz".PadRight(strleng) +
                                                   $"{info1}:{load.ToString("0.0")}%".PadRight(strleng) +
                                                   $"{info2}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
-                                        la_cpu1.Text = Product;
+                                        la_cpu1.Text = text;
                                         break;
                                     }
                                 }
@@ -319,7 +319,7 @@ namespace MatrixScreen.From
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.图形控制器)
                             {
-                                // With no rows Product stays empty, so la_gpu1 is cleared while
+                                // With no rows text stays empty, so la_gpu1 is cleared while
                                 // la_gpu0 keeps the last name it was given.
                                 if (item.Size > 0)
                                 {
@@ -327,12 +327,12 @@ namespace MatrixScreen.From
                                     load = float.Parse(item[0]["load"].ToString());
                                     temperature = float.Parse(item[0]["temperature"].ToString());
 
-                                    Product = $"{info3}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                    text = $"{info3}:{load.ToString("0.0")}%".PadRight(strleng) +
                                              $"{info4}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
                                     la_gpu0.Text = item[0]["name"].ToString();
                                 }
-                                la_gpu1.Text = Product;
+                                la_gpu1.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.内存)
                             {
@@ -342,11 +342,11 @@ namespace MatrixScreen.From
                                     // Memory is a percentage of ramSize: with 16 GiB and 42.5,
                                     // used is 0.425 × 16 = 6.8G and available is 0.575 × 16 =
                                     // 9.2G.
-                                    Product = $"{info5}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                    text = $"{info5}:{load.ToString("0.0")}%".PadRight(strleng) +
                                               $"{info6}:{(load / 100f * ramSize).ToString("0.0")}G".PadRight(strleng) +
                                                   $"{info7}:{((1f - load / 100f) * ramSize).ToString("0.0")}G".PadRight(strleng);
                                 }
-                                la_memory1.Text = Product;
+                                la_memory1.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.硬盘)
                             {
@@ -356,14 +356,14 @@ namespace MatrixScreen.From
                                     // Remaining capacity treats load as the used share of hddSize:
                                     // with 465.8 GiB and a load of 30 it shows 0.7 × 465.8 =
                                     // 326.0G.
-                                    Product = $"{info8}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                    text = $"{info8}:{load.ToString("0.0")}%".PadRight(strleng) +
                                                  $"{info9}:{((1f - load / 100f) * hddSize).ToString("0.0")}G".PadRight(strleng);
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_harddisk1.Text = Product;
+                                la_harddisk1.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.Fan)
                             {
