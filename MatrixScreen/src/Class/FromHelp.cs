@@ -41,7 +41,7 @@ namespace MatrixScreen.Class
         [System.Runtime.InteropServices.DllImport("user32.DLL", EntryPoint = "ReleaseCapture")]
         public static extern void ReleaseCapture();
         [System.Runtime.InteropServices.DllImport("user32.DLL", EntryPoint = "SendMessage")]
-        public static extern void SendMessage(System.IntPtr hlnd, int wMsg, int wParam, int lParam);
+        public static extern void SendMessage(System.IntPtr hWnd, int wMsg, int wParam, int lParam);
 
         /// <summary>
         /// A radiusY of 0 gives circular corners that use radiusX. rx and ry hold the inner start,
