@@ -531,10 +531,10 @@ namespace MatrixScreen
                 ProductGroup.groupName = ReadWriteINI.ReadIniData("Product", "groupName", ProductGroup.groupName, languagePath);
                 FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
 
-                string ParentPath = Path.GetDirectoryName(ProductInfo.DefaultPath);
-                if (!Directory.Exists(ParentPath))
+                string parentPath = Path.GetDirectoryName(ProductInfo.DefaultPath);
+                if (!Directory.Exists(parentPath))
                 {
-                    GlobalClass.CreatDirectory(ParentPath);
+                    GlobalClass.CreatDirectory(parentPath);
                 }
                 // With no product file yet, each product returned by GetAllProduct is saved to
                 // create one. Otherwise GetAllProduct is only called to load the existing data.

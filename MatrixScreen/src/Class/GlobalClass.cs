@@ -107,10 +107,10 @@ namespace MatrixScreen.Class
                 {
                     return true;
                 }
-                string pPath = Path.GetDirectoryName(path);
-                if (!Directory.Exists(pPath))
+                string parentPath = Path.GetDirectoryName(path);
+                if (!Directory.Exists(parentPath))
                 {
-                    CreatDirectory(pPath);
+                    CreatDirectory(parentPath);
                 }
                 Directory.CreateDirectory(path);
                 return true;
