@@ -281,18 +281,18 @@ namespace MatrixScreen.From
                 {
                     return null;
                 }
-                AnimationFrame animationF = new AnimationFrame(_row, _col);
-                animationF.light = 255;
+                AnimationFrame animation = new AnimationFrame(_row, _col);
+                animation.light = 255;
                 //停留，只有一帧
                 if (playMode == 0)
                 {
                     if (_col == 28 && _row == 8)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(2, 0, AnimationFrame.AddCol(_colors, 2)));
+                        animation.AddFrame(AnimationFrame.Move(2, 0, AnimationFrame.AddCol(_colors, 2)));
                     }
                     else
                     {
-                        animationF.AddFrame(_colors);
+                        animation.AddFrame(_colors);
                     }
                 }
                 else if (playMode == 1)
@@ -302,7 +302,7 @@ namespace MatrixScreen.From
                     tmpColors = AnimationFrame.Move(_col, 0, tmpColors);
                     for (int i = 0; i < tmpColors[0].Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(i - tmpColors[0].Length, 0, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(i - tmpColors[0].Length, 0, tmpColors));
                     }
                 }
                 else if (playMode == 2)
@@ -313,7 +313,7 @@ namespace MatrixScreen.From
                     // with _col = 16 and a padded width of 56, the frames go from 16 to -39.
                     for (int i = 0; i < tmpColors[0].Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(_col - i, 0, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(_col - i, 0, tmpColors));
                     }
                 }
                 else if (playMode == 3)
@@ -325,7 +325,7 @@ namespace MatrixScreen.From
                     tmpColors = AnimationFrame.Move(0, _row, tmpColors);
                     for (int i = 0; i < tmpColors.Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(0, i - tmpColors.Length, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(0, i - tmpColors.Length, tmpColors));
                     }
                 }
                 else if (playMode == 4)
@@ -334,11 +334,11 @@ namespace MatrixScreen.From
                     Color[][] tmpColors = AnimationFrame.AddRow(_colors, _row);
                     for (int i = 0; i < tmpColors.Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(0,  _row- i, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(0,  _row- i, tmpColors));
                     }
                 }
 
-                return animationF;
+                return animation;
             }
             catch (Exception ex)
             {
@@ -672,8 +672,8 @@ namespace MatrixScreen.From
                 // Save uses the current mode's frames and the panel's own folder from GetLocalPath
                 // for both the dialog and the final path. The dialog closes with OK only when Save
                 // reports success.
-                AnimationFrame animationN = GetAnimation();
-                if (animationN == null)
+                AnimationFrame animation = GetAnimation();
+                if (animation == null)
                 {
                     return;
                 }
@@ -683,7 +683,7 @@ namespace MatrixScreen.From
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
                         string fPath = Path.Combine(AnimationFrame.GetLocalPath(_row, _col), frm.FileName);
-                        if (animationN.Save(fPath))
+                        if (animation.Save(fPath))
                         {
                             DialogResult = DialogResult.OK;
                             Close();
