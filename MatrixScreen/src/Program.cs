@@ -200,17 +200,17 @@ namespace MatrixScreen
         public static JObject GetDodwnData(ProductInfo[] products, int mode, int light, int speed, int color, string fileName)
         {
             JObject data = new JObject();
-            JArray pptz = new JArray();
-            JObject bs;
+            JArray productArray = new JArray();
+            JObject productObject;
 
             foreach (var t in products)
             {
-                bs = new JObject();
-                bs.Add("No", t.No);
-                bs.Add("RotationAngle", t.RotationAngle);
-                pptz.Add(bs);
+                productObject = new JObject();
+                productObject.Add("No", t.No);
+                productObject.Add("RotationAngle", t.RotationAngle);
+                productArray.Add(productObject);
             }
-            data.Add("products", pptz);
+            data.Add("products", productArray);
             data.Add("mode", mode);
             data.Add("animationName", fileName);
             data.Add("light", light);
@@ -272,7 +272,7 @@ namespace MatrixScreen
         /// 显示运行中程序的窗体 当 out 参数 process 有值时
         /// </summary>
         /// <param name="process"></param>
-        private static void HandleRunningInstance(Process process, string windosName)
+        private static void HandleRunningInstance(Process process, string windowName)
         {
             //Process.MainWindowHandle在某些情况下会返回null 因此采用其他方法枚举窗口标题来获取窗口句柄
             IntPtr MainWindowHandle;
@@ -284,7 +284,7 @@ namespace MatrixScreen
                 // process name and window title instead.
                 if (process.MainWindowHandle == IntPtr.Zero)
                 {
-                    MainWindowHandle = (IntPtr)MatrixScreen.Class.ProessMessage.GetProcessHandle(process.ProcessName, windosName);
+                    MainWindowHandle = MatrixScreen.Class.ProessMessage.GetProcessHandle(process.ProcessName, windowName);
                 }
                 else
                 {
@@ -360,7 +360,7 @@ namespace MatrixScreen
         /// The three timers are created lazily, each behind a null check, so calling their setup
         /// methods again does not add a second Tick handler.
         /// </summary>
-        static System.Windows.Forms.Timer timerLoadUI = null;
+        static System.Windows.Forms.Timer timerCheckOnlineDevice = null;
         static System.Windows.Forms.Timer timerRunData = null;
         static System.Windows.Forms.Timer timeGetDevices = null;
         /// <summary>
@@ -531,10 +531,10 @@ namespace MatrixScreen
                 ProductGroup.groupName = ReadWriteINI.ReadIniData("Product", "groupName", ProductGroup.groupName, languagePath);
                 FromHelp.LoadPrivateFontCollection(AppDomain.CurrentDomain.BaseDirectory + @"Font\");
 
-                string ParentPath = Path.GetDirectoryName(ProductInfo.DefaultPath);
-                if (!Directory.Exists(ParentPath))
+                string parentPath = Path.GetDirectoryName(ProductInfo.DefaultPath);
+                if (!Directory.Exists(parentPath))
                 {
-                    GlobalClass.CreatDirectory(ParentPath);
+                    GlobalClass.CreatDirectory(parentPath);
                 }
                 // With no product file yet, each product returned by GetAllProduct is saved to
                 // create one. Otherwise GetAllProduct is only called to load the existing data.
@@ -599,15 +599,15 @@ namespace MatrixScreen
         /// </summary>
         private static void GetCheckOnlineDevice()
         {
-            if (timerLoadUI == null)
+            if (timerCheckOnlineDevice == null)
             {
                 // The window builds its strip from this first buffer, since the timer's first tick
                 // only takes the snapshot and raises no update.
                 DeviceHelp.Instance.deviceInfo = HardwareData.Instance.GetDeviceInfo(200) ?? DeviceHelp.Instance.deviceInfo;
-                timerLoadUI = new System.Windows.Forms.Timer();
-                timerLoadUI.Interval = 500;
+                timerCheckOnlineDevice = new System.Windows.Forms.Timer();
+                timerCheckOnlineDevice.Interval = 500;
 
-                timerLoadUI.Tick += (object sender, EventArgs e) =>
+                timerCheckOnlineDevice.Tick += (object sender, EventArgs e) =>
                 {
                     try
                     {
@@ -659,10 +659,6 @@ namespace MatrixScreen
                                     else if (DeviceInfoHelp.GetDeviceWidth(_deviceInfo, i) != DeviceInfoHelp.GetDeviceWidth(data, i))
                                     {
                                         isRefresh = true;
-                                        var width = DeviceInfoHelp.GetDeviceWidth(_deviceInfo, i);
-                                        var height = DeviceInfoHelp.GetDeviceHeight(_deviceInfo, i);
-                                        var width1 = DeviceInfoHelp.GetDeviceWidth(data, i);
-                                        var height1 = DeviceInfoHelp.GetDeviceHeight(data, i);
                                         break;
                                     }
                                     else if (DeviceInfoHelp.GetDeviceHeight(_deviceInfo, i) != DeviceInfoHelp.GetDeviceHeight(data, i))
@@ -692,7 +688,7 @@ namespace MatrixScreen
                     }
                 };
 
-                timerLoadUI.Enabled = true;
+                timerCheckOnlineDevice.Enabled = true;
             }
         }
         /// <summary>
@@ -715,25 +711,25 @@ namespace MatrixScreen
                         bool isVTranform = false;//竖换横
                         bool isHTranform = false;//横换竖
                         #region 设备数量发生改变
-                        int iwidth = 0;
-                        int iheight = 0;
-                        int irotates = 0;
-                        byte[] irotable = null;
+                        int type = 0;
+                        int width = 0;
+                        int height = 0;
+                        byte[] uuid = null;
                         // Both screens are checked and the flags are only ever set, never cleared,
                         // so one screen can set isVTranform and the other isHTranform in the same
                         // tick.
                         for (int i = 0; i < 2; i++)
                         {
-                            if (DeviceInfoHelp.GetScreenPixel(data, i, out iwidth, out iheight, out irotates, out irotable))
+                            if (DeviceInfoHelp.GetScreenPixel(data, i, out type, out width, out height, out uuid))
                             {
-                                // isVTranform needs a height of exactly 100 with irotates of 8,
-                                // and isHTranform needs a height of exactly 24 with irotates of
+                                // isVTranform needs a width of exactly 100 with a height of 8,
+                                // and isHTranform needs a width of exactly 24 with a height of
                                 // 24. Any other combination leaves both flags false.
-                                if (iheight == 100 && irotates == 8)
+                                if (width == 100 && height == 8)
                                 {
                                     isVTranform = true;
                                 }
-                                else if (iheight == 24 && irotates == 24)
+                                else if (width == 24 && height == 24)
                                 {
                                     isHTranform = true;
                                 }
@@ -865,9 +861,9 @@ namespace MatrixScreen
                         runDataTxt = "";
                     }
                     JArray array = JArray.Parse(runDataTxt);
-                    float _clock;//频率
-                    float _load;//负载
-                    float _temperature;//温度
+                    float clock;//频率
+                    float load;//负载
+                    float temperature;//温度
                     HardwareDataInfo.DataItem item = null;
                     foreach (JObject jo in array)
                     {
@@ -884,13 +880,13 @@ namespace MatrixScreen
                                 // values stay.
                                 if (pro["name"].ToString() == "packge")
                                 {
-                                    _clock = float.Parse(pro["clock"].ToString());
-                                    _load = float.Parse(pro["load"].ToString());
-                                    _temperature = float.Parse(pro["temperature"].ToString());
-                                    AnimationRealtime.cpuClock = _clock;
-                                    AnimationRealtime.cpuLoad = _load;
-                                    AnimationRealtime.cpuTemp = _temperature;
-                                    cpuTemp = _temperature;
+                                    clock = float.Parse(pro["clock"].ToString());
+                                    load = float.Parse(pro["load"].ToString());
+                                    temperature = float.Parse(pro["temperature"].ToString());
+                                    AnimationRealtime.cpuClock = clock;
+                                    AnimationRealtime.cpuLoad = load;
+                                    AnimationRealtime.cpuTemp = temperature;
+                                    cpuTemp = temperature;
                                     break;
                                 }
                             }
@@ -908,12 +904,12 @@ namespace MatrixScreen
                             // Only the first GPU entry is read, so any further GPUs are ignored.
                             if (item.Size > 0)
                             {
-                                _clock = float.Parse(((Dictionary<string, object>)item[0])["clock"].ToString());
-                                _load = float.Parse(((Dictionary<string, object>)item[0])["load"].ToString());
-                                _temperature = float.Parse(((Dictionary<string, object>)item[0])["temperature"].ToString());
-                                AnimationRealtime.gpuClock = _clock;
-                                AnimationRealtime.gpuLoad = _load;
-                                AnimationRealtime.gpuTemp = _temperature;
+                                clock = float.Parse(item[0]["clock"].ToString());
+                                load = float.Parse(item[0]["load"].ToString());
+                                temperature = float.Parse(item[0]["temperature"].ToString());
+                                AnimationRealtime.gpuClock = clock;
+                                AnimationRealtime.gpuLoad = load;
+                                AnimationRealtime.gpuTemp = temperature;
                             }
                             continue;
                         }
@@ -925,9 +921,9 @@ namespace MatrixScreen
                             // step is skipped and the used size keeps its old value.
                             if (item.Size > 0 && AnimationRealtime.ramSize != 0)
                             {
-                                _load = float.Parse(((Dictionary<string, object>)item[0])["Memory"].ToString());
+                                load = float.Parse(item[0]["Memory"].ToString());
 
-                                AnimationRealtime.ramUseSiize = _load / 100f * AnimationRealtime.ramSize;
+                                AnimationRealtime.ramUseSiize = load / 100f * AnimationRealtime.ramSize;
                             }
                             continue;
                         }

@@ -86,7 +86,6 @@ namespace MatrixScreen.Class
             try
             {
                 DirectoryInfo d = new DirectoryInfo(path);
-                d.GetFiles();
                 return d.GetFiles();
             }
             catch
@@ -108,10 +107,10 @@ namespace MatrixScreen.Class
                 {
                     return true;
                 }
-                string pPath = Path.GetDirectoryName(path);
-                if (!Directory.Exists(pPath))
+                string parentPath = Path.GetDirectoryName(path);
+                if (!Directory.Exists(parentPath))
                 {
-                    CreatDirectory(pPath);
+                    CreatDirectory(parentPath);
                 }
                 Directory.CreateDirectory(path);
                 return true;

@@ -143,7 +143,7 @@ namespace MatrixScreen.From
             moveLabel.Add(la_move_Jiti);
             moveLabel.Add(la_move_Shizi);
             moveLabel.Add(la_move_Qifu);
-            // Layout trace: label9 starts at 0; if it is 64 wide, la_move_none goes at 84 (64 +
+            // For example, label9 starts at 0; if it is 64 wide, la_move_none goes at 84 (64 +
             // 20), and if that is 19 wide la_move_left goes at 113 (84 + 19 + 10), each later
             // label following the previous one with a 10 pixel gap.
             moveLabel[0].Left = 0;
@@ -326,37 +326,37 @@ namespace MatrixScreen.From
                 // returns here, so Control plus an arrow does not move the grid.
                 if ((ModifierKeys & Keys.Control) == Keys.Control)
                 {
-                    if (hookStruct.vkCode == 67 && wParam == 0x0101)//抬起
+                    if (hookStruct.vkCode == (int)Keys.C && wParam == 0x0101)//抬起
                     {
                         Key_AnimationData("copy");
                     }
-                    else if (hookStruct.vkCode == 86 && wParam == 0x0101)//抬起
+                    else if (hookStruct.vkCode == (int)Keys.V && wParam == 0x0101)//抬起
                     {
                         Key_AnimationData("paste");
                     }
                     return;
                 }
-                if (hookStruct.vkCode == 46 && wParam == 0x0101)//delete
+                if (hookStruct.vkCode == (int)Keys.Delete && wParam == 0x0101)//delete
                 {
                     Key_AnimationData("delete");
                 }
-                else if (hookStruct.vkCode == 38 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Up && wParam == 0x0101)
                 {
                     Key_AnimationData("up");
                 }
-                else if (hookStruct.vkCode == 40 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Down && wParam == 0x0101)
                 {
                     Key_AnimationData("down");
                 }
-                else if (hookStruct.vkCode == 37 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Left && wParam == 0x0101)
                 {
                     Key_AnimationData("left");
                 }
-                else if (hookStruct.vkCode == 39 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Right && wParam == 0x0101)
                 {
                     Key_AnimationData("right");
                 }
-                else if (hookStruct.vkCode == 8 && wParam == 0x0101)
+                else if (hookStruct.vkCode == (int)Keys.Back && wParam == 0x0101)
                 {
                     Key_AnimationData("back");
                 }
@@ -654,7 +654,7 @@ namespace MatrixScreen.From
                 Bitmap map = new Bitmap(pic_nowColor.Width, pic_nowColor.Height);
 
                 RectangleF rc = new RectangleF(0, 0, map.Width, map.Height);
-                Pen b = new Pen(bgColr);
+                Pen pen = new Pen(bgColr);
                 // mark is the corner radius and d1 keeps the right and bottom edges one pixel
                 // inside the bitmap so the outline stays visible. For the 20x20 swatch with radius
                 // 1, left and top are {1, 18, 19}.
@@ -687,11 +687,11 @@ namespace MatrixScreen.From
                     {
                         g.FillPath(brush, gPathR);
                     }
-                    g.DrawPath(b, gPathR);
+                    g.DrawPath(pen, gPathR);
                     g.Save();
                     gPathR.Dispose();
                 }
-                b.Dispose();
+                pen.Dispose();
                 if (pic_nowColor.Image != null)
                 {
                     pic_nowColor.Image.Dispose();
@@ -723,13 +723,13 @@ namespace MatrixScreen.From
               {
                   try
                   {
-                      var temp = sender as MyColorText;
-                      if (temp != null)
+                      var box = sender as MyColorText;
+                      if (box != null)
                       {
-                          var txt = int.Parse(temp.Text);
-                          if ((int)lScrollBarR.Value != txt)
+                          var value = int.Parse(box.Text);
+                          if ((int)lScrollBarR.Value != value)
                           {
-                              lScrollBarR.Value = txt;
+                              lScrollBarR.Value = value;
                           }
                       }
                   }
@@ -739,13 +739,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarG.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarG.Value != value)
                         {
-                            lScrollBarG.Value = txt;
+                            lScrollBarG.Value = value;
                         }
                     }
                 }
@@ -755,13 +755,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarB.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarB.Value != value)
                         {
-                            lScrollBarB.Value = txt;
+                            lScrollBarB.Value = value;
                         }
                     }
                 }
@@ -771,13 +771,13 @@ namespace MatrixScreen.From
             {
                 try
                 {
-                    var temp = sender as MyColorText;
-                    if (temp != null)
+                    var box = sender as MyColorText;
+                    if (box != null)
                     {
-                        var txt = int.Parse(temp.Text);
-                        if ((int)lScrollBarL.Value != txt)
+                        var value = int.Parse(box.Text);
+                        if ((int)lScrollBarL.Value != value)
                         {
-                            lScrollBarL.Value = txt;
+                            lScrollBarL.Value = value;
                         }
                     }
                 }
@@ -1272,17 +1272,17 @@ namespace MatrixScreen.From
         {
             try
             {
-                var sen = sender as Label;
-                if (sen == null)
+                var label = sender as Label;
+                if (label == null)
                     return;
 
-                var index = sen.Name.IndexOf("la_move_");
+                var index = label.Name.IndexOf("la_move_");
                 if (index < 0)
                     return;
                 // Turns the label suffix into an enum name by upper-casing its first letter:
                 // "la_move_left" gives "Left" (8 is the length of "la_move_"). If no enum member
                 // has that name, Enum.Parse throws and the catch ignores the click.
-                var name = sen.Name.Substring(index + 8, 1).ToUpper() + sen.Name.Substring(index + 9);
+                var name = label.Name.Substring(index + 8, 1).ToUpper() + label.Name.Substring(index + 9);
                 var move = (AnimationFrame.MoveType)Enum.Parse(typeof(AnimationFrame.MoveType), name);
                 SetAniMove(move);
             }
@@ -1617,7 +1617,7 @@ namespace MatrixScreen.From
         /// Copies an external .ani file into the folder for the current size. A file that fails to
         /// load or whose width and height differ from the current matrix raises an exception, which
         /// the catch swallows, so nothing is imported and no message appears. Name clashes get a
-        /// counter: "a.ani" becomes "a(1.ani" style names as "a(1).ani", then "a(2).ani".
+        /// counter: "a.ani" becomes "a(1).ani", then "a(2).ani".
         /// </summary>
         private void la_import_Click(object sender, EventArgs e)
         {
@@ -1760,7 +1760,7 @@ namespace MatrixScreen.From
                     animationPic1.Animation.Save(_lastfileBar.FilePath);
                     //自动下发文件
                     var products = ProductInfo.GetAllProduct();
-                    var tempL = new List<ProductInfo>();
+                    var targets = new List<ProductInfo>();
                     var aniName = _lastfileBar.Text;
                     foreach (var item in products)
                     {
@@ -1772,24 +1772,23 @@ namespace MatrixScreen.From
                             if (DeviceHelp.Instance.GetDeviceWidth(item.No) == _col &&
                                 DeviceHelp.Instance.GetDeviceHeight(item.No) == _row)
                             {
-                                tempL.Add(item);
+                                targets.Add(item);
                             }
                         }
                     }
-                    if (tempL.Count > 0)
+                    if (targets.Count > 0)
                     {
                         //发送修改到节目设置页锁定的设备上,根据当前选取的文件参数.
                         var aniframe = animationPic1.Animation;
                         var filepath = _lastfileBar.FilePath;
-                        var special = 7;
-                        var previewgroup = 1;
+                        var ledColor = 7;
+                        var mode = 1;
                         // Device brightness is the animation's light scaled from 0–255 onto
                         // AnimationDownCtl.defauleLight, and the device speed is speed / 20 with
                         // integer division: a speed of 120 sends 6.
                         var light = (int)(AnimationDownCtl.defauleLight / 255.0f * aniframe.light);
-                        var speed = (int)((aniframe.speed) / 20);
-                        special = 7;
-                        var json = Program.GetDodwnData(tempL.ToArray(), previewgroup, light, speed, special, filepath);
+                        var speed = aniframe.speed / 20;
+                        var json = Program.GetDodwnData(targets.ToArray(), mode, light, speed, ledColor, filepath);
                         // One request is built for all qualifying devices and handed to
                         // HardwareData as compact JSON.
                         HardwareData.Instance.DownloadResources(json.ToString(Newtonsoft.Json.Formatting.None));

@@ -165,34 +165,34 @@ namespace MatrixScreen.From
             {
                 // Any running preview stops before _colors is replaced.
                 Stop();
-                string _str = txtInput.Text.Trim();
+                string text = txtInput.Text.Trim();
                 // Text made only of whitespace counts as empty. The throw lands in the catch
                 // below, which clears _colors and blanks the editor. The untrimmed text is what
                 // gets rendered afterwards.
-                if (string.IsNullOrEmpty(_str))
+                if (string.IsNullOrEmpty(text))
                 {
                     throw new Exception();
                 }
                 if (playMode == 0)
                 {
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                 }
                 else if (playMode == 1 || playMode == 2)
                 {
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                 }
                 else if (playMode == 3 || playMode == 4)
                 {
                     // In the vertical modes each character goes on its own line so the text stacks
                     // top to bottom. For example, "AB" becomes "A\r\nB", and the Substring removes
                     // the final two-character line break.
-                    _str = txtInput.Text;
+                    text = txtInput.Text;
                     string tmpStr = "";
-                    foreach (var item in _str)
+                    foreach (var item in text)
                     {
                         tmpStr += item + "\r\n";
                     }
-                    _str = tmpStr.Substring(0, tmpStr.Length - 2);
+                    text = tmpStr.Substring(0, tmpStr.Length - 2);
                 }
 
                 // The 8x28 panel uses FontToBin with a fixed built-in font and ignores selectFont.
@@ -200,13 +200,13 @@ namespace MatrixScreen.From
                 // renders with selectFont through FontToPixe.
                 if (_col == 28 && _row == 8)
                 {
-                    _colors = FontToBin.ToColor3_5(_str, selectColor);
+                    _colors = FontToBin.ToColor3_5(text, selectColor);
                     _colors = AnimationFrame.AddRow(_colors, 1);
                     _colors = AnimationFrame.Move(0, 1, _colors);
                 }
                 else
                 {
-                    var data = FontToPixe.GetFontBin(_str, selectFont, 0, 0);
+                    var data = FontToPixe.GetFontBin(text, selectFont, 0, 0);
                     if (data == null)
                     {
                         throw new Exception("生成失败");
@@ -281,18 +281,18 @@ namespace MatrixScreen.From
                 {
                     return null;
                 }
-                AnimationFrame animationF = new AnimationFrame(_row, _col);
-                animationF.light = 255;
+                AnimationFrame animation = new AnimationFrame(_row, _col);
+                animation.light = 255;
                 //停留，只有一帧
                 if (playMode == 0)
                 {
                     if (_col == 28 && _row == 8)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(2, 0, AnimationFrame.AddCol(_colors, 2)));
+                        animation.AddFrame(AnimationFrame.Move(2, 0, AnimationFrame.AddCol(_colors, 2)));
                     }
                     else
                     {
-                        animationF.AddFrame(_colors);
+                        animation.AddFrame(_colors);
                     }
                 }
                 else if (playMode == 1)
@@ -302,7 +302,7 @@ namespace MatrixScreen.From
                     tmpColors = AnimationFrame.Move(_col, 0, tmpColors);
                     for (int i = 0; i < tmpColors[0].Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(i - tmpColors[0].Length, 0, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(i - tmpColors[0].Length, 0, tmpColors));
                     }
                 }
                 else if (playMode == 2)
@@ -313,7 +313,7 @@ namespace MatrixScreen.From
                     // with _col = 16 and a padded width of 56, the frames go from 16 to -39.
                     for (int i = 0; i < tmpColors[0].Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(_col - i, 0, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(_col - i, 0, tmpColors));
                     }
                 }
                 else if (playMode == 3)
@@ -325,7 +325,7 @@ namespace MatrixScreen.From
                     tmpColors = AnimationFrame.Move(0, _row, tmpColors);
                     for (int i = 0; i < tmpColors.Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(0, i - tmpColors.Length, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(0, i - tmpColors.Length, tmpColors));
                     }
                 }
                 else if (playMode == 4)
@@ -334,11 +334,11 @@ namespace MatrixScreen.From
                     Color[][] tmpColors = AnimationFrame.AddRow(_colors, _row);
                     for (int i = 0; i < tmpColors.Length; i++)
                     {
-                        animationF.AddFrame(AnimationFrame.Move(0,  _row- i, tmpColors));
+                        animation.AddFrame(AnimationFrame.Move(0,  _row- i, tmpColors));
                     }
                 }
 
-                return animationF;
+                return animation;
             }
             catch (Exception ex)
             {
@@ -347,7 +347,7 @@ namespace MatrixScreen.From
             return null;
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txtInput_TextChanged(object sender, EventArgs e)
         {
             try
             {
@@ -594,42 +594,42 @@ namespace MatrixScreen.From
             {
                 // Each sender maps to its mode. Clicks from unknown senders, or on the mode that
                 // is already active, change nothing.
-                int oldMode = playMode;
+                int newMode = playMode;
                 if (sender == la_op0)
                 {
                     //停留
-                    oldMode = 0;
+                    newMode = 0;
                 }
                 else if (sender == la_op1)
                 {
                     //从左往右
-                    oldMode = 1;
+                    newMode = 1;
                 }
                 else if (sender == la_op2)
                 {
                     //从右往左
-                    oldMode = 2;
+                    newMode = 2;
                 }
                 else if (sender == la_op3)
                 {
                     //从上往下
-                    oldMode = 3;
+                    newMode = 3;
                 }
                 else if (sender == la_op4)
                 {
                     //从下往上
-                    oldMode = 4;
+                    newMode = 4;
                 }
                 else
                 {
                     return;
                 }
 
-                if (oldMode == playMode)
+                if (newMode == playMode)
                 {
                     return;
                 }
-                playMode = oldMode;
+                playMode = newMode;
                 // UpdateColor begins by calling Stop, so the image is rebuilt for the new mode's
                 // centring; whether the preview was playing is read before that.
                 bool isPlay = timer1.Enabled;
@@ -672,8 +672,8 @@ namespace MatrixScreen.From
                 // Save uses the current mode's frames and the panel's own folder from GetLocalPath
                 // for both the dialog and the final path. The dialog closes with OK only when Save
                 // reports success.
-                AnimationFrame animationN = GetAnimation();
-                if (animationN == null)
+                AnimationFrame animation = GetAnimation();
+                if (animation == null)
                 {
                     return;
                 }
@@ -683,7 +683,7 @@ namespace MatrixScreen.From
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
                         string fPath = Path.Combine(AnimationFrame.GetLocalPath(_row, _col), frm.FileName);
-                        if (animationN.Save(fPath))
+                        if (animation.Save(fPath))
                         {
                             DialogResult = DialogResult.OK;
                             Close();

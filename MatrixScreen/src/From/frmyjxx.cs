@@ -4,7 +4,7 @@
  * strings cached on Program at construction or from HardwareData's callback, which CallBack_Recv
  * routes by command number to WriteHardwareData or WriteHardwareRunData. Both writers move onto
  * the UI thread, walk the array entry by entry and branch on each entry's DataType to fill a pair
- * of labels per device. They share ramSize and hhdSize, which only WriteHardwareData sets and
+ * of labels per device. They share ramSize and hddSize, which only WriteHardwareData sets and
  * WriteHardwareRunData uses to turn percentages into gigabytes, so amounts stay 0.0G until sizes
  * have been written.
  */
@@ -36,7 +36,7 @@ namespace MatrixScreen.From
         /// WriteHardwareRunData; both stay 0 until a size array has been parsed.
         /// </summary>
         float ramSize = 0;
-        float hhdSize = 0;
+        float hddSize = 0;
 
         /// <summary>
         /// Default prefixes for the live-reading lines; Loadlanguage may replace them, and
@@ -114,7 +114,7 @@ namespace MatrixScreen.From
             HardwareData.Instance.callBack += CallBack_Recv;
             HardwareData.Instance.GetHardwareData((int)CommandNo.运行数据);
             // Cached text is drawn at once rather than waiting for the reply; the size data comes
-            // first, so ramSize and hhdSize are set before the memory and disk amounts use them.
+            // first, so ramSize and hddSize are set before the memory and disk amounts use them.
             WriteHardwareData(Program.staticDataTxt);
             WriteHardwareRunData(Program.runDataTxt);
         }
@@ -157,47 +157,47 @@ namespace MatrixScreen.From
                     try
                     {
                         JArray jArray = JArray.Parse(data);
-                        string Product = "";
+                        string text = "";
                         HardwareDataInfo.DataItem item = null;
                         foreach (JObject jo in jArray)
                         {
                             // Reset for every entry so an entry with no rows leaves its label
                             // empty instead of reusing the previous device's name.
-                            Product = "";
+                            text = "";
                             item = HardwareDataInfo.DataItem.ToHardwareDataItem(jo.ToString());
                             if (item.DataType == HardwareDataInfo.DataType.CPU)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Name"].ToString();
+                                    text = item[0]["Name"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_cpu0.Text = Product;
+                                la_cpu0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.Board)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Product"].ToString();
+                                    text = item[0]["Product"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_board0.Text = Product;
+                                la_board0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.图形控制器)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Caption"].ToString();
+                                    text = item[0]["Caption"].ToString();
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.硬盘)
@@ -206,21 +206,21 @@ namespace MatrixScreen.From
                                 {
                                     // Only the first disk entry counts; for example Size
                                     // 500107862016 divided by 1024³ gives about 465.8 GiB.
-                                    hhdSize = float.Parse(item[0]["Size"].ToString());
-                                    hhdSize = hhdSize / 1024f / 1024f / 1024f;
-                                    Product = item[0]["Caption"].ToString();
+                                    hddSize = float.Parse(item[0]["Size"].ToString());
+                                    hddSize = hddSize / 1024f / 1024f / 1024f;
+                                    text = item[0]["Caption"].ToString();
                                 }
                                 else
                                 {
-                                    hhdSize = 0;
+                                    hddSize = 0;
                                 }
-                                la_harddisk0.Text = Product;
+                                la_harddisk0.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.内存)
                             {
                                 if (item.Size > 0)
                                 {
-                                    Product = item[0]["Manufacturer"].ToString();
+                                    text = item[0]["Manufacturer"].ToString();
                                     ramSize = 0;
                                     // Capacity is summed over every entry while the name comes
                                     // from the first; two entries of 8589934592 bytes give
@@ -233,10 +233,10 @@ namespace MatrixScreen.From
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                     ramSize = 0;
                                 }
-                                la_memory0.Text = Product;
+                                la_memory0.Text = text;
                             }
                         }
                     }
@@ -268,7 +268,7 @@ namespace MatrixScreen.From
 
         /// <summary>
         /// Builds one line of readings per device from the live array; derived amounts use ramSize
-        /// and hhdSize, so they depend on WriteHardwareData having run first.
+        /// and hddSize, so they depend on WriteHardwareData having run first.
         /// </summary>
         void WriteHardwareRunData(string data)
         {
@@ -285,12 +285,12 @@ namespace MatrixScreen.From
                         // la_board1 is cleared on every call and no branch below fills it.
                         la_board1.Text = "";
                         JArray jArray = JArray.Parse(data);
-                        string Product = "";
-                        float f = 0, f1 = 0, f2 = 0;
+                        string text = "";
+                        float clock = 0, load = 0, temperature = 0;
                         HardwareDataInfo.DataItem item = null;
                         foreach (JObject jo in jArray)
                         {
-                            Product = "";
+                            text = "";
                             item = HardwareDataInfo.DataItem.ToHardwareDataItem(jo.ToString());
                             if (item.DataType == HardwareDataInfo.DataType.CPU)
                             {
@@ -300,18 +300,18 @@ namespace MatrixScreen.From
                                     // none matches, la_cpu1 keeps its previous text.
                                     if (item2["name"].ToString() == "packge")
                                     {
-                                        f = float.Parse(item2["clock"].ToString());
-                                        f1 = float.Parse(item2["load"].ToString());
-                                        f2 = float.Parse(item2["temperature"].ToString());
+                                        clock = float.Parse(item2["clock"].ToString());
+                                        load = float.Parse(item2["load"].ToString());
+                                        temperature = float.Parse(item2["temperature"].ToString());
 
                                         // Clock is rounded to a whole number and load and
                                         // temperature to one decimal, e.g. 3700.4, 12.34 and 45.06
                                         // give 3700MHz, 12.3% and 45.1°C, each padded to strleng.
-                                        Product = $"{info0}:{f.ToString("0")}MHz".PadRight(strleng) +
-                                                  $"{info1}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                                  $"{info2}:{f2.ToString("0.0")}°C".PadRight(strleng);
+                                        text = $"{info0}:{clock.ToString("0")}MHz".PadRight(strleng) +
+                                                  $"{info1}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                                  $"{info2}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
-                                        la_cpu1.Text = Product;
+                                        la_cpu1.Text = text;
                                         break;
                                     }
                                 }
@@ -319,53 +319,53 @@ namespace MatrixScreen.From
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.图形控制器)
                             {
-                                // With no rows Product stays empty, so la_gpu1 is cleared while
+                                // With no rows text stays empty, so la_gpu1 is cleared while
                                 // la_gpu0 keeps the last name it was given.
                                 if (item.Size > 0)
                                 {
-                                    f = 0;
-                                    f1 = float.Parse(item[0]["load"].ToString());
-                                    f2 = float.Parse(item[0]["temperature"].ToString());
+                                    clock = 0;
+                                    load = float.Parse(item[0]["load"].ToString());
+                                    temperature = float.Parse(item[0]["temperature"].ToString());
 
-                                    Product = $"{info3}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                             $"{info4}:{f2.ToString("0.0")}°C".PadRight(strleng);
+                                    text = $"{info3}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                             $"{info4}:{temperature.ToString("0.0")}°C".PadRight(strleng);
 
                                     la_gpu0.Text = item[0]["name"].ToString();
                                 }
-                                la_gpu1.Text = Product;
+                                la_gpu1.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.内存)
                             {
                                 if (item.Size > 0)
                                 {
-                                    f1 = float.Parse(item[0]["Memory"].ToString());
+                                    load = float.Parse(item[0]["Memory"].ToString());
                                     // Memory is a percentage of ramSize: with 16 GiB and 42.5,
                                     // used is 0.425 × 16 = 6.8G and available is 0.575 × 16 =
                                     // 9.2G.
-                                    Product = $"{info5}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                              $"{info6}:{(f1 / 100f * ramSize).ToString("0.0")}G".PadRight(strleng) +
-                                                  $"{info7}:{((1f - f1 / 100f) * ramSize).ToString("0.0")}G".PadRight(strleng);
+                                    text = $"{info5}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                              $"{info6}:{(load / 100f * ramSize).ToString("0.0")}G".PadRight(strleng) +
+                                                  $"{info7}:{((1f - load / 100f) * ramSize).ToString("0.0")}G".PadRight(strleng);
                                 }
-                                la_memory1.Text = Product;
+                                la_memory1.Text = text;
                             }
                             else if (item.DataType == HardwareDataInfo.DataType.硬盘)
                             {
                                 if (item.Size > 0)
                                 {
-                                    f1 = float.Parse(item[0]["load"].ToString());
-                                    // Remaining capacity treats load as the used share of hhdSize:
+                                    load = float.Parse(item[0]["load"].ToString());
+                                    // Remaining capacity treats load as the used share of hddSize:
                                     // with 465.8 GiB and a load of 30 it shows 0.7 × 465.8 =
                                     // 326.0G.
-                                    Product = $"{info8}:{f1.ToString("0.0")}%".PadRight(strleng) +
-                                                 $"{info9}:{((1f - f1 / 100f) * hhdSize).ToString("0.0")}G".PadRight(strleng);
+                                    text = $"{info8}:{load.ToString("0.0")}%".PadRight(strleng) +
+                                                 $"{info9}:{((1f - load / 100f) * hddSize).ToString("0.0")}G".PadRight(strleng);
                                 }
                                 else
                                 {
-                                    Product = "";
+                                    text = "";
                                 }
-                                la_harddisk1.Text = Product;
+                                la_harddisk1.Text = text;
                             }
-                            else if (item.DataType == HardwareDataInfo.DataType.声音)
+                            else if (item.DataType == HardwareDataInfo.DataType.Fan)
                             {
                                 float speed = 0;
                                 if (item.Size > 0)
@@ -374,9 +374,9 @@ namespace MatrixScreen.From
                                     {
                                         // TryParse skips entries whose speed is not a number, so a
                                         // single bad entry does not throw into the catch below.
-                                        if (float.TryParse(item2["speed"].ToString(), out f1))
+                                        if (float.TryParse(item2["speed"].ToString(), out float fanSpeed))
                                         {
-                                            speed = Math.Max(f1, speed);
+                                            speed = Math.Max(fanSpeed, speed);
                                         }
                                     }
                                 }
