@@ -31,7 +31,6 @@ namespace MIVEVOHelpLib
             硬盘 = DiskDrive,
             Fan = 4,
             FanSpeed = Fan,
-            声音 = Fan,
             Motherboard = 5,
             Board = Motherboard,
             MEM = 6
